@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ConversationList : MonoBehaviour
+{
+    private List<ConversationData> conversationData;
+    public string localizationTerm;
+
+    public void Init()
+    {
+        conversationData = new List<ConversationData>();
+        int counter = 0;
+        foreach(Transform child in transform)
+        {
+            var c = child.GetComponent<ConversationData>();
+            c.SetLocalizedTerm(localizationTerm + "_" + counter);
+            conversationData.Add(c);
+            counter++;
+        }
+    }
+
+    public ConversationData GetConversationData(int index) => conversationData[index];
+
+    public int GetTotalConversation() => conversationData.Count;
+}

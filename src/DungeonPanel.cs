@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Placeholder panel with no behaviour.
+/// </summary>
+public class DungeonPanel : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Placeholder panel with no behaviour.
+/// </summary>
+public class RuneInventoryPanel : MonoBehaviour
+{
+}
