@@ -144,6 +144,7 @@ public static class GameContants {
 		public static readonly float EXP_MULTIPLIER_PER_REBIRTH_BONUS = 10f;
 
 		public static readonly int MAX_MIN_SHOW_AD = 4;
+		public static readonly long TestMoney = 999999999;
 		public static bool SPEED_MODE = false;
 
 		public static readonly float PANEL_MOVE_UP_TIME = 0.125f;

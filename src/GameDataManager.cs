@@ -69,6 +69,7 @@ public class GameDataManager : MonoBehaviour
 
     public bool test;
     public bool enableAds;
+    public bool enableTestMoney;
     public bool enableTestFloor;
     public bool enableImmortalAndZeroDmg;
     public bool testFreeBuff;

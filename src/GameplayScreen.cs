@@ -370,7 +370,8 @@ public class GameplayScreen : GameScreen
 	}
 
 	private bool CanUseAutoRestart() {
-		return GameDataManager.Instance.GetNewSavedGame ().IsPartyUpgradeUnlocked (GameContants.PartyUpgrade.AutoRestart.Value);
+		NewSavedGame savedGame = GameDataManager.Instance.GetNewSavedGame ();
+		return savedGame.IsPartyUpgradeUnlocked (GameContants.PartyUpgrade.AutoRestart.Value) || savedGame.GetFreeAutoRestartBuffCount () > 0;
 	}
 
 	/// <summary>

@@ -300,6 +300,15 @@ public class SavedInventory
 
     }
 
+    /// <summary>
+    /// Raises the item one upgrade level ("+N"); the shard cost is paid by the caller.
+    /// </summary>
+    public void UpgradeEquipment(SavedEquipment savedEquipment)
+    {
+        savedEquipment.upgradeLevel++;
+        GameDataManager.Instance.SaveInventory();
+    }
+
     public SavedEquipment GetItem(int slotIndex)
     {
         return inventory[slotIndex];
@@ -591,6 +600,10 @@ public class SavedInventory
         public string equipmentSubType;
         public int equipmentRank;
         public bool isEquiped;
+        /// <summary>
+        /// Shard upgrades bought for the item; 0 in saves written before upgrades existed.
+        /// </summary>
+        public int upgradeLevel;
 
         public List<SavedStatBonus> enchantedStatBonuses;
         public List<SavedStatBonus> legendaryStatBonuses;

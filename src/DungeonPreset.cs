@@ -1,0 +1,6 @@
+// Skeleton: behaviour pending (issue 5).
+using UnityEngine;
+
+public class DungeonPreset : MonoBehaviour
+{
+}

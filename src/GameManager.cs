@@ -1,0 +1,131 @@
+/*
+ * Starts the game's data and switches its screens. Each screen field holds a template; switching destroys the
+ * screen on show and puts a fresh copy of the next one in its place, so every screen runs its Start anew. The
+ * castle stays in the scene and is shown only with the party screen.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+	[HideInInspector]
+	public static GameManager Instance;
+
+	public LoadingScreen loadingScreenPrefab;
+	public MainMenuScreen mainMenuScreenPrefab;
+	public HeroSelectionScreen heroSelectionScreenPrefab;
+	public PartyScreen partyScreenPrefab;
+	public TutorialLoadingScreen tutorialLoadingScreenPrefab;
+	public GameplayScreen gameplayScreenPrefab;
+	public CastleBuilder castle;
+
+	private GameScreen currentScreen;
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	/// <summary>
+	/// The data must be ready before the first screen starts: Init loads or creates the saves,
+	/// InitVersion migrates them and GameContants.Init fills the price and time tables.
+	/// </summary>
+	void Start()
+	{
+		GameDataManager.Instance.Init();
+		GameDataManager.Instance.InitVersion();
+		GameContants.Init();
+		ShowScreen(loadingScreenPrefab);
+	}
+
+	private T ShowScreen<T>(T screenPrefab) where T : GameScreen
+	{
+		if (currentScreen != null)
+		{
+			Destroy(currentScreen.gameObject);
+		}
+		castle.gameObject.SetActive(screenPrefab == partyScreenPrefab);
+		T screen = Instantiate(screenPrefab);
+		screen.transform.SetParent(transform);
+		screen.gameObject.SetActive(true);
+		currentScreen = screen;
+		return screen;
+	}
+
+	public T GetCurrentScreen<T>() where T : GameScreen
+	{
+		return currentScreen as T;
+	}
+
+	public CastleBuilder GetCastle()
+	{
+		return castle;
+	}
+
+	/// <summary>
+	/// A hero class's animation frames, as its prefab plays them.
+	/// </summary>
+	public List<Sprite> GetHeroSprite(string heroClass)
+	{
+		return GameDataManager.Instance.GetHeroPrefab(heroClass).GetComponent<SpriteAnimation>().sprites;
+	}
+
+	public void EndGame()
+	{
+		StartPartyScreen();
+	}
+
+	public void RestartGame()
+	{
+		StartGameplayScreen();
+	}
+
+	public void StartMainMenuScreen()
+	{
+		ShowScreen(mainMenuScreenPrefab);
+	}
+
+	public void StartHeroSelectionScreen()
+	{
+		ShowScreen(heroSelectionScreenPrefab);
+	}
+
+	public void StartPartyScreen()
+	{
+		ShowScreen(partyScreenPrefab).UpdateOfflineGold();
+	}
+
+	/// <summary>
+	/// Back to the loading screen, which opens the castle again as at launch.
+	/// </summary>
+	public void StartPartyLoadingScreen()
+	{
+		ShowScreen(loadingScreenPrefab);
+	}
+
+	public void StartPartyLoadingScreenFromNextUniverse()
+	{
+		GameDataManager.Instance.ProceedToTheNextUniverse();
+		StartPartyLoadingScreen();
+	}
+
+	public void StartGameplayLoadingScreen()
+	{
+		ShowScreen(tutorialLoadingScreenPrefab);
+	}
+
+	public void StartGameplayScreen()
+	{
+		NewSavedGame savedGame = GameDataManager.Instance.GetNewSavedGame();
+		List<Hero> heroes = new List<Hero>();
+		for (int i = 0; i < savedGame.partySlots.Count; i++)
+		{
+			string heroClass = savedGame.GetHeroClassFromPartyIndex(i);
+			if (!heroClass.Equals(GameContants.HeroClass.None.Value))
+			{
+				heroes.Add(GameDataManager.Instance.GetHeroPrefab(heroClass));
+			}
+		}
+		ShowScreen(gameplayScreenPrefab).Init(heroes);
+	}
+}

@@ -1,0 +1,4 @@
+// Skeleton: behaviour pending (issue 5).
+public class PassiveHealthRegen : Passive
+{
+}

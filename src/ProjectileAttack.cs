@@ -1,0 +1,6 @@
+/*
+ * Base of attacks that fire projectilePrefab at the target.
+ */
+public class ProjectileAttack : Attack
+{
+}

@@ -1,0 +1,8 @@
+/*
+ * One save-slot entry of the main menu.
+ */
+using UnityEngine;
+
+public class SavedSlotPanel : MonoBehaviour
+{
+}
