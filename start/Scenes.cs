@@ -8,6 +8,13 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+	/// <summary>Components a hero class looks for on its own object.</summary>
+	static readonly Dictionary<string, Type[]> HeroParts = new Dictionary<string, Type[]> {
+		{ "Knight", new[] { typeof(PassiveKnightDamageReflection) } },
+		{ "Priest", new[] { typeof(PriestHeal) } },
+		{ "Thief", new[] { typeof(PassiveThiefAvoid), typeof(PassiveThiefBonusEvasion) } }
+	};
+
 	static readonly Type[] BootManagers = {
 		typeof(PurchaseManager), typeof(RunePrefabManager), typeof(SoundManager), typeof(MusicManager),
 		typeof(MonetizationManager), typeof(GooglePlayGameManager), typeof(AuraManager)
@@ -39,6 +46,7 @@ public static partial class Scenes
 			}
 			manager.SetActive(true);
 		}
+		BuildServiceContent();
 	}
 
 	/// <summary>GameManager with the screen templates and the castle, and the dungeon's GameplayManager.</summary>
@@ -57,7 +65,16 @@ public static partial class Scenes
 		data.heroPrefabs = GameContants.GetAllHeroClass().Select(heroClass => BuildHero(heroClass, root)).ToList();
 		data.heroSkillUpgrades = GameContants.GetAllHeroClass().Select(heroClass => BuildSkillUpgrades(heroClass, root)).ToList();
 		data.conversationLists = BuildConversations(root);
+		BuildDungeonData(data);
 	}
+
+	// Each area's content lives in a file of its own (Content.<Area>.cs).
+	static partial void BuildDungeonData(GameDataManager data);
+	static partial void BuildCastleContent(GameManager manager);
+	static partial void BuildGameplayContent(GameManager manager);
+	static partial void BuildEquipmentContent(GameManager manager);
+	static partial void BuildPanelContent(GameManager manager);
+	static partial void BuildServiceContent();
 
 	static Hero BuildHero(string heroClass, Transform parent)
 	{
@@ -67,9 +84,18 @@ public static partial class Scenes
 		prefab.AddComponent<SpriteAnimation>().sprites = Sprites(name, 4);
 		Type attack = GameType(name + "Attack") ?? typeof(Attack);
 		prefab.AddComponent(attack);
+		prefab.AddComponent<Stunable>();
+		if (HeroParts.TryGetValue(name, out Type[] parts))
+		{
+			foreach (Type part in parts)
+			{
+				prefab.AddComponent(part);
+			}
+		}
 		Hero hero = (Hero)prefab.AddComponent(GameType(name));
 		hero.heroClass = heroClass;
 		hero.unitName = name;
+		Player.Fill(prefab);
 		return hero;
 	}
 

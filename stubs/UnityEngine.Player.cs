@@ -335,7 +335,11 @@ namespace UnityEngine
 				}
 				if (fillDepth >= MaxFillDepth) return null;
 				var child = Child(owner, fieldName);
-				return typeof(Transform).IsAssignableFrom(type) ? child.transform : child.AddComponent(type);
+				if (typeof(Transform).IsAssignableFrom(type)) return child.transform;
+				var component = child.AddComponent(type);
+				// a blank button comes with its label, as a new UI button does
+				if (component is UI.Button) Child(component, "Text").AddComponent<UI.Text>();
+				return component;
 			}
 			if (typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
 			{
