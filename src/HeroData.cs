@@ -36,15 +36,13 @@ public class HeroData
         rebirthCount = 0;
         skillPoint = 0;
 
-        // The same object is added four times, so until deserialization every slot shares one
-        // level. Levelling one slot levels them all.
-        HeroSkillData heroSkillData = new HeroSkillData();
-        heroSkillData.SetLevel(-1);
-
-        skillLevels.Add(heroSkillData);
-        skillLevels.Add(heroSkillData);
-        skillLevels.Add(heroSkillData);
-        skillLevels.Add(heroSkillData);
+        // One object per slot, so levelling one skill leaves the others as they are.
+        for (int i = 0; i != 4; i++)
+        {
+            HeroSkillData heroSkillData = new HeroSkillData();
+            heroSkillData.SetLevel(-1);
+            skillLevels.Add(heroSkillData);
+        }
     }
 
     public void SetLevel(int _level)

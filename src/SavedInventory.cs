@@ -571,7 +571,8 @@ public class SavedInventory
             {
                 { GameContants.EquipmentType.Weapon.Value, -1 },
                 { GameContants.EquipmentType.RingFirst.Value, -1 },
-                { GameContants.EquipmentType.RingSecond.Value, -1 }
+                { GameContants.EquipmentType.RingSecond.Value, -1 },
+                { GameContants.EquipmentType.RingThird.Value, -1 }
             };
         }
     }

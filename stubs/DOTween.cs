@@ -57,7 +57,8 @@ namespace DG.Tweening
 				Begin();
 			}
 			float d = Duration, t = time - delay;
-			if (loops < 0 || t < d * loops)
+			// a little tolerance: the end of a sequence's last step is reached though its start times were summed in floats
+			if (loops < 0 || t < d * loops - 1e-4f)
 			{
 				int loop = d > 0f ? (int)(t / d) : 0;
 				if (loop > loopsDone)

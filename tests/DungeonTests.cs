@@ -1,0 +1,284 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class DungeonTests
+{
+	static NewSavedGame Save => GameDataManager.Instance.GetNewSavedGame();
+	static GameplayManager Gameplay => GameplayManager.Instance;
+
+	/// <summary>From a new game's castle into the dungeon with the given party, as DungeonFloorPanel.Go and the loading tap lead in.</summary>
+	static GameplayScreen EnterDungeon(int floor, int level, params string[] classes)
+	{
+		Launch.ToCastle();
+		return EnterFromCastle(floor, level, classes);
+	}
+
+	/// <summary>The same, with the first-fight conversation already seen.</summary>
+	static GameplayScreen EnterPastTutorial(int floor, int level, params string[] classes)
+	{
+		Launch.ToCastle();
+		Save.FinishTutorial(GameContants.Tutorial.FirstFight.Value);
+		return EnterFromCastle(floor, level, classes);
+	}
+
+	static GameplayScreen EnterFromCastle(int floor, int level, string[] classes)
+	{
+		foreach (string heroClass in classes)
+		{
+			Save.AssignHeroToPartySlot(heroClass, heroClass.ToLowerInvariant());
+			Save.GetHeroData(heroClass).SetLevel(level);
+		}
+		Save.SetSelectedFloor(floor);
+		Save.SetCurrentFloor(floor);
+		GameManager.Instance.StartGameplayLoadingScreen();
+		Player.Run(0.5f);
+		Commands.Tap("TutorialLoadingScreen.LoadGameplay");
+		Player.Run(0.1f);
+		return GameManager.Instance.GetCurrentScreen<GameplayScreen>();
+	}
+
+	/// <summary>Runs the clock until the condition holds or the time is up.</summary>
+	static bool RunUntil(Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds; t += 0.5f)
+		{
+			if (condition())
+			{
+				return true;
+			}
+			Player.Run(0.5f);
+		}
+		return condition();
+	}
+
+	[Fact]
+	public void PartyFightsFloorOneEarnsRewardsAndReachesTheNextFloor()
+	{
+		string[] party = { "KNIGHT", "BARBARIAN", "ARCHER", "THIEF" };
+		GameplayScreen screen = EnterDungeon(1, 1, party);
+		Assert.NotNull(screen);
+		Assert.Equal(4, Gameplay.heroes.Count);
+		int monsters = Gameplay.monsters.Count;
+		Assert.Equal(GameplayManager.GetMonsterCount(1), monsters);
+
+		// The first-fight conversation holds the battle until it is closed.
+		Player.Run(3);
+		Assert.All(Gameplay.monsters, monster => Assert.False(monster.IsDead()));
+		Commands.Tap("ConversationDialog.skipButton");
+		Assert.True(Save.IsTutorialFinish(GameContants.Tutorial.FirstFight.Value));
+
+		Assert.True(RunUntil(() => Save.GetCurrentFloor() == 2, 120), "the party should clear floor 1");
+		Assert.True(Save.GetGold() > 0);
+		Assert.Equal(Save.GetGold(), Save.GetEarnedGold());
+		Assert.All(party, heroClass => Assert.True(Save.GetHeroLevel(heroClass) > 1, heroClass + " levels up"));
+		Assert.Equal(2, Save.GetMaxReachFloor());
+		Assert.Equal(GameplayManager.GetMonsterCount(2), Gameplay.monsters.Count);
+		Assert.All(Gameplay.monsters, monster => Assert.False(monster.IsDead()));
+
+		// The floor and the rewards are in the save file.
+		long gold = Save.GetGold();
+		GameDataManager.Instance.Init();
+		Assert.Equal(2, Save.GetMaxReachFloor());
+		Assert.Equal(gold, Save.GetGold());
+	}
+
+	[Fact]
+	public void BossFloorIsFoughtUnlocksAnArtifactAndEndsWithTheSummary()
+	{
+		GameplayScreen screen = EnterPastTutorial(100, 100, "KNIGHT", "BARBARIAN", "PALADIN", "TEMPLAR");
+		string key = GameContants.Boss.Level100.Value;
+		Boss boss = Assert.IsType<Boss>(Assert.Single(Gameplay.monsters));
+		Assert.Equal(key, boss.bossKey);
+		Assert.True(screen.bossHpPanel.activeSelf);
+
+		Assert.True(RunUntil(() => boss.IsDead(), 240), "the party should defeat the boss");
+		Assert.True(Save.IsBossDefeated(key));
+		// The first kill always drops an artifact and shows it.
+		Assert.Single(Save.GetArtifactList(key), unlocked => unlocked);
+		Assert.True(screen.unlockArtifactPanel.gameObject.activeSelf);
+		Player.Run(2);
+		Assert.Equal(100, Save.GetCurrentFloor());
+
+		screen.ShowBossPanel();
+		Player.Run(0.5f);
+		Assert.True(screen.bossPanel.gameObject.activeSelf);
+		Assert.Equal(boss.unitName, screen.bossPanel.bossNameText.text);
+		// In the first universe floor 100 is the last one: no continuing, the main menu goes by the run's summary.
+		Assert.False(screen.bossPanel.continueButton.gameObject.activeSelf);
+		Commands.Tap("GameplayScreen.ShowSummaryPanel");
+		Player.Run(0.5f);
+		Assert.True(screen.summaryPanel.gameObject.activeSelf);
+		long earned = Save.GetEarnedGold();
+		Assert.StartsWith(GameContants.NumberToString(earned), screen.summaryPanel.earnedGoldText.text);
+		Save.ModifyBonusGold(30);
+		long gold = Save.GetGold();
+		Commands.Tap("SummaryPanel.ClickMainMenu");
+		Player.Run(1);
+		Assert.NotNull(GameManager.Instance.GetCurrentScreen<PartyScreen>());
+		Assert.Equal(gold + 30, Save.GetGold());
+	}
+
+	[Fact]
+	public void DefeatedPartySeesGameOverThenRestartsOrQuitsWithTheGold()
+	{
+		GameplayScreen screen = EnterPastTutorial(95, 1, "PRIEST");
+		Assert.True(RunUntil(() => Gameplay.heroes.All(hero => hero.IsDead()), 120), "a lone level-1 priest falls on floor 95");
+		Player.Run(1);
+		Assert.True(screen.gameOverPanel.gameObject.activeSelf);
+		Assert.False(screen.pauseButton.gameObject.activeSelf);
+
+		Commands.Tap("GameplayScreen.RestartAtNormalLevel");
+		Player.Run(1);
+		Assert.Equal(95, Save.GetCurrentFloor());
+		Assert.False(Gameplay.heroes.Single().IsDead());
+		Assert.True(screen.pauseButton.gameObject.activeSelf);
+
+		Assert.True(RunUntil(() => screen.gameOverPanel.gameObject.activeSelf && Gameplay.heroes.All(hero => hero.IsDead()), 120));
+		Save.ModifyBonusGold(40);
+		long gold = Save.GetGold();
+		Commands.Tap("GameOverPanel.QuitGameplay");
+		Player.Run(1);
+		Assert.NotNull(GameManager.Instance.GetCurrentScreen<PartyScreen>());
+		Assert.Equal(gold + 40, Save.GetGold());
+		Assert.Null(Gameplay.dungeon);
+		Assert.Empty(Gameplay.heroes);
+	}
+
+	[Fact]
+	public void PauseHoldsTheBattleResumeGoesOnAndMainMenuCreditsTheGold()
+	{
+		GameplayScreen screen = EnterPastTutorial(1, 1, "KNIGHT", "ARCHER");
+		Player.Run(1);
+		Commands.Tap("GameplayScreen.ShowPausePanel");
+		Player.Run(0.5f);
+		Assert.True(screen.pausePanel.gameObject.activeSelf);
+		string before = Snapshot();
+		Player.Run(5);
+		Assert.Equal(before, Snapshot());
+
+		Commands.Tap("PausePanel.ClickResume");
+		Assert.True(RunUntil(() => Snapshot() != before, 5), "the battle goes on after resume");
+
+		Assert.True(RunUntil(() => Save.GetEarnedGold() > 0, 60));
+		Commands.Tap("GameplayScreen.ShowPausePanel");
+		Player.Run(0.5f);
+		Assert.Contains(GameContants.NumberToString(Save.GetEarnedGold()), screen.pausePanel.earnedGoldText.text);
+		Save.ModifyBonusGold(25);
+		long gold = Save.GetGold();
+		Commands.Tap("PausePanel.ClickMainMenu");
+		Player.Run(1);
+		Assert.NotNull(GameManager.Instance.GetCurrentScreen<PartyScreen>());
+		Assert.Equal(gold + 25, Save.GetGold());
+	}
+
+	[Fact]
+	public void EachClassSkillsActOnceLearnt()
+	{
+		string[][] parties = {
+			new[] { "KNIGHT", "THIEF", "PRIEST", "ARCHER" },
+			new[] { "WIZARD", "BARBARIAN", "DRUID", "PALADIN" },
+			new[] { "TEMPLAR", "NECROMANCER", "KNIGHT" }
+		};
+		foreach (string[] party in parties)
+		{
+			EnterPastTutorial(1, 10, party);
+			List<Hero> heroes = Gameplay.heroes.ToList();
+			List<string> before = heroes.Select(StatLine).ToList();
+
+			// Learnt in the castle; the party's stats are refreshed as the prepare screen does on closing.
+			foreach (string heroClass in party.Distinct())
+			{
+				for (int skill = 0; skill < 4; skill++)
+				{
+					Save.GetHeroData(heroClass).UpgradeSkill(skill);
+				}
+			}
+			Gameplay.RefreshHeroStats(true);
+			for (int i = 0; i < heroes.Count; i++)
+			{
+				Assert.True(before[i] != StatLine(heroes[i]), heroes[i].heroClass + " gains its skill stats");
+			}
+
+			// The skills then play in the fight: the turn loop never stalls on any class.
+			Assert.True(RunUntil(() => Save.GetCurrentFloor() >= 3, 180), string.Join(",", party) + " clear two floors");
+			if (party.Contains("DRUID"))
+			{
+				Assert.True(RunUntil(() => Gameplay.heroes.Any(hero => hero is DruidProtector), 180), "the druid summons its protector");
+			}
+		}
+	}
+
+	[Fact]
+	public void DropsFollowTheFloorMonsterLevelAndBossRules()
+	{
+		EnterPastTutorial(25, 1, "KNIGHT", "ARCHER");
+		Commands.Tap("GameplayScreen.Pause");
+		Assert.Equal(GameplayManager.GetMonsterCount(25), Gameplay.monsters.Count);
+		Assert.All(Gameplay.monsters, monster => Assert.Equal(GameContants.GetMonsterLevelByDungeonFloor(25), monster.level));
+
+		// A monster's death pays gold of the floor (20 to 39 times floor^0.3), floor/10 shards and its exp to each member.
+		Monster first = Gameplay.monsters[0];
+		first.KillMySelf();
+		double scale = Math.Pow(25, 0.3f);
+		Assert.InRange(Save.GetGold(), (long)Math.Floor(20 * scale), (long)Math.Floor(39 * scale));
+		Assert.Equal(2, Save.GetShard());
+		Assert.Equal(GameContants.GetExpDrop(first.level), (long)Math.Round(Save.GetHeroData("KNIGHT").GetExpRatio() * GameContants.GetExpForLevelUp(1)));
+		Assert.Equal(Save.GetHeroData("KNIGHT").GetExpRatio(), Save.GetHeroData("ARCHER").GetExpRatio());
+		Assert.Equal(0, Save.GetBonusGold());
+
+		// A second kill's exp levels both members up.
+		Gameplay.monsters[1].KillMySelf();
+		Assert.Equal(2, Save.GetHeroLevel("KNIGHT"));
+		Assert.Equal(2, Save.GetHeroLevel("ARCHER"));
+
+		// A boss drops five times the shards; an active free gold buff pays a bonus beside the gold.
+		Gameplay.DropGold(GameContants.MonsterType.MeleeBoss.Value);
+		Assert.Equal(2 + 2 + 10, Save.GetShard());
+		Save.GiveFreeGoldBuff();
+		GameContants.UpdateBonusGold(0);
+		long gold = Save.GetGold();
+		Gameplay.DropGold(GameContants.MonsterType.MeleeWeak.Value);
+		Assert.Equal(Save.GetGold() - gold, Save.GetBonusGold());
+	}
+
+	[Fact]
+	public void TurnsHoldWhileWaitingAndBossesComeEveryHundredFloors()
+	{
+		EnterPastTutorial(199, 100, "KNIGHT");
+		Assert.DoesNotContain(Gameplay.monsters, monster => monster is Boss);
+		Player.Run(2);
+
+		// A boss panel holds the turn loop: the units finish their move and then stand still.
+		Gameplay.SetHaveToWaitBeforeMove(true);
+		Player.Run(1);
+		string held = Snapshot();
+		Player.Run(5);
+		Assert.Equal(held, Snapshot());
+		Gameplay.SetHaveToWaitBeforeMove(false);
+		Gameplay.NextTurn(0.15f);
+		Assert.True(RunUntil(() => Snapshot() != held, 5));
+
+		// Once floor 199 is cleared the heroes walk out, to the boss of floor 200; its hp bar shows.
+		Gameplay.monsters.ForEach(monster => monster.KillMySelf());
+		Assert.True(RunUntil(() => Save.GetCurrentFloor() == 200, 30));
+		Boss boss = Assert.IsType<Boss>(Assert.Single(Gameplay.monsters));
+		Assert.Equal(GameContants.Boss.Level200.Value, boss.bossKey);
+		Assert.True(GameManager.Instance.GetCurrentScreen<GameplayScreen>().bossHpPanel.activeSelf);
+	}
+
+	static string StatLine(Hero hero)
+	{
+		Stats stats = hero.currentStats;
+		return string.Join(",", stats.health.Max, stats.minAttack.Max, stats.maxAttack.Max, stats.evasionChance.Max,
+			stats.criticalChance.Max, stats.criticalDamage.Max, stats.damageReduction.Max, stats.healthRegenPercentage.Max);
+	}
+
+	static string Snapshot()
+	{
+		return string.Join(";", Gameplay.heroes.Cast<Unit>().Concat(Gameplay.monsters)
+			.Select(unit => unit.cellPosition + ":" + unit.currentStats.health.Current));
+	}
+}

@@ -1,0 +1,273 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PanelTests
+{
+	static NewSavedGame Saved => Returning.Saved;
+	static readonly string Knight = GameContants.HeroClass.Knight.Value;
+
+	[Fact]
+	public void ShardFactoryTurnsGoldIntoShardsAndRefusesWithoutGold()
+	{
+		int price = GameContants.Values.SHARD_FACTORY_GOLD_PRICE;
+		PartyScreen castle = Returning.ToCastle(saved => saved.ModifyGold(price * 2 + 1));
+		Returning.Tap("PartyScreen.ShowShardFactoryPanel");
+		Returning.Tap("ShardFactoryPanel.NextShard");
+		Returning.Tap("ShardFactoryPanel.ProduceNow");
+
+		Assert.Equal(1, Saved.GetGold());
+		Assert.Equal(GameContants.Values.SHARD_FACTORY_SHARD_PER_GOLD * 2, Saved.GetShard());
+		Assert.Equal(Saved.GetShard().ToString(), castle.shardText.text);
+		Assert.Throws<InvalidOperationException>(() => Commands.Tap("ShardFactoryPanel.produceNowButton"));
+		Returning.Tap("ShardFactoryPanel.ProduceNow");
+		Assert.Equal(1, Saved.GetGold());
+
+		Returning.Tap("PartyScreen.CloseShardFactoryPanel");
+		Player.Run(1);
+		Assert.False(castle.shardFactoryPanel.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ConvertGoldIntoGemsAndRefuseWithoutGold()
+	{
+		int price = GameContants.Values.CONVERT_GOLD_TO_GEM_GOLD_PRICE;
+		PartyScreen castle = Returning.ToCastle(saved => saved.ModifyGold(price * 2 + 1));
+		Returning.Tap("PartyScreen.ShowConvertGoldToGemPanel");
+		Returning.Tap("ConvertGoldToGemPanel.NextGem");
+		Returning.Tap("ConvertGoldToGemPanel.ConvertNow");
+
+		Assert.Equal(1, Saved.GetGold());
+		Assert.Equal(GameContants.Values.CONVERT_GOLD_TO_GEM_GEM_PER_GOLD * 2, Saved.GetGem());
+		Assert.Throws<InvalidOperationException>(() => Commands.Tap("ConvertGoldToGemPanel.convertNowButton"));
+	}
+
+	[Fact]
+	public void OpenAndCloseTheMasteryAndPartyUpgradePanels()
+	{
+		PartyScreen castle = Returning.ToCastle();
+		Returning.Tap("PartyScreen.OpenMasteryUpgradePanel");
+		Assert.True(castle.masteryUpgradePanel.gameObject.activeSelf);
+		Returning.Tap("PartyScreen.CloseMasteryUpgradePanel");
+		Returning.Tap("PartyScreen.OpenPartyUpgradePanel");
+		Assert.True(castle._partyUpgradePanel.gameObject.activeSelf);
+		Assert.False(castle.merchantMenuPanel.gameObject.activeSelf);
+		Returning.Tap("PartyScreen._ClosePartyUpgradePanel");
+		Player.Run(1);
+
+		Assert.False(castle.masteryUpgradePanel.gameObject.activeSelf);
+		Assert.False(castle._partyUpgradePanel.gameObject.activeSelf);
+		Assert.True(castle.merchantMenuPanel.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void BuyPartyUpgradesWithGoldUntilTheMaxLevel()
+	{
+		string reload = GameContants.PartyUpgrade.ReloadButtonUpgrade.Value;
+		string heroPool = GameContants.PartyUpgrade.HeroPool.Value;
+		long poolLevel = 0;
+		long poolPrice = 0;
+		PartyScreen castle = Returning.ToCastle(saved =>
+		{
+			poolLevel = saved.GetUpgradeLevel(heroPool);
+			poolPrice = GameContants.GetUpgradePrice(heroPool, poolLevel);
+			saved.ModifyGold(GameContants.GetUpgradePrice(reload, 0) + poolPrice);
+		});
+		Returning.Tap("PartyScreen.OpenPartyUpgradePanel");
+		Returning.Tap("PartyUpgradeItem#" + reload + ".LevelUpGoldButton");
+		Returning.Tap("PartyUpgradeItem#" + heroPool + ".LevelUpGoldButton");
+
+		Assert.Equal(0, Saved.GetGold());
+		Assert.True(castle.refreshButton.gameObject.activeSelf);
+		Returning.Reload();
+		Assert.Equal(1, Saved.GetUpgradeLevel(reload));
+		Assert.Equal(poolLevel + 1, Saved.GetUpgradeLevel(heroPool));
+
+		// At the max level the buy button is gone; without the gold it is off and buys nothing.
+		Assert.Throws<InvalidOperationException>(() => Commands.Tap("PartyUpgradeItem#" + reload + ".upgradeGoldButton"));
+		Assert.Throws<InvalidOperationException>(() => Commands.Tap("PartyUpgradeItem#" + heroPool + ".upgradeGoldButton"));
+		Returning.Tap("PartyUpgradeItem#" + heroPool + ".LevelUpGoldButton");
+		Assert.Equal(poolLevel + 1, Saved.GetUpgradeLevel(heroPool));
+	}
+
+	[Fact]
+	public void PartyUpgradeTutorialsWaitForTheMinimumGold()
+	{
+		string collect = GameContants.Tutorial.CollectMinGoldForUnlockPartyUpgrade.Value;
+		string introduce = GameContants.Tutorial.IntroducePartyUpgrade.Value;
+		PartyScreen castle = Returning.ToCastle(saved =>
+		{
+			saved.finishedTutorials[collect] = false;
+			saved.finishedTutorials[introduce] = false;
+		});
+		Returning.Tap("PartyScreen.OpenPartyUpgradePanel");
+		Assert.True(castle.conversationDialog.IsShowing());
+		Assert.False(castle._partyUpgradePanel.gameObject.activeSelf);
+		Assert.False(castle.conversationDialog.skipButton.gameObject.activeSelf);
+		Returning.Tap("ConversationDialog.nextButton");
+		Returning.Tap("ConversationDialog.nextButton");
+		Player.Run(1);
+
+		Saved.ModifyGold(GameContants.GetMinGoldForUnlockPartyUpgradeTutorial());
+		Returning.Tap("PartyScreen.OpenPartyUpgradePanel");
+		Assert.True(castle._partyUpgradePanel.gameObject.activeSelf);
+		Assert.True(castle.conversationDialog.IsShowing());
+		Returning.Tap("ConversationDialog.skipButton");
+
+		Returning.Reload();
+		Assert.True(Saved.IsTutorialFinish(collect));
+		Assert.True(Saved.IsTutorialFinish(introduce));
+	}
+
+	[Fact]
+	public void NextUniverseResetsAllButThePermanentGains()
+	{
+		string hireAll = GameContants.PartyUpgrade.HireAll.Value;
+		string goldBonus = GameContants.PartyUpgrade.GoldBonus.Value;
+		PartyScreen castle = Returning.ToCastle(saved =>
+		{
+			saved.DefeatBoss(GameContants.Boss.Level100.Value);
+			saved.ModifyGold(5000);
+			saved.ModifyShard(40);
+			saved.GetHeroData(Knight).SetLevel(30);
+			saved.partyUpgradeLevels[hireAll] = 1;
+			saved.partyUpgradeLevels[goldBonus] = 3;
+		});
+		Returning.Give(GameContants.EquipmentSubType.Sword.Value, 0);
+		Returning.Inventory.InsertToInventoryFromLegendaryChest(Returning.Database.GetWeaponByType(GameContants.EquipmentSubType.Sword.Value).GetAllLegendaryEquipment());
+		Returning.Hire(Knight);
+		Assert.True(Saved.CanGoToNextUniverse());
+		Returning.Tap("PartyScreen.ShowConfirmNextUniversePanel");
+		Assert.True(castle.confirmNextUniversePanel.gameObject.activeSelf);
+
+		Returning.Tap("PartyScreen.ProceedToTheNextUniverse");
+		Player.Run(1);
+		Commands.Tap("LoadingScreen.LoadPartyScren");
+		Player.Run(2);
+
+		Assert.NotNull(GameManager.Instance.GetCurrentScreen<PartyScreen>());
+		Returning.Reload();
+		Assert.Equal(2, Saved.currentUniverse);
+		Assert.Equal(0, Saved.GetGold());
+		Assert.Equal(0, Saved.GetShard());
+		Assert.Equal(1, Saved.GetHeroLevel(Knight));
+		Assert.Equal(1, Saved.GetUpgradeLevel(hireAll));
+		Assert.Equal(0, Saved.GetUpgradeLevel(goldBonus));
+		SavedInventory.SavedEquipment kept = Assert.Single(Returning.Inventory.inventory);
+		Assert.NotEmpty(kept.legendaryStatBonuses);
+		Assert.False(kept.isEquiped);
+	}
+
+	[Fact]
+	public void RuneShopOpensInARunWithAnItemPerRune()
+	{
+		Returning.ToCastle();
+		Returning.Hire(Knight);
+		Returning.Tap("PartyScreen.StartGameButton");
+		Player.Run(1);
+		TutorialLoadingScreen loading = GameManager.Instance.GetCurrentScreen<TutorialLoadingScreen>();
+		Text tip = (Text)typeof(TutorialLoadingScreen).GetField("tutorialText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(loading);
+		Assert.Equal("loading_tip_0", tip.text);
+		Returning.Tap("TutorialLoadingScreen.Next");
+		Assert.Equal("Tap the portal to enter the dungeon.", tip.text);
+		Returning.Tap("TutorialLoadingScreen.LoadGameplay");
+		Player.Run(1);
+
+		GameplayScreen run = GameManager.Instance.GetCurrentScreen<GameplayScreen>();
+		run.shopScreen.gameObject.SetActive(true);
+		Player.Run(1);
+		Transform items = run.shopScreen.runeShopPanel.itemPanel;
+		Assert.Equal((int)GameContants.RUNE_TYPE.NONE, items.childCount);
+		Assert.Equal(GameContants.RUNE_TYPE.DMG.ToString(), items.GetChild(0).Find("NameText").GetComponent<Text>().text);
+		Assert.Equal("1.00K", items.GetChild(0).Find("PriceText").GetComponent<Text>().text);
+		Returning.Tap("ShopScreen.closeButton");
+		Assert.False(run.shopScreen.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void MainMenuSlotAndBackSteps()
+	{
+		Launch.Fresh();
+		GameManager.Instance.StartMainMenuScreen();
+		Player.Frame(0);
+		MainMenuScreen menu = GameManager.Instance.GetCurrentScreen<MainMenuScreen>();
+		Assert.Equal(3, menu.savedSlots.Count);
+
+		Returning.Tap("MainMenuScreen.NewSavedSlot", "1");
+		Assert.Equal(1, GameDataManager.Instance.currentSelectedSavedSlot);
+		Assert.True(menu.createHeroPanel.activeSelf);
+		Returning.Tap("MainMenuScreen.BackButton");
+		Assert.True(menu.savedSlotPanel.activeSelf);
+		Assert.False(menu.createHeroPanel.activeSelf);
+
+		Returning.Tap("MainMenuScreen.ShowPrepareHeroPanel", "2");
+		Assert.True(menu.prepareHeroPanel.activeSelf);
+		Returning.Tap("MainMenuScreen.BackButton");
+		Assert.False(menu.prepareHeroPanel.activeSelf);
+		Assert.True(menu.savedSlotPanel.activeSelf);
+		Assert.Equal(2, GameDataManager.Instance.currentSelectedSavedSlot);
+	}
+
+	[Fact]
+	public void UnlockAClassAndLevelAHeroWithGold()
+	{
+		string thief = GameContants.HeroClass.Thief.Value;
+		int unlock = GameContants.GetHeroUnlockPriceValue(thief);
+		long upgrade = GameContants.GetHeroUpgradePrice(1);
+		PartyScreen castle = Returning.ToCastle(saved => saved.ModifyGold(unlock + upgrade));
+		Returning.Tap("PartyScreen.ShowHeroListPanel");
+		Returning.Tap("SelectHeroPanel#Thief.UnlockGoldButton");
+		Returning.Tap("SelectHeroPanel#Knight.UpgradeGoldButton");
+		Returning.Tap("SelectHeroPanel#Priest.UnlockGoldButton");
+
+		Assert.Equal(0, Saved.GetGold());
+		Returning.Reload();
+		Assert.True(Saved.IsHeroUnlocked(thief));
+		Assert.False(Saved.IsHeroUnlocked(GameContants.HeroClass.Priest.Value));
+		Assert.Equal(2, Saved.GetHeroLevelOld(Knight));
+	}
+
+	[Fact]
+	public void LearnAndLevelSkillsWithSkillPoints()
+	{
+		PartyScreen castle = Returning.ToCastle(saved => saved.GetHeroData(Knight).SetSkillPoint(20));
+		Returning.Tap("PartyScreen.ShowHeroListPanel");
+		Returning.Tap("HeroDetailPanel.OnClickSkillButton", Knight);
+		Returning.Tap("HeroDetailPanel.OnClickSkill", Knight, "1");
+		HeroSkillUpgradePanel detail = castle.heroDetailPanel.heroSkillUpgradePanel;
+		Assert.False(detail.levelUpButton.interactable);
+
+		Returning.Tap("HeroDetailPanel.CloseSkillDetailPanel");
+		Returning.Tap("HeroDetailPanel.OnClickSkill", Knight, "0");
+		Returning.Tap("HeroSkillUpgradePanel.levelUpButton");
+		Returning.Tap("HeroSkillUpgradePanel.levelUpButton");
+
+		HeroData knight = Saved.GetHeroData(Knight);
+		Assert.Equal(1, knight.GetSkillLevel(0));
+		Assert.True(knight.GetSkillPoint() < 20);
+		Returning.Reload();
+		Assert.Equal(knight.GetSkillPoint(), Saved.GetHeroData(Knight).GetSkillPoint());
+		Returning.Tap("HeroDetailPanel.CloseSkillDetailPanel");
+		Returning.Tap("HeroDetailPanel.OnClickSkill", Knight, "1");
+		Assert.True(detail.levelUpButton.interactable);
+	}
+
+	[Fact]
+	public void ExchangeHeroLevelsForSkillPoints()
+	{
+		PartyScreen castle = Returning.ToCastle(saved => saved.GetHeroData(Knight).SetLevel(35));
+		Returning.Tap("PartyScreen.ShowHeroListPanel");
+		Returning.Tap("HeroDetailPanel.OnClickSkillButton", Knight);
+		Returning.Tap("HeroDetailPanel.OnClickExchangeSkillPoint", Knight);
+		Returning.Tap("ExchangeSkillPointPanel.Proceed");
+
+		Returning.Reload();
+		HeroData knight = Saved.GetHeroData(Knight);
+		Assert.Equal(GameContants.GetSkillPointForLevel(35), knight.GetSkillPoint());
+		Assert.Equal(GameContants.SubtractHeroLevelBeforeExchangeSkillPoint(35), knight.GetLevel());
+		Assert.Equal(1, knight.GetRebirthCount());
+		Assert.True(castle.heroDetailPanel.heroSkillPanel.gameObject.activeSelf);
+	}
+}
