@@ -96,6 +96,8 @@ public class CastleBuilder : MonoBehaviour
 				? GameContants.HeroClass.Knight.Value
 				: unlockedClasses[Random.Range(0, unlockedClasses.Count)];
 			Hero hero = Instantiate(GameDataManager.Instance.GetHeroPrefab(heroClass));
+			// Hidden until GenerateHeroPosition places it.
+			hero.gameObject.SetActive(false);
 			hero.gameObject.name = "CastleHero" + i;
 			hero.transform.SetParent(transform);
 			hero.heroClass = heroClass;

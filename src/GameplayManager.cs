@@ -351,7 +351,6 @@ public class GameplayManager : MonoBehaviour
 			hero.unitType = Unit.UnitType.Hero;
 			hero.castleIndex = slotIndex;
 			hero.SetHeroName(savedGame.GetHeroNameFromPartyIndex(slotIndex));
-			hero.gameObject.SetActive(true);
 			InitHero(hero, slotIndex);
 			int index = heroes.Count;
 			heroes.Add(hero);
@@ -501,7 +500,6 @@ public class GameplayManager : MonoBehaviour
 		Monster monster = Instantiate(prefab);
 		monster.transform.SetParent(dungeon.transform);
 		monster.unitType = Unit.UnitType.Monster;
-		monster.gameObject.SetActive(true);
 		monster.Init(level, new Stats());
 		foreach (PassiveAfterGotAttacked passive in monster.GetComponents<PassiveAfterGotAttacked>())
 		{

@@ -164,7 +164,10 @@ public static partial class Scenes
 	static GameObject Child(string name, Transform parent)
 	{
 		GameObject go = new GameObject(name);
-		go.SetActive(!name.EndsWith("Prefab"));
+		if (name.EndsWith("Prefab"))
+		{
+			Player.Prefab(go);
+		}
 		go.transform.SetParent(parent);
 		return go;
 	}

@@ -49,7 +49,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		[NonSerialized] internal readonly List<Component> components = new List<Component>();
-		[NonSerialized] internal bool activeFlag = true, keep;
+		[NonSerialized] internal bool activeFlag = true, keep, prefab;
 		[NonSerialized] readonly Transform ownTransform;
 
 		public GameObject() : this("New Game Object") { }

@@ -51,6 +51,14 @@ namespace UnityEngine
 			foreach (var child in root.transform.children.ToArray()) Fill(child.gameObject);
 		}
 
+		/// Marks an object as a prefab: an asset, not a live part of the scene, so it stays inactive while its copies
+		/// made by Instantiate come out active, as Unity instantiates a prefab.
+		public static void Prefab(GameObject go)
+		{
+			go.SetActive(false);
+			go.prefab = true;
+		}
+
 		/// Every live GameObject (roots and children), in creation order.
 		public static IEnumerable<GameObject> AllObjects() => Life.objects.ToArray();
 
@@ -251,6 +259,7 @@ namespace UnityEngine
 					foreach (var f in SerializedFields(from.GetType()))
 						f.SetValue(pair.Value, Copy(f.GetValue(from), f.FieldType, map, 0));
 			result.name = source.name + "(Clone)";
+			if (source.prefab) result.activeFlag = true;
 			result.transform.position = position ?? source.transform.position;
 			if (rotation.HasValue) result.transform.rotation = rotation.Value;
 			Refresh(result);
@@ -366,8 +375,7 @@ namespace UnityEngine
 		static GameObject Child(Component owner, string name)
 		{
 			var go = new GameObject(name);
-			// a prefab is an asset, not a live part of the scene
-			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0) go.SetActive(false);
+			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0) Player.Prefab(go);
 			Reparent(go.transform, owner.transform);
 			return go;
 		}

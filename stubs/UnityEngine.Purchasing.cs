@@ -1,6 +1,5 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a billing stand-in that answers unpaid. Initialization succeeds at
-// once with the configured products (no receipts), and every purchase fails with PaymentDeclined unless a test sets
-// UnityPurchasing.paymentHandler.
+// once with the configured products (no receipts), and every purchase fails with PaymentDeclined.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,7 +42,7 @@ namespace UnityEngine.Purchasing
 		public ProductDefinition definition { get; }
 		public ProductMetadata metadata { get; }
 		public bool availableToPurchase => true;
-		public bool hasReceipt { get; internal set; }
+		public bool hasReceipt { get; }
 
 		internal Product(ProductDefinition definition)
 		{
@@ -65,14 +64,10 @@ namespace UnityEngine.Purchasing
 		public Product WithID(string id) => all.FirstOrDefault(p => p.definition.id == id);
 	}
 
+	/// <summary>Handed to ProcessPurchase by a paying store; this one never pays.</summary>
 	public class PurchaseEventArgs
 	{
 		public Product purchasedProduct { get; }
-
-		internal PurchaseEventArgs(Product product)
-		{
-			purchasedProduct = product;
-		}
 	}
 
 	public interface IStoreController
@@ -125,9 +120,6 @@ namespace UnityEngine.Purchasing
 
 	public static class UnityPurchasing
 	{
-		/// <summary>Test hook: decides whether a purchase is paid. Null (as the game and start leave it) = unpaid.</summary>
-		public static Func<Product, bool> paymentHandler;
-
 		/// <summary>Calls listener.OnInitialized at once with the builder's products.</summary>
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
@@ -155,15 +147,7 @@ namespace UnityEngine.Purchasing
 
 			public void InitiatePurchase(Product product)
 			{
-				if (paymentHandler != null && paymentHandler(product))
-				{
-					product.hasReceipt = true;
-					listener.ProcessPurchase(new PurchaseEventArgs(product));
-				}
-				else
-				{
-					listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-				}
+				listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 			}
 
 			public T GetExtension<T>() where T : IStoreExtension => this is T extension ? extension : default(T);
