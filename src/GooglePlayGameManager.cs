@@ -1,6 +1,6 @@
 /*
- * Google Play Games: sign-in and the cloud save. Sign-in answers at once here, and the cloud snapshot is one file
- * in the data folder holding GameDataManager.GetSaveString. Progress goes to the LoadSaveGameListener (the settings
+ * Google Play Games: sign-in and the cloud save. The sign-in service is not rebuilt here: sign-in succeeds at once,
+ * and the cloud snapshot is one file in the data folder holding GameDataManager.GetSaveString. Progress goes to the LoadSaveGameListener (the settings
  * panel): a wait call first, then a finished call or OnFailure.
  */
 using System;

@@ -2,7 +2,8 @@
  * Ads: the AdMob banner and interstitial (shown only while NewSavedGame.IsAdsEnabled) and the Heyzap reward video,
  * which is offered whatever the ads flag says since the player asks for it. Interstitials are paced: one follows a
  * game over once enough plays were counted or GameContants.Values.MAX_MIN_SHOW_AD minutes were played since the
- * last one. The counters live for the session only.
+ * last one. The counters live for the session only. The ad network is not rebuilt here: a banner or interstitial is
+ * a state and a log line.
  */
 using System;
 using Heyzap;
