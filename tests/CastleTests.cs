@@ -8,16 +8,6 @@ public class CastleTests
 	static NewSavedGame Save => GameDataManager.Instance.GetNewSavedGame();
 	static CastleBuilder Castle => GameManager.Instance.GetCastle();
 
-	/// <summary>A launch to the castle with the save prepared first (tutorials finished, gold, upgrades).</summary>
-	static PartyScreen ToCastle(Action<NewSavedGame> prepare)
-	{
-		Launch.Fresh();
-		prepare(Save);
-		Commands.Tap("LoadingScreen.LoadPartyScren");
-		Player.Run(2);
-		return GameManager.Instance.GetCurrentScreen<PartyScreen>();
-	}
-
 	static void NoTutorial(NewSavedGame save)
 	{
 		save.FinishTutorial(GameContants.Tutorial.MerchantMeetsKnight.Value);
@@ -69,7 +59,7 @@ public class CastleTests
 	[Fact]
 	public void UpgradeHeroTutorialRunsThroughMerchantHeroListAndSkillTree()
 	{
-		PartyScreen screen = ToCastle(save =>
+		PartyScreen screen = Launch.ToCastle(prepare: save =>
 		{
 			NoTutorial(save);
 			save.FinishTutorial(GameContants.Tutorial.FirstFight.Value);
@@ -130,7 +120,7 @@ public class CastleTests
 	[Fact]
 	public void TapACastleHeroAndHireIt()
 	{
-		PartyScreen screen = ToCastle(save =>
+		PartyScreen screen = Launch.ToCastle(prepare: save =>
 		{
 			NoTutorial(save);
 			save.UnlockAllHero();
@@ -160,7 +150,7 @@ public class CastleTests
 	[Fact]
 	public void HireAWholePartyAtOnce()
 	{
-		PartyScreen screen = ToCastle(save =>
+		PartyScreen screen = Launch.ToCastle(prepare: save =>
 		{
 			NoTutorial(save);
 			save.UnlockAllHero();
@@ -185,7 +175,7 @@ public class CastleTests
 	[Fact]
 	public void RerollTheCastleHeroesWithTheCallOutUpgrade()
 	{
-		PartyScreen screen = ToCastle(save =>
+		PartyScreen screen = Launch.ToCastle(prepare: save =>
 		{
 			NoTutorial(save);
 			save.UnlockHero(GameContants.HeroClass.Thief.Value);
@@ -218,7 +208,7 @@ public class CastleTests
 	[Fact]
 	public void ShowAPartyMemberAndFireOne()
 	{
-		PartyScreen screen = ToCastle(NoTutorial);
+		PartyScreen screen = Launch.ToCastle(prepare: NoTutorial);
 		Save.AssignHeroToPartySlot(GameContants.HeroClass.Knight.Value, "A");
 		Save.AssignHeroToPartySlot(GameContants.HeroClass.Knight.Value, "B");
 		Commands.Tap("PartyScreen.OpenPromptPlayPanel");
@@ -241,7 +231,7 @@ public class CastleTests
 	[Fact]
 	public void ChooseAFloorAndGo()
 	{
-		PartyScreen screen = ToCastle(save =>
+		PartyScreen screen = Launch.ToCastle(prepare: save =>
 		{
 			NoTutorial(save);
 			save.ModifyGold(500);
@@ -267,7 +257,7 @@ public class CastleTests
 	[Fact]
 	public void CastleHeroesWanderOneFreeFloorCellAtATime()
 	{
-		ToCastle(NoTutorial);
+		Launch.ToCastle(prepare: NoTutorial);
 		var heroes = Castle.GetAllHeroes();
 		var start = heroes.Select(h => h.cellPosition).ToList();
 
@@ -291,7 +281,7 @@ public class CastleTests
 	[Fact]
 	public void HireRerollAndGoAreRefusedWithoutTheirMeans()
 	{
-		PartyScreen screen = ToCastle(save =>
+		PartyScreen screen = Launch.ToCastle(prepare: save =>
 		{
 			NoTutorial(save);
 			save.UnlockAllHero();

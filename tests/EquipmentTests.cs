@@ -11,20 +11,20 @@ public static class Returning
 	public static SavedInventory Inventory => GameDataManager.Instance.GetSavedInventory();
 	public static EquipmentDatabase Database => GameDataManager.Instance.equipmentDatabase;
 
+	/// <summary>A launch to the castle of a player past every tutorial.</summary>
 	public static PartyScreen ToCastle(Action<NewSavedGame> prepare = null)
 	{
-		Launch.Fresh();
-		foreach (string tutorial in new[] {
-			GameContants.Tutorial.MerchantMeetsKnight.Value, GameContants.Tutorial.FirstFight.Value,
-			GameContants.Tutorial.UpgradeHero.Value, GameContants.Tutorial.CollectMinGoldForUnlockPartyUpgrade.Value,
-			GameContants.Tutorial.IntroducePartyUpgrade.Value, GameContants.Tutorial.UnlockHero.Value })
+		return Launch.ToCastle(prepare: save =>
 		{
-			Saved.FinishTutorial(tutorial);
-		}
-		prepare?.Invoke(Saved);
-		Commands.Tap("LoadingScreen.LoadPartyScren");
-		Player.Run(2);
-		return GameManager.Instance.GetCurrentScreen<PartyScreen>();
+			foreach (string tutorial in new[] {
+				GameContants.Tutorial.MerchantMeetsKnight.Value, GameContants.Tutorial.FirstFight.Value,
+				GameContants.Tutorial.UpgradeHero.Value, GameContants.Tutorial.CollectMinGoldForUnlockPartyUpgrade.Value,
+				GameContants.Tutorial.IntroducePartyUpgrade.Value, GameContants.Tutorial.UnlockHero.Value })
+			{
+				save.FinishTutorial(tutorial);
+			}
+			prepare?.Invoke(save);
+		});
 	}
 
 	/// <summary>A tap at a player's pace: the panels it moves have slid into place before the next one.</summary>

@@ -20,10 +20,11 @@ public static class Launch
 		return dataPath;
 	}
 
-	/// <summary>A launch that goes on to the castle, as a tap on the loading screen does.</summary>
-	public static PartyScreen ToCastle(bool online = false)
+	/// <summary>A launch that goes on to the castle, as a tap on the loading screen does; prepare changes the save first.</summary>
+	public static PartyScreen ToCastle(bool online = false, Action<NewSavedGame> prepare = null)
 	{
 		Fresh(online);
+		prepare?.Invoke(GameDataManager.Instance.GetNewSavedGame());
 		Commands.Tap("LoadingScreen.LoadPartyScren");
 		Player.Run(2);
 		return GameManager.Instance.GetCurrentScreen<PartyScreen>();
