@@ -115,22 +115,11 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// What a hero prefab needs in a fight: an Attack (a plain melee one when the class has none), the debuff a boss
-	/// puts on it, its range, the
-	/// skill values per skill level (10 levels) and a summon that can fight.
+	/// What a hero prefab needs in a fight: its range, the skill values per skill level (10 levels) and a summon that
+	/// can fight.
 	/// </summary>
 	static void PrepareHeroForBattle(Hero hero)
 	{
-		if (hero.GetComponent<Attack>() == null)
-		{
-			hero.gameObject.AddComponent<Attack>();
-		}
-		// The minotaur's roar lowers a survivor's damage reduction for two turns.
-		if (hero.GetComponent<DamageReductionDebuff>() == null)
-		{
-			hero.gameObject.AddComponent<DamageReductionDebuff>();
-			Player.Fill(hero.gameObject);
-		}
 		hero.unitType = Unit.UnitType.Hero;
 		hero.stats = new Stats { attackRange = HeroRanges.TryGetValue(hero.heroClass, out int range) ? range : 1 };
 		FillSkillValues(hero);

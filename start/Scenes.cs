@@ -82,9 +82,19 @@ public static partial class Scenes
 		GameObject prefab = Child(name + "Prefab", parent);
 		prefab.AddComponent<SpriteRenderer>();
 		prefab.AddComponent<SpriteAnimation>().sprites = Sprites(name, 4);
-		Type attack = GameType(name + "Attack") ?? typeof(Attack);
-		prefab.AddComponent(attack);
+		Type attack = GameType(name + "Attack");
+		if (attack != null)
+		{
+			prefab.AddComponent(attack);
+		}
+		// a class without an attack of its own strikes in melee
+		if (attack == null || !typeof(Attack).IsAssignableFrom(attack))
+		{
+			prefab.AddComponent<Attack>();
+		}
+		// what the bosses do to a hero: the ogre's stun, the minotaur's roar
 		prefab.AddComponent<Stunable>();
+		prefab.AddComponent<DamageReductionDebuff>();
 		if (HeroParts.TryGetValue(name, out Type[] parts))
 		{
 			foreach (Type part in parts)
