@@ -52,19 +52,7 @@ public class CastleBuilder : MonoBehaviour
 	{
 		Vector3 origin = transform.position - new Vector3((width - 1) * cellSize / 2f, (height - 1) * cellSize / 2f, 0f);
 		map = new RectMap(cellSize, cellSize, origin);
-		grid = new RectGrid<DungeonCell>(width, height);
-		foreach (RectPoint point in grid)
-		{
-			DungeonCell cell = Instantiate(cellPrefab);
-			cell.gameObject.name = "Cell" + point.X + "_" + point.Y;
-			cell.transform.SetParent(transform);
-			cell.transform.position = map[point];
-			bool wall = point.X == 0 || point.Y == 0 || point.X == width - 1 || point.Y == height - 1;
-			cell.walkable = !wall;
-			cell.obstacle = wall;
-			cell.gameObject.SetActive(true);
-			grid[point] = cell;
-		}
+		grid = DungeonBuilder.BuildWalledGrid(transform, width, height, map, () => Instantiate(cellPrefab));
 		BlockCellUnder(merchant.transform);
 		BlockCellUnder(warpGate.transform);
 	}
@@ -81,7 +69,7 @@ public class CastleBuilder : MonoBehaviour
 
 	private void CreateHeroes(bool isShowingTutorial)
 	{
-		ClearHeroes();
+		RemoveHeroesFromCastle(heroes);
 		if (nameGenerator == null)
 		{
 			nameGenerator = HeroNameGenerator.Create();
@@ -104,28 +92,6 @@ public class CastleBuilder : MonoBehaviour
 			hero.castleIndex = i;
 			hero.SetHeroName(nameGenerator.GetRandomHeroName());
 			heroes.Add(hero);
-		}
-	}
-
-	private void ClearHeroes()
-	{
-		foreach (Hero hero in heroes)
-		{
-			DOTween.Kill(hero.transform);
-			Destroy(hero.gameObject);
-		}
-		heroes.Clear();
-		if (grid == null)
-		{
-			return;
-		}
-		foreach (RectPoint point in grid)
-		{
-			if (grid[point].HasUnit())
-			{
-				grid[point].unit = null;
-				grid[point].walkable = true;
-			}
 		}
 	}
 

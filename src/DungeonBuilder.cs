@@ -25,20 +25,34 @@ public class DungeonBuilder : MonoBehaviour
 	public void Build()
 	{
 		map = new RectMap(1f, 1f, transform.position - new Vector3((Width - 1) / 2f, (Height - 1) / 2f, 0f));
-		grid = new RectGrid<DungeonCell>(Width, Height);
-		foreach (RectPoint point in grid)
+		grid = BuildWalledGrid(transform, Width, Height, map, () =>
 		{
-			GameObject cellObject = new GameObject("Cell" + point);
-			cellObject.transform.SetParent(transform);
-			cellObject.transform.position = map[point];
+			GameObject cellObject = new GameObject("Cell");
 			cellObject.AddComponent<SpriteRenderer>();
-			DungeonCell cell = cellObject.AddComponent<DungeonCell>();
-			bool wall = point.X == 0 || point.Y == 0 || point.X == Width - 1 || point.Y == Height - 1;
+			return cellObject.AddComponent<DungeonCell>();
+		});
+		exitPoint = new RectPoint(Width / 2, Height - 2);
+	}
+
+	/// <summary>
+	/// A rectangle of cells made by newCell, placed by the map under parent; the outer ring is wall.
+	/// The castle builds its grid the same way.
+	/// </summary>
+	public static RectGrid<DungeonCell> BuildWalledGrid(Transform parent, int width, int height, IMap3D<RectPoint> map, System.Func<DungeonCell> newCell)
+	{
+		RectGrid<DungeonCell> cells = new RectGrid<DungeonCell>(width, height);
+		foreach (RectPoint point in cells)
+		{
+			DungeonCell cell = newCell();
+			cell.gameObject.name = "Cell" + point.X + "_" + point.Y;
+			cell.transform.SetParent(parent);
+			cell.transform.position = map[point];
+			bool wall = point.X == 0 || point.Y == 0 || point.X == width - 1 || point.Y == height - 1;
 			cell.walkable = !wall;
 			cell.obstacle = wall;
-			grid[point] = cell;
+			cells[point] = cell;
 		}
-		exitPoint = new RectPoint(Width / 2, Height - 2);
+		return cells;
 	}
 
 	/// <summary>
