@@ -91,7 +91,6 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		internal static string pendingScene;
-		internal static AsyncOperation pendingOperation;
 		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 		static int fillDepth;
@@ -190,9 +189,7 @@ namespace UnityEngine
 		{
 			if (pendingScene == null) return;
 			string scene = pendingScene;
-			var operation = pendingOperation;
 			pendingScene = null;
-			pendingOperation = null;
 			if (!Player.scenes.TryGetValue(scene, out var build))
 			{
 				Debug.Log("Scene '" + scene + "' couldn't be loaded: no builder for it in Player.scenes");
@@ -200,7 +197,6 @@ namespace UnityEngine
 			}
 			foreach (var go in objects.ToArray()) if (go.transform.parent == null && !go.keep) DestroyNow(go);
 			build();
-			if (operation != null) operation.done = true;
 		}
 
 		// ---- serialized fields

@@ -16,17 +16,15 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
 
 		internal static void Advance(float dt)
 		{
 			unscaledDeltaTime = dt;
-			unscaledTime += dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 		}
 
-		internal static void Reset() { timeScale = 1; deltaTime = time = unscaledDeltaTime = unscaledTime = 0; }
+		internal static void Reset() { timeScale = 1; deltaTime = time = unscaledDeltaTime = 0; }
 	}
 
 	public static class Application
@@ -80,8 +78,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) =>
 			Values().TryGetValue(key, out var s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
 		public static void SetInt(string key, int value) => Put(key, value.ToString(CultureInfo.InvariantCulture));
-		public static string GetString(string key, string defaultValue = "") => Values().TryGetValue(key, out var s) ? s : defaultValue;
-		public static void SetString(string key, string value) => Put(key, value);
 	}
 
 	public static class Resources
@@ -138,8 +134,6 @@ namespace UnityEngine
 
 	public class AsyncOperation
 	{
-		internal bool done;
-		public bool isDone => done;
 	}
 }
 
@@ -148,12 +142,10 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		/// The scene's objects (all but DontDestroyOnLoad) are replaced by Player.scenes[sceneName] at the end of the frame.
-		public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
-
 		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			Life.pendingScene = sceneName;
-			return Life.pendingOperation = new AsyncOperation();
+			return new AsyncOperation();
 		}
 	}
 }
