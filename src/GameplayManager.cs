@@ -49,7 +49,7 @@ public class GameplayManager : MonoBehaviour
 		{
 			return;
 		}
-		if (GameManager.Instance == null || GameManager.Instance.GetCurrentScreen<GameplayScreen>() == null)
+		if (GetScreen() == null)
 		{
 			ClearRun();
 			return;
