@@ -47,7 +47,7 @@ public static class AnalyticHelper
 		Track("die_at_floor", "floor", floor, "universe", universe);
 	}
 
-	public static void TrackProceedToNextUniverse(int floor, int universe)
+	public static void TrackProceedToNextUniverse(int universe, int floor)
 	{
 		Track("proceed_to_next_universe", "floor", floor, "universe", universe);
 	}

@@ -426,7 +426,7 @@ public class GameDataManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The preset is changed but only the main save and the inventory are written here.
+    /// The main save, the inventory and the preset are all changed and written here.
     /// </summary>
     public void ProceedToTheNextUniverse()
     {
@@ -435,6 +435,7 @@ public class GameDataManager : MonoBehaviour
         savedEquipmentPreset.ToTheNextUniverse();
         Save();
         SaveInventory();
+        SaveEquipmentPreset();
     }
 
     public PassiveHealthRegen GeneratePassiveHealthRegen()

@@ -4,6 +4,7 @@
  * castle stays in the scene and is shown only with the party screen.
  */
 using System.Collections.Generic;
+using DG.Tweening;
 using UnityEngine;
 
 public class GameManager : MonoBehaviour
@@ -43,6 +44,11 @@ public class GameManager : MonoBehaviour
 		if (currentScreen != null)
 		{
 			Destroy(currentScreen.gameObject);
+		}
+		if (currentScreen is GameplayScreen)
+		{
+			// The run ends with its screen: the units' pending moves and turns stop with it.
+			DOTween.KillAll();
 		}
 		castle.gameObject.SetActive(screenPrefab == partyScreenPrefab);
 		T screen = Instantiate(screenPrefab);
@@ -96,11 +102,12 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Back to the loading screen, which opens the castle again as at launch.
+	/// The castle opens anew. The store and the sign-in were set up at launch, so the loading screen's
+	/// wait for them is not gone through again.
 	/// </summary>
 	public void StartPartyLoadingScreen()
 	{
-		ShowScreen(loadingScreenPrefab);
+		StartPartyScreen();
 	}
 
 	public void StartPartyLoadingScreenFromNextUniverse()
@@ -117,6 +124,8 @@ public class GameManager : MonoBehaviour
 	public void StartGameplayScreen()
 	{
 		NewSavedGame savedGame = GameDataManager.Instance.GetNewSavedGame();
+		// The run's figures count from here, not the castle's spending or an earlier run's bonus.
+		savedGame.ResetEarnedValue();
 		List<Hero> heroes = new List<Hero>();
 		for (int i = 0; i < savedGame.partySlots.Count; i++)
 		{

@@ -250,8 +250,17 @@ namespace DG.Tweening
 				if (tween.parent == null && !tween.killed)
 				{
 					tween.elapsed += tween.unscaled ? unscaledDelta : scaledDelta;
-					if (!tween.Goto(tween.elapsed))
-						continue;
+					try
+					{
+						if (!tween.Goto(tween.elapsed))
+							continue;
+					}
+					catch (Exception e)
+					{
+						// safe mode: a failing callback is reported, its tween stops and the frame goes on
+						Console.Error.WriteLine("Exception in a tween callback: " + e);
+						tween.killed = true;
+					}
 				}
 				active.Remove(tween);
 			}

@@ -175,6 +175,50 @@ public class DungeonTests
 	}
 
 	[Fact]
+	public void EachRunShowsItsOwnGoldAndPaysItsBonusOnce()
+	{
+		Launch.ToCastle(prepare: save => save.FinishTutorial(GameContants.Tutorial.FirstFight.Value));
+		Save.ModifyGold(1000);
+		Save.ModifyGold(-600);
+		GameplayScreen screen = EnterFromCastle(1, 1, new[] { "KNIGHT" });
+		Commands.Tap("GameplayScreen.ShowPausePanel");
+		Assert.StartsWith("0<", screen.pausePanel.earnedGoldText.text);
+		Save.ModifyBonusGold(25);
+		long gold = Save.GetGold();
+		Commands.Tap("PausePanel.ClickMainMenu");
+		Assert.Equal(gold + 25, Save.GetGold());
+
+		EnterFromCastle(1, 1, new[] { "KNIGHT" });
+		Commands.Tap("GameplayScreen.ShowPausePanel");
+		gold = Save.GetGold();
+		Commands.Tap("PausePanel.ClickMainMenu");
+		Assert.Equal(gold, Save.GetGold());
+	}
+
+	[Fact]
+	public void MainMenuWhileAUnitTurnIsQueuedEndsTheRunQuietly()
+	{
+		EnterPastTutorial(1, 1, "KNIGHT");
+		Player.Run(1);
+		Commands.Tap("GameplayScreen.ShowPausePanel");
+		Gameplay.monsters.First(monster => !monster.IsDead()).NextTurn();
+		var errors = new System.IO.StringWriter();
+		System.IO.TextWriter console = Console.Error;
+		Console.SetError(errors);
+		try
+		{
+			Commands.Tap("PausePanel.ClickMainMenu");
+			Player.Run(1);
+		}
+		finally
+		{
+			Console.SetError(console);
+		}
+		Assert.NotNull(GameManager.Instance.GetCurrentScreen<PartyScreen>());
+		Assert.Equal("", errors.ToString());
+	}
+
+	[Fact]
 	public void EachClassSkillsActOnceLearnt()
 	{
 		string[][] parties = {

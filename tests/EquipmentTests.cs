@@ -12,9 +12,9 @@ public static class Returning
 	public static EquipmentDatabase Database => GameDataManager.Instance.equipmentDatabase;
 
 	/// <summary>A launch to the castle of a player past every tutorial.</summary>
-	public static PartyScreen ToCastle(Action<NewSavedGame> prepare = null)
+	public static PartyScreen ToCastle(Action<NewSavedGame> prepare = null, bool online = false)
 	{
-		return Launch.ToCastle(prepare: save =>
+		return Launch.ToCastle(online, save =>
 		{
 			foreach (string tutorial in new[] {
 				GameContants.Tutorial.MerchantMeetsKnight.Value, GameContants.Tutorial.FirstFight.Value,

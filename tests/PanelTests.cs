@@ -134,21 +134,25 @@ public class PanelTests
 			saved.GetHeroData(Knight).SetLevel(30);
 			saved.partyUpgradeLevels[hireAll] = 1;
 			saved.partyUpgradeLevels[goldBonus] = 3;
-		});
-		Returning.Give(GameContants.EquipmentSubType.Sword.Value, 0);
+		}, online: true);
+		SavedInventory.SavedEquipment sword = Returning.Give(GameContants.EquipmentSubType.Sword.Value, 0);
 		Returning.Inventory.InsertToInventoryFromLegendaryChest(Returning.Database.GetWeaponByType(GameContants.EquipmentSubType.Sword.Value).GetAllLegendaryEquipment());
+		var preset = new SavedEquipmentPreset.SavedEquipmentForHero(Knight).equipments;
+		preset[GameContants.EquipmentType.Weapon.Value] = sword.id;
+		GameDataManager.Instance.GetSavedEquipmentPreset().SaveEquipmentForHero(Knight, preset);
 		Returning.Hire(Knight);
 		Assert.True(Saved.CanGoToNextUniverse());
 		Returning.Tap("PartyScreen.ShowConfirmNextUniversePanel");
 		Assert.True(castle.confirmNextUniversePanel.gameObject.activeSelf);
 
 		Returning.Tap("PartyScreen.ProceedToTheNextUniverse");
-		Player.Run(1);
-		Commands.Tap("LoadingScreen.LoadPartyScren");
 		Player.Run(2);
 
-		Assert.NotNull(GameManager.Instance.GetCurrentScreen<PartyScreen>());
+		PartyScreen next = GameManager.Instance.GetCurrentScreen<PartyScreen>();
+		Assert.NotSame(castle, next);
+		Assert.Equal("0", next.goldText.text);
 		Returning.Reload();
+		Assert.Equal(-1, GameDataManager.Instance.GetSavedEquipmentPreset().GetSaveEquipmentForHero(Knight).GetEquipmentID(GameContants.EquipmentType.Weapon.Value));
 		Assert.Equal(2, Saved.currentUniverse);
 		Assert.Equal(0, Saved.GetGold());
 		Assert.Equal(0, Saved.GetShard());

@@ -222,6 +222,20 @@ public class ServiceTests
 	}
 
 	[Fact]
+	public void RestartFromTheSettingsOpensTheCastleAnewOnline()
+	{
+		PartyScreen castle = Launch.ToCastle(online: true);
+		Commands.Tap("PartyScreen.ShowSettingPanel");
+		Player.Run(1);
+		Commands.Tap("SettingPanel.RestartGame");
+		Player.Run(2);
+
+		PartyScreen restarted = GameManager.Instance.GetCurrentScreen<PartyScreen>();
+		Assert.NotNull(restarted);
+		Assert.NotSame(castle, restarted);
+	}
+
+	[Fact]
 	public void RateShareAndFanPageOpenTheirPagesAndSharePaysGoldOnce()
 	{
 		Launch.ToCastle();
