@@ -128,7 +128,7 @@ public class PartyScreen : GameScreen, PurchaseManager.PurchaseListener
 	}
 
 	/// <summary>
-	/// On resume the last pause time is updated first and then reset. On pause only the reset runs.
+	/// On resume the offline gold is counted and offered, then the pause time is reset. On pause only the reset runs.
 	/// In both cases ResetLastPauseTime is the last call.
 	/// </summary>
 	void OnApplicationPause(bool pauseStatus)
@@ -142,7 +142,7 @@ public class PartyScreen : GameScreen, PurchaseManager.PurchaseListener
 		{
 			print("Application Resume");
 
-			savedGame.UpdateLastPauseTime ();
+			UpdateOfflineGold ();
 		}
 		savedGame.ResetLastPauseTime ();
 	}

@@ -1,4 +1,4 @@
-// The start's commands: taps, waits and the screen dump (see Program).
+// The start's commands: taps, waits, the screen dump and the phone's pause (see Program).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -29,6 +29,9 @@ public static class Commands
 				break;
 			case "show":
 				Show(output);
+				break;
+			case "pause":
+				Player.ApplicationPause(bool.Parse(words[1]));
 				break;
 			case "tap":
 				try
@@ -67,7 +70,8 @@ public static class Commands
 			return;
 		}
 		FieldInfo field = Fields(component.GetType()).FirstOrDefault(f => f.Name == member && typeof(Button).IsAssignableFrom(f.FieldType));
-		Button button = field == null ? null : (Button)field.GetValue(component);
+		// the onClick of a Button field, or a Button's own
+		Button button = field != null ? (Button)field.GetValue(component) : member == "onClick" ? component as Button : null;
 		if (button == null)
 		{
 			throw new ArgumentException("no method or button " + member + " on " + component.GetType().Name);
@@ -79,12 +83,29 @@ public static class Commands
 		button.onClick.Invoke();
 	}
 
-	/// <summary>Type, Type#N (the N-th active one, from 0) or Type#objectName.</summary>
+	/// <summary>
+	/// Type, Type#N (the N-th one, from 0) or Type#objectName: an active one, else one hidden inside the current
+	/// screen, as a wired button reaches a hidden panel (never the screen templates).
+	/// </summary>
 	public static Component Find(string selector)
 	{
 		string[] parts = selector.Split('#');
-		List<Component> found = Player.AllObjects().Where(o => o.activeInHierarchy)
-			.SelectMany(o => o.GetComponents<Component>())
+		List<Component> found = Matching(Player.AllObjects().Where(o => o.activeInHierarchy), parts);
+		GameScreen screen = GameManager.Instance == null ? null : GameManager.Instance.GetCurrentScreen<GameScreen>();
+		if (found.Count == 0 && screen != null)
+		{
+			found = Matching(Tree(screen.transform), parts);
+		}
+		if (found.Count == 0)
+		{
+			throw new ArgumentException("nothing active or in the current screen matches " + selector);
+		}
+		return found[0];
+	}
+
+	static List<Component> Matching(IEnumerable<GameObject> objects, string[] parts)
+	{
+		List<Component> found = objects.SelectMany(o => o.GetComponents<Component>())
 			.Where(c => TypeNames(c.GetType()).Contains(parts[0])).ToList();
 		if (parts.Length > 1)
 		{
@@ -92,11 +113,13 @@ public static class Commands
 				? found.Skip(index).Take(1).ToList()
 				: found.Where(c => c.gameObject.name == parts[1]).ToList();
 		}
-		if (found.Count == 0)
-		{
-			throw new ArgumentException("nothing active matches " + selector);
-		}
-		return found[0];
+		return found;
+	}
+
+	/// <summary>An object and everything under it.</summary>
+	static IEnumerable<GameObject> Tree(Transform root)
+	{
+		return root.Cast<Transform>().SelectMany(Tree).Prepend(root.gameObject);
 	}
 
 	/// <summary>Prints each active screen and the texts of its active Text components.</summary>

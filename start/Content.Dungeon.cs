@@ -87,6 +87,11 @@ public static partial class Scenes
 		prefab.AddComponent<SpriteRenderer>();
 		prefab.AddComponent<SpriteAnimation>().sprites = Sprites(key, 4);
 		Component attackComponent = prefab.AddComponent(attack);
+		if (attackComponent is OgreAttack ogre)
+		{
+			ogre.soundFXImpact = "boss_impact";
+			ogre.soundFXStunImpact = "boss_stun_impact";
+		}
 		if (attack == typeof(HelionAttack))
 		{
 			PassiveHelionSword swords = prefab.AddComponent<PassiveHelionSword>();
@@ -98,6 +103,8 @@ public static partial class Scenes
 				return sword;
 			}).ToList();
 			DungeonField(swords, "swords").SetValue(swords, swordObjects);
+			DungeonField(attackComponent, "swordSoundEffect").SetValue(attackComponent, "sword_slash");
+			DungeonField(attackComponent, "activateSwordSoundEffect").SetValue(attackComponent, "sword_activate");
 		}
 		if (attack == typeof(VampireAttack))
 		{
@@ -189,6 +196,10 @@ public static partial class Scenes
 		}).ToList();
 		bossPanel.statTexts = Enumerable.Range(0, 4).Select(i => Child("ArtifactStat" + i, bossPanel.transform).AddComponent<Text>()).ToList();
 		Player.Fill(bossPanel.gameObject);
+
+		// The hero screen opens over the run when its opener shows it; the boss's name hides with the boss's bar.
+		screen.prepareHeroScreen.gameObject.SetActive(false);
+		screen.bossName.transform.SetParent(screen.bossHpPanel.transform);
 	}
 
 	static FieldInfo DungeonField(object target, string name)

@@ -45,6 +45,12 @@ public static partial class Scenes
 			return rowTransform;
 		}).ToList();
 
+		// The combine panel, hidden beside the equipment shop until its button shows it.
+		Transform beside = party.equipmentShopPanel.transform.parent;
+		CombineEquipmentPanel combine = Child("CombineEquipmentPanel", beside).AddComponent<CombineEquipmentPanel>();
+		Player.Fill(combine.gameObject);
+		combine.gameObject.SetActive(false);
+
 		// One boss panel per boss, each with the boss's four artifacts.
 		foreach (string boss in GameContants.GetBossList())
 		{
@@ -70,6 +76,7 @@ public static partial class Scenes
 		// The rune shop is an overlay of the run, closed until its button opens it.
 		ShopScreen runeShop = manager.gameplayScreenPrefab.shopScreen;
 		runeShop.gameObject.SetActive(false);
+		manager.gameplayScreenPrefab.gameObject.AddComponent<ShopButtonCalls>();
 		int runeTypes = (int)GameContants.RUNE_TYPE.NONE;
 		for (int i = 0; i < runeTypes; i++)
 		{
@@ -91,7 +98,16 @@ public static partial class Scenes
 			return template;
 		}).ToList());
 
+		// The setting panel's labels, by their terms.
+		party.settingPanel.musicOnString = "setting_menu_music_on";
+		party.settingPanel.musicOffString = "setting_menu_music_off";
+		party.settingPanel.soundFxOnString = "setting_menu_sound_fx_on";
+		party.settingPanel.soundFxOffString = "setting_menu_sound_fx_off";
+
 		BuildMainMenu(manager.mainMenuScreenPrefab);
+		// The hero selection list: a panel prefab per class.
+		manager.heroSelectionScreenPrefab.heroSelectionPanelsPrefabs = GameContants.GetAllHeroClass()
+			.Select(heroClass => Child(TypeName(heroClass) + "SelectionPanelPrefab", manager.transform).AddComponent<HeroSelectionPanel>()).ToList();
 	}
 
 	/// <summary>Row i of upgradeItemPanel carries the PartyUpgradeItem view and the upgrade it shows.</summary>
@@ -205,5 +221,19 @@ public static partial class Scenes
 	static void SetSerialized(object target, string name, object value)
 	{
 		SerializedField(target, name).SetValue(target, value);
+	}
+}
+
+/// <summary>
+/// The calls a scene wires to GameplayScreen's shop button: it pauses the run and shows the rune shop, whose close
+/// button resumes it. A part of the screen, so that every copy of the screen is wired as the scene's is.
+/// </summary>
+public class ShopButtonCalls : MonoBehaviour
+{
+	void Awake()
+	{
+		GameplayScreen screen = GetComponent<GameplayScreen>();
+		screen.shopButton.onClick.AddListener(screen.Pause);
+		screen.shopButton.onClick.AddListener(() => screen.shopScreen.gameObject.SetActive(true));
 	}
 }

@@ -41,7 +41,10 @@ public static partial class Scenes
 		Player.Fill(heroList.gameObject);
 		foreach (Transform card in heroList)
 		{
-			card.GetComponent<SelectHeroPanel>().firstSkillIcon.gameObject.AddComponent<_2dxFX_Color>();
+			SelectHeroPanel panel = card.GetComponent<SelectHeroPanel>();
+			panel.firstSkillIcon.gameObject.AddComponent<_2dxFX_Color>();
+			// The gold price is the label of the unlock button, hidden with it.
+			panel.unlockGoldPriceText.transform.SetParent(panel.unlockGoldButton.transform);
 		}
 		HidePanels(manager.transform);
 		BuildCastleContent(manager);

@@ -59,6 +59,14 @@ namespace UnityEngine
 			go.prefab = true;
 		}
 
+		/// The phone sending the app to the background (true) or bringing it back (false): OnApplicationPause to every
+		/// running behaviour, as the player sends it.
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (var b in Life.behaviours.ToArray())
+				if (b.running) Life.Send(b, "OnApplicationPause", paused);
+		}
+
 		/// Every live GameObject (roots and children), in creation order.
 		public static IEnumerable<GameObject> AllObjects() => Life.objects.ToArray();
 
@@ -99,17 +107,17 @@ namespace UnityEngine
 		// ---- messages and activation
 
 		/// Calls a message method (any access, declared on the class or a base; the most derived one) if present.
-		internal static void Send(MonoBehaviour m, string message)
+		internal static void Send(MonoBehaviour m, string message, params object[] args)
 		{
 			var key = (m.GetType(), message);
 			if (!messages.TryGetValue(key, out var method))
 			{
 				for (var t = m.GetType(); method == null && t != typeof(MonoBehaviour); t = t.BaseType)
-					method = t.GetMethod(message, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+					method = t.GetMethod(message, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null);
 				messages[key] = method;
 			}
 			if (method == null) return;
-			try { method.Invoke(m, null); }
+			try { method.Invoke(m, args); }
 			catch (TargetInvocationException e) { Console.Error.WriteLine("Exception in " + m.GetType().Name + "." + message + ": " + e.InnerException); }
 		}
 

@@ -175,6 +175,20 @@ public class DungeonTests
 	}
 
 	[Fact]
+	public void GameSpeedUpgradeSpeedsTheRunAndTheSpeedButtonFlips()
+	{
+		Launch.ToCastle(prepare: save => save.partyUpgradeLevels[GameContants.PartyUpgrade.GameSpeed.Value] = 1);
+		Save.FinishTutorial(GameContants.Tutorial.FirstFight.Value);
+		EnterFromCastle(1, 1, new[] { "KNIGHT" });
+		Assert.Equal(GameContants.GetGameSpeedValue(1), GameContants.Values.GAME_SPEED_BONUS, 3);
+
+		Commands.Tap("GameplayScreen.ChangeSpeed");
+		Assert.True(GameContants.Values.SPEED_MODE);
+		Commands.Tap("GameplayScreen.ChangeSpeed");
+		Assert.False(GameContants.Values.SPEED_MODE);
+	}
+
+	[Fact]
 	public void EachClassSkillsActOnceLearnt()
 	{
 		string[][] parties = {
@@ -276,7 +290,7 @@ public class DungeonTests
 			stats.criticalChance.Max, stats.criticalDamage.Max, stats.damageReduction.Max, stats.healthRegenPercentage.Max);
 	}
 
-	static string Snapshot()
+	internal static string Snapshot()
 	{
 		return string.Join(";", Gameplay.heroes.Cast<Unit>().Concat(Gameplay.monsters)
 			.Select(unit => unit.cellPosition + ":" + unit.currentStats.health.Current));

@@ -137,8 +137,7 @@ public class EquipmentTests
 		PartyScreen castle = Returning.ToCastle(saved => saved.ModifyGold(price + 10));
 		Returning.Tap("PartyScreen.ShowEquipmentShopPanel");
 		// The category button calls the hidden list's Show.
-		castle.equipmentShopPanel.shopPanel.Show(Sword);
-		Player.Run(1);
+		Returning.Tap("ShopPanel.Show", Sword);
 		Returning.Tap("ShopPanel.ShowEquipmentPanel", "3");
 		EquipmentShopDetailPanel detail = Panel<EquipmentShopDetailPanel>();
 		Assert.True(detail.buyButton.interactable);
@@ -152,6 +151,20 @@ public class EquipmentTests
 
 		Returning.Tap("ShopPanel.ShowEquipmentPanel", "3");
 		Assert.False(detail.buyButton.interactable);
+	}
+
+	[Fact]
+	public void CombinePanelOpensBesideTheShopAndCloses()
+	{
+		PartyScreen castle = Returning.ToCastle();
+		Returning.Tap("PartyScreen.ShowEquipmentShopPanel");
+		Returning.Tap("CombineEquipmentPanel.Show");
+		CombineEquipmentPanel combine = Panel<CombineEquipmentPanel>();
+		Assert.True(combine.gameObject.activeSelf);
+		Assert.Same(castle.equipmentShopPanel.transform.parent, combine.transform.parent);
+
+		Returning.Tap("CombineEquipmentPanel.Hide");
+		Assert.False(combine.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -176,8 +176,10 @@ public class PanelTests
 		Player.Run(1);
 
 		GameplayScreen run = GameManager.Instance.GetCurrentScreen<GameplayScreen>();
-		run.shopScreen.gameObject.SetActive(true);
-		Player.Run(1);
+		Returning.Tap("GameplayScreen.shopButton");
+		string held = DungeonTests.Snapshot();
+		Player.Run(3);
+		Assert.Equal(held, DungeonTests.Snapshot());
 		Transform items = run.shopScreen.runeShopPanel.itemPanel;
 		Assert.Equal((int)GameContants.RUNE_TYPE.NONE, items.childCount);
 		Assert.Equal(GameContants.RUNE_TYPE.DMG.ToString(), items.GetChild(0).Find("NameText").GetComponent<Text>().text);
@@ -208,6 +210,76 @@ public class PanelTests
 		Assert.False(menu.prepareHeroPanel.activeSelf);
 		Assert.True(menu.savedSlotPanel.activeSelf);
 		Assert.Equal(2, GameDataManager.Instance.currentSelectedSavedSlot);
+	}
+
+	[Fact]
+	public void HeroSelectionListsAPanelPerClassAndGoesBack()
+	{
+		Launch.Fresh();
+		Returning.Tap("LoadingScreen.LoadMainMenu");
+		Returning.Tap("MainMenuScreen.ShowHeroSelectionScreen");
+		HeroSelectionScreen selection = GameManager.Instance.GetCurrentScreen<HeroSelectionScreen>();
+		Assert.Equal(GameContants.GetAllHeroClass().Count, selection.scrollviewParent.childCount);
+		Assert.All(selection.scrollviewParent.Cast<Transform>(), panel => Assert.True(panel.gameObject.activeInHierarchy));
+
+		Returning.Tap("MainMenuTopPanel.backButton");
+		Assert.NotNull(GameManager.Instance.GetCurrentScreen<MainMenuScreen>());
+	}
+
+	[Fact]
+	public void PreviewASkillOfAPartyMember()
+	{
+		PartyScreen castle = Returning.ToCastle();
+		int slot = Returning.Hire(Knight);
+		Returning.Tap("PartyScreen.OpenPromptPlayPanel");
+		Returning.Tap("PartyScreen.ShowPromptHeroPanel", slot.ToString());
+		Returning.Tap("PromptHeroPanel.skillButton");
+		Returning.Tap("Button#Skill1.onClick");
+
+		PromptPlayPanel prompt = castle.promptPlayPanel;
+		Assert.True(prompt.heroSkillUpgradePanel.gameObject.activeSelf);
+		Assert.False(prompt.heroSkillPanel.gameObject.activeSelf);
+		Assert.Throws<InvalidOperationException>(() => Commands.Tap("Button#Skill1.onClick"));
+		Returning.Tap("PromptPlayPanel.CloseHeroSkillDetailPanel");
+		Assert.True(prompt.heroSkillPanel.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void CreditsOpenFromTheSettingsAndCloseBackToThem()
+	{
+		PartyScreen castle = Returning.ToCastle();
+		Returning.Tap("PartyScreen.ShowSettingPanel");
+		Assert.Equal("setting_menu_music_on", castle.settingPanel.bgmText.text);
+		Returning.Tap("PartyScreen.ShowCreditPanel");
+		Assert.True(castle.creditsPanel.gameObject.activeSelf);
+		Assert.False(castle.settingPanel.gameObject.activeSelf);
+
+		Returning.Tap("PartyScreen.CloseCreditPanel");
+		Assert.False(castle.creditsPanel.gameObject.activeSelf);
+		Assert.True(castle.settingPanel.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TestAndCheatHandlersChangeTheSave()
+	{
+		string boss = GameContants.Boss.Level100.Value;
+		PartyScreen castle = Returning.ToCastle(saved => saved.currentUniverse = 3);
+		Returning.Tap("PartyScreen.Gold");
+		Returning.Tap("PartyScreen.TestArtifact");
+		Returning.Tap("PartyScreen.ResetUniverse");
+		Returning.Tap("PartyScreen.TestBossStats");
+
+		Assert.Equal(GameContants.NumberToString(999999999), castle.goldText.text);
+		Returning.Reload();
+		Assert.Equal(999999999, Saved.GetGold());
+		Assert.True(Saved.IsBossDefeated(boss));
+		Assert.Contains(true, Saved.GetArtifactList(boss));
+		Assert.Equal(1, Saved.currentUniverse);
+
+		Returning.Tap("PartyScreen.Reset");
+		Returning.Reload();
+		Assert.Equal(0, Saved.GetGold());
+		Assert.False(Saved.IsBossDefeated(boss));
 	}
 
 	[Fact]

@@ -125,6 +125,21 @@ public class ServiceTests
 	}
 
 	[Fact]
+	public void ThePhoneLeavingAndReturningOffersTheOfflineGold()
+	{
+		PartyScreen castle = Returning.ToCastle(saved => saved.partyUpgradeLevels[GameContants.PartyUpgrade.OfflineGoldBonus.Value] = 1);
+		Commands.Execute("pause true", Console.Out);
+		// ten minutes away
+		Save.lastPauseTime = DateTime.Now.AddMinutes(-10.5);
+		Commands.Execute("pause false", Console.Out);
+		Player.Run(1);
+
+		Assert.True(castle.offlineGoldPanel.gameObject.activeSelf);
+		Commands.Tap("PartyScreen.CloseOfflineGoldPanel", "false");
+		Assert.Equal(GameContants.GetTotalGoldFromOfflineBonus(1, 10), Save.GetGold());
+	}
+
+	[Fact]
 	public void EachFreeBuffVideoGivesItsRuns()
 	{
 		Launch.ToCastle(online: true);
