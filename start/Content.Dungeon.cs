@@ -197,9 +197,11 @@ public static partial class Scenes
 		bossPanel.statTexts = Enumerable.Range(0, 4).Select(i => Child("ArtifactStat" + i, bossPanel.transform).AddComponent<Text>()).ToList();
 		Player.Fill(bossPanel.gameObject);
 
-		// The hero screen opens over the run when its opener shows it; the boss's name hides with the boss's bar.
+		// The hero screen opens over the run when its opener shows it; the boss's name hides with the boss's bar,
+		// which SetBoss shows.
 		screen.prepareHeroScreen.gameObject.SetActive(false);
 		screen.bossName.transform.SetParent(screen.bossHpPanel.transform);
+		screen.bossHpPanel.SetActive(false);
 	}
 
 	static FieldInfo DungeonField(object target, string name)
