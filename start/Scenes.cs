@@ -118,6 +118,13 @@ public static partial class Scenes
 		{
 			HeroSkillUpgrade upgrade = (HeroSkillUpgrade)list.gameObject.AddComponent(GameType(name + slot + "SkillUpgrade"));
 			upgrade.skillIndex = index;
+			// The card's terms, in the form of the keys the code itself uses (skill_info_knight_0_description).
+			string term = "skill_info_" + heroClass.ToLowerInvariant() + "_" + index + "_";
+			foreach (var (field, part) in new[] { ("skillName", "name"), ("localizedInfo", "description"), ("localizedBonusString", "bonus") })
+			{
+				typeof(HeroSkillUpgrade).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+					.SetValue(upgrade, (I2.Loc.LocalizedString)(term + part));
+			}
 			return upgrade;
 		}).ToList();
 		return list;

@@ -63,6 +63,7 @@ public class DungeonTests
 		Assert.Equal(4, Gameplay.heroes.Count);
 		int monsters = Gameplay.monsters.Count;
 		Assert.Equal(GameplayManager.GetMonsterCount(1), monsters);
+		Assert.Equal("Floor 1", screen.floorText.text);
 
 		// The first-fight conversation holds the battle until it is closed.
 		Player.Run(3);
@@ -75,6 +76,7 @@ public class DungeonTests
 		Assert.Equal(Save.GetGold(), Save.GetEarnedGold());
 		Assert.All(party, heroClass => Assert.True(Save.GetHeroLevel(heroClass) > 1, heroClass + " levels up"));
 		Assert.Equal(2, Save.GetMaxReachFloor());
+		Assert.Equal("Floor 2", screen.floorText.text);
 		Assert.Equal(GameplayManager.GetMonsterCount(2), Gameplay.monsters.Count);
 		Assert.All(Gameplay.monsters, monster => Assert.False(monster.IsDead()));
 
