@@ -1,7 +1,6 @@
 // The castle's content: tutorial steps and what the castle screen holds.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -45,8 +44,8 @@ public static partial class Scenes
 		Transform hireAllRoot = hireAll.transform;
 		List<GameObject> rows = Enumerable.Range(0, 2).Select(i => Child("HeroRow" + i, hireAllRoot)).ToList();
 		List<ImageAnimation> animations = Enumerable.Range(0, 4).Select(i => CastleSlot<ImageAnimation>("HeroAnimation" + i, rows[i / 2].transform)).ToList();
-		SetCastleField(hireAll, "heroRows", rows);
-		SetCastleField(hireAll, "heroAnimations", animations);
+		SetSerialized(hireAll, "heroRows", rows);
+		SetSerialized(hireAll, "heroAnimations", animations);
 		Player.Fill(hireAllRoot.gameObject);
 		Player.Fill(prompt.gameObject);
 	}
@@ -62,10 +61,5 @@ public static partial class Scenes
 		GameObject go = Child(name, parent);
 		go.AddComponent<Image>();
 		return go.AddComponent<T>();
-	}
-
-	static void SetCastleField(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 	}
 }

@@ -102,14 +102,14 @@ public static partial class Scenes
 				sword.SetActive(false);
 				return sword;
 			}).ToList();
-			DungeonField(swords, "swords").SetValue(swords, swordObjects);
-			DungeonField(attackComponent, "swordSoundEffect").SetValue(attackComponent, "sword_slash");
-			DungeonField(attackComponent, "activateSwordSoundEffect").SetValue(attackComponent, "sword_activate");
+			SetSerialized(swords, "swords", swordObjects);
+			SetSerialized(attackComponent, "swordSoundEffect", "sword_slash");
+			SetSerialized(attackComponent, "activateSwordSoundEffect", "sword_activate");
 		}
 		if (attack == typeof(VampireAttack))
 		{
 			Monster bat = BuildMonster("Bat", GameContants.MonsterType.MeleeWeak.Value, prefab.transform);
-			DungeonField(attackComponent, "batPrefab").SetValue(attackComponent, bat);
+			SetSerialized(attackComponent, "batPrefab", bat);
 		}
 		Boss boss = prefab.AddComponent<Boss>();
 		boss.bossKey = key;
@@ -133,7 +133,6 @@ public static partial class Scenes
 
 		if (hero is Druid)
 		{
-			FieldInfo field = DungeonField(hero, "protectorPrefab");
 			GameObject prefab = Child("DruidProtectorPrefab", hero.transform);
 			prefab.AddComponent<SpriteRenderer>();
 			prefab.AddComponent<SpriteAnimation>().sprites = Sprites("DruidProtector", 4);
@@ -144,7 +143,7 @@ public static partial class Scenes
 			protector.unitName = "DruidProtector";
 			protector.stats = new Stats();
 			Player.Fill(prefab);
-			field.SetValue(hero, protector);
+			SetSerialized(hero, "protectorPrefab", protector);
 		}
 	}
 
@@ -202,10 +201,5 @@ public static partial class Scenes
 		screen.prepareHeroScreen.gameObject.SetActive(false);
 		screen.bossName.transform.SetParent(screen.bossHpPanel.transform);
 		screen.bossHpPanel.SetActive(false);
-	}
-
-	static FieldInfo DungeonField(object target, string name)
-	{
-		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 	}
 }

@@ -207,10 +207,15 @@ public static partial class Scenes
 		return Enumerable.Range(0, count).Select(i => Child(prefix + i, parent).AddComponent<T>()).ToList();
 	}
 
-	// Serialized private fields, which a scene sets as it sets public ones.
+	// Serialized private fields, which a scene sets as it sets public ones: the class's own or a base class's.
 	static FieldInfo SerializedField(object target, string name)
 	{
-		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		FieldInfo field = null;
+		for (Type type = target.GetType(); field == null; type = type.BaseType)
+		{
+			field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		}
+		return field;
 	}
 
 	static object GetSerialized(object target, string name)

@@ -122,8 +122,7 @@ public static partial class Scenes
 			string term = "skill_info_" + heroClass.ToLowerInvariant() + "_" + index + "_";
 			foreach (var (field, part) in new[] { ("skillName", "name"), ("localizedInfo", "description"), ("localizedBonusString", "bonus") })
 			{
-				typeof(HeroSkillUpgrade).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-					.SetValue(upgrade, (I2.Loc.LocalizedString)(term + part));
+				SetSerialized(upgrade, field, (I2.Loc.LocalizedString)(term + part));
 			}
 			return upgrade;
 		}).ToList();
