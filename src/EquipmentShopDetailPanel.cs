@@ -120,7 +120,7 @@ public class EquipmentShopDetailPanel : MonoBehaviour {
 
 		Debug.Log("is ring: " + equipment.IsRing());
 		// Rings never get an upgrade button.
-		upgradeButton.gameObject.SetActive(!equipment.IsRing());
+		upgradeButton.gameObject.SetActive(savedEquipment != null && !equipment.IsRing());
 
 		updateHeight = true;
 	}

@@ -55,6 +55,7 @@ public class HeroSkillUpgradePanel : MonoBehaviour {
         this.heroClass = heroClass;
         this.skillOrder = skillOrder;
         showUpgrade = true;
+        equipmentStats = null;
         Show();
     }
 

@@ -106,6 +106,7 @@ public class InventoryPanel : MonoBehaviour
 
         // Page count is the item count divided by 15, rounded up, and never less than 1. For
         // example, 31 items gives 31/15 = 2, remainder 1, so 3 pages; 0 items gives 1 page.
+        maxPage = 0;
         if (savedEquipments.Count > 0)
         {
             maxPage = savedEquipments.Count / 15;
@@ -138,6 +139,7 @@ public class InventoryPanel : MonoBehaviour
     {
         this.partySlotIndex = partySlotIndex;
         this.equipmentType = equipmentType;
+        currentPage = 0;
         Show(partySlotIndex);
     }
 

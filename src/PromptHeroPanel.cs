@@ -228,11 +228,13 @@ public class PromptHeroPanel : MonoBehaviour {
             damageReductionText.text = ConvertStaValueToString(calculatedStats.damageReduction.Max) + "%";
         } else {
             levelText.text = "????";
+            expMultiplierText.text = "????";
             healthValueText.text = "????";
             healthRegenText.text = "????";
             damageValueText.text = "???? ~ ????";
             critValueText.text = "????";
             critDamageValueText.text = "????";
+            lifeStealText.text = "????";
             evasionValueText.text = "????";
             damageReductionText.text = "????";
         }

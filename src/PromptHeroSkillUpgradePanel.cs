@@ -34,6 +34,7 @@ public class PromptHeroSkillUpgradePanel : MonoBehaviour {
         this.skillOrder = skillOrder;
 
         showUpgrade = true;
+        equipmentStats = null;
         Show();
     }
     /// <summary>

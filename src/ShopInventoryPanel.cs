@@ -47,21 +47,22 @@ public class ShopInventoryPanel : MonoBehaviour {
         var savedInventory = GameDataManager.Instance.GetSavedInventory();
         var inventory = savedInventory.inventory;
         Debug.Log("inventory: " + inventory.Count);
+        maxPage = 0;
         if (inventory.Count > 0) {            
             // maxPage is the page count, rounded up. For example 35 items gives 35 / 16 = 2, a
             // remainder of 3, so 3 pages; 0 items still gives 1 page.
             maxPage = inventory.Count / 16;
         }
         if (maxPage > 0) {
-            // maxPage is not reset here, so with an empty inventory its old value is kept and then
-            // raised by one.
             if (inventory.Count % (maxPage * 16) > 0) {
                 maxPage += 1;
             }
         } else {
             maxPage += 1;
         }
-        // currentPage is kept between openings, so the panel reopens on the last page viewed.
+        // currentPage is kept between openings, so the panel reopens on the last page viewed, or on
+        // the last page left after a sale.
+        currentPage = System.Math.Min(currentPage, maxPage - 1);
         pageText.text = string.Format("{0}/{1}", currentPage + 1, maxPage);
         
         UpdatePageButton();

@@ -155,6 +155,7 @@ public class ShopPanel : MonoBehaviour
 		equipments = equipmentList.GetAllNormalEquipment();
 		legendaryEquipments = equipmentList.GetAllLegendaryEquipment();
 
+		maxPage = 0;
 		if (equipments.Count > 0)
 		{
 			maxPage = equipments.Count / 16;

@@ -353,4 +353,39 @@ public class EquipmentTests
 		Assert.Equal(baseAttack * 2 * GameContants.Values.BONUS_ATTACK_DAMAGE_PER_UPGRADE / 100f, plus2.GetNormalStatsWithUpgradeBonus().maxAttack.Max, 3);
 		Assert.Equal(2, plus2.GetEquipmentUpgradeLevel());
 	}
+
+	// Issue 17: a party member's list opens on its own first page and count; a shop item has no upgrade.
+	[Fact]
+	public void InventoryListOpensOnTheFirstPageOfItsOwnCount()
+	{
+		PartyScreen castle = Returning.ToCastle();
+		int slot = Returning.Hire(Knight);
+		for (int i = 0; i < 16; i++)
+		{
+			Returning.Give(Sword, 0);
+		}
+		InventoryPanel inventory = castle.promptPlayPanel.inventoryPanel;
+		Returning.Tap("PartyScreen.OpenPromptPlayPanel");
+		Returning.Tap("PartyScreen.ShowPromptHeroPanel", slot.ToString());
+		Returning.Tap("PromptPlayPanel.ShowInventoryPanel", Weapon);
+		Returning.Tap("InventoryPanel.NextPage");
+		Assert.Equal("2/2", inventory.pageText.text);
+		Returning.Tap("PromptPlayPanel.CloseInventoryPanel");
+		Returning.Tap("PromptPlayPanel.ShowInventoryPanel", GameContants.EquipmentType.RingFirst.Value);
+
+		Assert.Equal("1/1", inventory.pageText.text);
+		Assert.False(inventory.nextButton.interactable);
+	}
+
+	[Fact]
+	public void AShopItemHasNoUpgradeButton()
+	{
+		PartyScreen castle = Returning.ToCastle(saved => saved.ModifyShard(GameContants.GetShardForUpgrade(1)));
+		Returning.Tap("PartyScreen.ShowEquipmentShopPanel");
+		Returning.Tap("ShopPanel.Show", Sword);
+		Returning.Tap("ShopPanel.ShowEquipmentPanel", "3");
+
+		Assert.False(Panel<EquipmentShopDetailPanel>().upgradeButton.gameObject.activeSelf);
+		Assert.Throws<InvalidOperationException>(() => Commands.Tap("EquipmentShopDetailPanel.upgradeButton"));
+	}
 }

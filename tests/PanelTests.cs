@@ -346,4 +346,41 @@ public class PanelTests
 		Assert.Equal(1, knight.GetRebirthCount());
 		Assert.True(castle.heroDetailPanel.heroSkillPanel.gameObject.activeSelf);
 	}
+
+	// Issue 17: the hero sheet of a locked member hides every number; a skill's upgrade view leaves out a preview's gear.
+	[Fact]
+	public void ALockedMembersSheetShowsNoNumbers()
+	{
+		PartyScreen castle = Returning.ToCastle();
+		int knight = Returning.Hire(Knight);
+		int thief = Returning.Hire(GameContants.HeroClass.Thief.Value);
+		Returning.Tap("PartyScreen.OpenPromptPlayPanel");
+		Returning.Tap("PartyScreen.ShowPromptHeroPanel", knight.ToString());
+		Returning.Tap("PartyScreen.ShowPromptHeroPanel", thief.ToString());
+
+		PromptHeroPanel sheet = castle.promptPlayPanel.promptHeroPanel;
+		Assert.Equal("????", sheet.lifeStealText.text);
+		Assert.Equal("????", sheet.expMultiplierText.text);
+	}
+
+	[Fact]
+	public void ASkillsUpgradeViewLeavesOutAPreviewsEquipment()
+	{
+		PartyScreen castle = Returning.ToCastle();
+		Returning.Tap("PartyScreen.ShowHeroListPanel");
+		Returning.Tap("HeroDetailPanel.OnClickSkillButton", Knight);
+		Returning.Tap("HeroDetailPanel.OnClickSkill", Knight, "0");
+		HeroSkillUpgradePanel detail = castle.heroDetailPanel.heroSkillUpgradePanel;
+		string bare = detail.afterValueText.text;
+		Returning.Tap("HeroDetailPanel.CloseSkillDetailPanel");
+
+		Stats sword = Returning.Database.GetWeaponByType(GameContants.EquipmentSubType.Sword.Value).GetAllNormalEquipment()[9].GetAllStats();
+		detail.Show(Knight, 0, sword);
+		Assert.NotEqual(bare, detail.afterValueText.text);
+		detail.Close();
+		Player.Run(1);
+		Returning.Tap("HeroDetailPanel.OnClickSkill", Knight, "0");
+
+		Assert.Equal(bare, detail.afterValueText.text);
+	}
 }
