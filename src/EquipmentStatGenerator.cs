@@ -88,13 +88,13 @@ public class EquipmentStatGenerator
         {
             convertRatio = 1.575f;
         }
-        else
+        if (rank >= 16)
         {
             convertRatio = 1.60f;
         }
 
-        // Example: rank 2 in universe 1 matches no earlier band and reaches the else, giving 1.60.
-        // Then 2^1.60 is about 3.03 and 1^0.95 is 1, so the ratio is about 3.03, or about 3.64
+        // Example: rank 2 in universe 1 matches no band and keeps 1.45.
+        // Then 2^1.45 is about 2.73 and 1^0.95 is 1, so the ratio is about 2.73, or about 3.28
         // when legendary.
         float multiplyRatio = (float)(Math.Pow(rank, (double)convertRatio) * Math.Pow(currentUniverse, 0.95f));
 

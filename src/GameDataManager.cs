@@ -184,7 +184,7 @@ public class GameDataManager : MonoBehaviour
     /// <summary>
     /// Expects three parts joined by "(SPLIT)", as built by GetSaveString. Empty parts are dropped,
     /// so an empty section shifts the rest. One part returns false, two parts hit the caught index
-    /// error, and JSON parse errors are not caught.
+    /// error, and a part that is not JSON returns false too.
     /// </summary>
     public bool IsSaveGameCorrect(string data)
     {
@@ -203,6 +203,10 @@ public class GameDataManager : MonoBehaviour
         {
             return false;
         }
+        catch (JsonException)
+        {
+            return false;
+        }
     }
 
     /// <summary>
@@ -218,8 +222,7 @@ public class GameDataManager : MonoBehaviour
 
     /// <summary>
     /// Three-part cloud text from GetSaveString. Check it with IsSaveGameCorrect first, since a
-    /// short array throws. The new state is written to disk only through InitVersion, which saves
-    /// the main file alone.
+    /// short array throws. All three files are written to disk with the new state.
     /// </summary>
     public void LoadFromCloud_(string data)
     {
@@ -231,6 +234,8 @@ public class GameDataManager : MonoBehaviour
         savedInventory = JsonConvert.DeserializeObject<SavedInventory>(splitData[1]);
         savedEquipmentPreset = JsonConvert.DeserializeObject<SavedEquipmentPreset>(splitData[2]);
         InitVersion();
+        SaveInventory();
+        SaveEquipmentPreset();
     }
 
     /// <summary>

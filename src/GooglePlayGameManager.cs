@@ -85,16 +85,7 @@ public class GooglePlayGameManager : MonoBehaviour
 			return;
 		}
 		string data = System.IO.File.ReadAllText(path);
-		bool isCorrect;
-		try
-		{
-			// A part that is not JSON throws instead of returning false.
-			isCorrect = GameDataManager.Instance.IsSaveGameCorrect(data);
-		}
-		catch (Exception)
-		{
-			isCorrect = false;
-		}
+		bool isCorrect = GameDataManager.Instance.IsSaveGameCorrect(data);
 		if (!isCorrect)
 		{
 			Debug.Log("Play Games: cloud save is broken");
@@ -102,9 +93,6 @@ public class GooglePlayGameManager : MonoBehaviour
 			return;
 		}
 		GameDataManager.Instance.LoadFromCloud_(data);
-		// LoadFromCloud_ writes the main file only; the inventory and presets are written here.
-		GameDataManager.Instance.SaveInventory();
-		GameDataManager.Instance.SaveEquipmentPreset();
 		Debug.Log("Play Games: loaded from cloud");
 		loadSaveGameListener?.OnFinishedLoad();
 	}

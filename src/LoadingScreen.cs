@@ -38,6 +38,8 @@ public class LoadingScreen : GameScreen, PurchaseManager.QueryPurchaseListener {
 			// start initialize purchase
 			if (!PurchaseManager.Instance.IsInitialized ()) {
 				PurchaseManager.Instance.InitializePurchasing (this);
+			} else {
+				FinishInitialization (IN_APP_INITIALZATION);
 			}
 
 			// start init play game
@@ -81,12 +83,11 @@ public class LoadingScreen : GameScreen, PurchaseManager.QueryPurchaseListener {
 	}
 
 	/// <summary>
-	/// On failure, the party screen opens immediately and the purchase step is still marked
-	/// finished.
+	/// On failure, the purchase step is still marked finished, so the party screen opens once
+	/// sign-in has finished too.
 	/// </summary>
 	public void OnFailure() {
 		Debug.Log ("Fail");
-		GameManager.Instance.StartPartyScreen ();
 		FinishInitialization (IN_APP_INITIALZATION);
 	}
 	#endregion

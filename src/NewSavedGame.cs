@@ -498,7 +498,7 @@ public class NewSavedGame {
 
 		currentUniverse++;
 		currentFloor = 1;
-		maxReachedFloor = 0;
+		maxReachedFloor = 1;
 		gold = 0;
         shard = 0;
 		offlineGold = 0;

@@ -256,7 +256,7 @@ public class SavedInventory
     }
 
     /// <summary>
-    /// Adds the item again under a fresh id with new legendary bonuses; the same object is passed
+    /// Moves the item to the end under a fresh id with new legendary bonuses; the same object is passed
     /// in and added to the list.
     /// </summary>
     public SavedEquipment RandomNewBonuses(SavedEquipment savedEquipment)
@@ -264,6 +264,7 @@ public class SavedInventory
         savedEquipment = EquipmentBonusGenerator.GenerateLegendaryBonus(savedEquipment);
         currentId++;
         savedEquipment.id = currentId;
+        inventory.Remove(savedEquipment);
         inventory.Add(savedEquipment);
         GameDataManager.Instance.SaveInventory();
         return savedEquipment;

@@ -353,4 +353,30 @@ public class EquipmentTests
 		Assert.Equal(baseAttack * 2 * GameContants.Values.BONUS_ATTACK_DAMAGE_PER_UPGRADE / 100f, plus2.GetNormalStatsWithUpgradeBonus().maxAttack.Max, 3);
 		Assert.Equal(2, plus2.GetEquipmentUpgradeLevel());
 	}
+
+	[Fact]
+	public void EachRankBandSetsItsOwnAttackCurve()
+	{
+		Launch.Fresh();
+		List<Equipment> swords = Returning.Database.GetWeaponByType(Sword).GetAllNormalEquipment();
+
+		// Universe 1; the generator raises a normal item's rank by one: 2 is below 5, 5 is in 5-6, 16 is past 15.
+		Assert.Equal(16.4 * Math.Pow(2, 1.45), swords[1].GetNormalStats().minAttack.Max, 0.01);
+		Assert.Equal(16.4 * Math.Pow(5, 1.50), swords[4].GetNormalStats().minAttack.Max, 0.01);
+		Assert.Equal(16.4 * Math.Pow(16, 1.60), swords[15].GetNormalStats().minAttack.Max, 0.5);
+	}
+
+	[Fact]
+	public void TheShopRerollListsTheItemOnce()
+	{
+		Returning.ToCastle(saved => saved.ModifyGem(GameContants.Values.LEGENDARY_CHEST_PRICE));
+		Returning.Tap("PartyScreen.ShowEquipmentShopPanel");
+		Returning.Tap("EquipmentShopPanel.ShowShopPanel", Sword);
+		Returning.Tap("EquipmentShopPanel.OpenLegendaryChestPanel");
+
+		Returning.Tap("ShopPanel.RandomNewBonus");
+
+		Returning.Reload();
+		Assert.Single(Inventory.inventory);
+	}
 }

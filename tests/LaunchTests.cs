@@ -39,4 +39,20 @@ public class LaunchTests
 		Assert.True(GameManager.Instance.GetCastle().gameObject.activeSelf);
 		Assert.Single(Player.AllObjects(), o => o.GetComponent<GameScreen>() != null && o.activeInHierarchy);
 	}
+
+	[Fact]
+	public void TheLoadingSceneOpensTheCastleOnlineWhenTheStoreIsAlreadySetUp()
+	{
+		Launch.ToCastle(online: true);
+		GameManager.Instance.StartMainMenuScreen();
+		Commands.Tap("MainMenuScreen.StartGame");
+		Player.Run(1);
+		Assert.NotNull(GameManager.Instance.GetCurrentScreen<LoadingScreen>());
+		Assert.True(PurchaseManager.Instance.IsInitialized());
+
+		Commands.Tap("LoadingScreen.LoadPartyScren");
+		Player.Run(2);
+
+		Assert.NotNull(GameManager.Instance.GetCurrentScreen<PartyScreen>());
+	}
 }

@@ -25,4 +25,26 @@ public class SaveTests
 		Assert.Equal(4, GameDataManager.Instance.GetSavedInventory().partyMemberEquipments.Count);
 		Assert.Equal(10, GameDataManager.Instance.GetSavedEquipmentPreset().savedEquipmentForHeroes.Count);
 	}
+
+	[Fact]
+	public void NextUniverseStartsAgainOnFloorOneAfterARestart()
+	{
+		Launch.Fresh();
+		GameDataManager.Instance.ProceedToTheNextUniverse();
+		GameDataManager.Instance.Init();
+
+		Assert.Equal(1, GameDataManager.Instance.GetNewSavedGame().GetCurrentFloor());
+	}
+
+	[Fact]
+	public void ANewHeroLevelsOneSkillAlone()
+	{
+		Launch.Fresh();
+		HeroData hero = new HeroData();
+		hero.FirstInit();
+		hero.UpgradeSkill(0);
+
+		Assert.Equal(0, hero.GetSkillLevel(0));
+		Assert.Equal(-1, hero.GetSkillLevel(1));
+	}
 }

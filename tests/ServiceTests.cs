@@ -270,4 +270,27 @@ public class ServiceTests
 		Assert.Contains("OpenURL " + MobileHelper.StoreUrl, TapLogged("RatePanel.RateNow"));
 		Assert.False(Save.IsRateEnable());
 	}
+
+	[Fact]
+	public void CloudLoadKeepsTheRestoredItemsForTheNextRun()
+	{
+		Launch.ToCastle(online: true);
+		SavedInventory.SavedEquipment sword = Returning.Give(GameContants.EquipmentSubType.Sword.Value, 0);
+		Commands.Tap("PartyScreen.ShowSettingPanel");
+		Player.Run(1);
+		Commands.Tap("SettingPanel.CloudSave");
+		Returning.Inventory.RemoveEquipment(sword);
+
+		Commands.Tap("SettingPanel.ShowCloudSave");
+		Launch.Fresh(online: true, dataPath: Application.persistentDataPath);
+
+		Assert.Equal(sword.id, Assert.Single(Returning.Inventory.inventory).id);
+	}
+
+	[Fact]
+	public void CloudTextWithAPartThatIsNotJsonIsNotCorrect()
+	{
+		Launch.Fresh();
+		Assert.False(GameDataManager.Instance.IsSaveGameCorrect("{\"gold\": (SPLIT)not json(SPLIT){}"));
+	}
 }
