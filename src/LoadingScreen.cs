@@ -38,6 +38,8 @@ public class LoadingScreen : GameScreen, PurchaseManager.QueryPurchaseListener {
 			// start initialize purchase
 			if (!PurchaseManager.Instance.IsInitialized ()) {
 				PurchaseManager.Instance.InitializePurchasing (this);
+			} else {
+				FinishInitialization (IN_APP_INITIALZATION);
 			}
 
 			// start init play game
