@@ -51,10 +51,15 @@ public class ChestPanel : MonoBehaviour
 
     /// <summary>
     /// Reuses the equipmentKey from the last Show(string) call, which must have run first because
-    /// IsRing reads that key. Unlike Show(string), this does not touch hideSeq.
+    /// IsRing reads that key. Like Show(string), this stops a running hideSeq.
     /// </summary>
     public void Show()
     {
+        if (hideSeq != null && hideSeq.IsPlaying())
+        {
+            hideSeq.Kill();
+        }
+
         SoundManager.Instance.PlayOpenWindowSound();
         this.gameObject.SetActive(true);
 
@@ -72,7 +77,7 @@ public class ChestPanel : MonoBehaviour
     public void Hide()
     {
         // The panel is deactivated only after it has slid down.
-        this.panel.DOAnchorPosY(-1450, GameContants.Values.PANEL_MOVE_DOWN_TIME).OnComplete(() =>
+        hideSeq = DOTween.Sequence().Append(this.panel.DOAnchorPosY(-1450, GameContants.Values.PANEL_MOVE_DOWN_TIME)).OnComplete(() =>
         {
             this.gameObject.SetActive(false);
         });

@@ -78,26 +78,25 @@ public class ExchangeSkillPointPanel : MonoBehaviour {
 	private void UpdateLevelButtons() {
         // Both limits are derived from maxHeroLevel and REBIRTH_LEVEL, the same bounds that clamp
         // heroLevel in the step methods.
-        increaseLevelButton.interactable = heroLevel > maxHeroLevel - GameContants.Values.REBIRTH_LEVEL;
+        increaseLevelButton.interactable = heroLevel < maxHeroLevel;
         decreaseLevelButton.interactable = subLevel < maxHeroLevel - GameContants.Values.REBIRTH_LEVEL;
 	}
 
 	/// <summary>
-	/// Adds 10 but caps at maxHeroLevel minus REBIRTH_LEVEL; with heroLevel 85 and a cap of 90, one
+	/// Adds 10 but caps at maxHeroLevel; with heroLevel 85 and a cap of 90, one
 	/// step gives 90, not 95.
 	/// </summary>
 	public void IncreaseLevelForExchangeSkillPoint(){
 		heroLevel += 10;
-		if (heroLevel >= maxHeroLevel - GameContants.Values.REBIRTH_LEVEL) {
-			heroLevel = maxHeroLevel - GameContants.Values.REBIRTH_LEVEL;
+		if (heroLevel >= maxHeroLevel) {
+			heroLevel = maxHeroLevel;
 		}
-
-		UpdateLevelButtons();
 
 		skillPoint = GameContants.GetSkillPointForLevel(heroLevel);
 
 		subLevel = GameContants.SubtractHeroLevelBeforeExchangeSkillPoint(heroLevel) + (maxHeroLevel - heroLevel);
 
+		UpdateLevelButtons();
 		UpdateInformationText();
 	}
 

@@ -301,11 +301,11 @@ public class GameplayScreen : GameScreen
 	}
 
 	/// <summary>
-	/// Returns early when the background is already active, so opening a second overlay does not
+	/// Returns early when the background is active with no fade running, so a second overlay does not
 	/// restart the fade. The fade rises to 0.8 opacity.
 	/// </summary>
 	public void ShowBlackBackground() {
-		if (blackBackground.gameObject.activeSelf) {
+		if (blackBackground.gameObject.activeSelf && DOTween.Kill (blackBackground) == 0) {
 			return;
 		}
 
@@ -404,10 +404,16 @@ public class GameplayScreen : GameScreen
 
 	/// <summary>
 	/// Unlike ContinueFromBossPanel, this lets the turn loop carry on. It clears the
-	/// wait-before-move flag and calls NextTurn(0.15f) without touching the countdown or the pause
+	/// wait-before-move flag, resets the countdown and calls NextTurn(0.15f) without touching the pause
 	/// and floor UI.
 	/// </summary>
 	public void CloseBossPanel() {
+		if (restartSeq != null) {
+			restartSeq.Kill ();
+		}
+
+		countdownBeforeRestartTime = 5;
+
 		HideBackBackground ();
 		bossPanel.Hide ();
 		GameplayManager.Instance.SetHaveToWaitBeforeMove (false);
@@ -418,6 +424,8 @@ public class GameplayScreen : GameScreen
 		if (restartSeq != null) {
 			restartSeq.Kill ();
 		}
+
+		countdownBeforeRestartTime = 5;
 
 		HideBackBackground ();
 		bossPanel.Hide ();

@@ -89,14 +89,14 @@ public class MainMenuScreen : GameScreen {
 	}
 
 	/// <summary>
-	/// Returns from hero creation to the saved-slot list and sets the state to FirstScreen, so
-	/// pressing back again does nothing.
+	/// Returns from hero creation to the saved-slot list and sets the state to SavedGameScreen, so
+	/// pressing back again returns to the main menu.
 	/// </summary>
 	public void BackFromCreateHeroScreen() {
 		Debug.Log ("back from hero list panel");
 		savedSlotPanel.SetActive (true);
 		createHeroPanel.SetActive (false);
-		mainMenuScreenState = MainMenuScreenState.FirstScreen;
+		mainMenuScreenState = MainMenuScreenState.SavedGameScreen;
 	}
 
 	public void BackFromPrepareHeroScreen() {

@@ -163,7 +163,7 @@ public class SelectHeroPanel : MonoBehaviour {
         var skillUpgradeList = GameDataManager.Instance.GetHeroSkillUpgrade(heroClass);
         var firstSkill = skillUpgradeList.GetSkillUpgrade(0);        
         firstSkillIcon.sprite = firstSkill.skillIcons;
-        firstSkillIcon.GetComponent<_2dxFX_Color>().enabled = false;
+        firstSkillIcon.GetComponent<_2dxFX_Color>().enabled = !unlock;
     }
 
 	public void UnlockGoldButton() {

@@ -341,4 +341,33 @@ public class DungeonTests
 		return string.Join(";", Gameplay.heroes.Cast<Unit>().Concat(Gameplay.monsters)
 			.Select(unit => unit.cellPosition + ":" + unit.currentStats.health.Current));
 	}
+
+	[Fact]
+	public void LeavingTheBossPanelStopsAndResetsTheAutoRestartCountdown()
+	{
+		Launch.ToCastle(prepare: save =>
+		{
+			save.FinishTutorial(GameContants.Tutorial.FirstFight.Value);
+			save.partyUpgradeLevels[GameContants.PartyUpgrade.AutoRestart.Value] = 1;
+			save.currentUniverse = 2;
+		});
+		GameplayScreen screen = EnterFromCastle(100, 100, new[] { "KNIGHT", "BARBARIAN" });
+		Boss boss = Assert.IsType<Boss>(Assert.Single(Gameplay.monsters));
+		boss.KillMySelf();
+		Commands.Tap("GameplayScreen.ShowBossPanel");
+		Player.Run(2.5f);
+
+		// Closed partway through the countdown, the boss floor is not restarted behind the player's back.
+		int plays = Save.GetPlayTimeCounts();
+		Commands.Tap("GameplayScreen.CloseBossPanel");
+		Player.Run(6);
+		Assert.Equal(plays, Save.GetPlayTimeCounts());
+
+		// Continued partway through, the next countdown starts again from five seconds.
+		screen.ShowBossPanel(boss.bossKey);
+		Player.Run(2.5f);
+		Commands.Tap("GameplayScreen.ContinueFromBossPanel");
+		screen.ShowBossPanel(boss.bossKey);
+		Assert.EndsWith("(5)", screen.bossPanel.restartText.text);
+	}
 }

@@ -346,4 +346,57 @@ public class PanelTests
 		Assert.Equal(1, knight.GetRebirthCount());
 		Assert.True(castle.heroDetailPanel.heroSkillPanel.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void BackFromHeroCreationThenBackAgainLeavesTheSlotList()
+	{
+		Launch.Fresh();
+		GameManager.Instance.StartMainMenuScreen();
+		Player.Frame(0);
+		MainMenuScreen menu = GameManager.Instance.GetCurrentScreen<MainMenuScreen>();
+		Returning.Tap("MainMenuScreen.NewSavedSlot", "1");
+		Returning.Tap("MainMenuScreen.BackButton");
+		Returning.Tap("MainMenuScreen.BackButton");
+		Assert.False(menu.savedSlotPanel.activeSelf);
+		Assert.True(menu.mainMenuPanel.activeSelf);
+	}
+
+	[Fact]
+	public void ChestShopReopenedWhileSlidingAwayStaysOpen()
+	{
+		string sword = GameContants.EquipmentSubType.Sword.Value;
+		PartyScreen castle = Returning.ToCastle(saved => saved.ModifyGold(GameContants.GetMysteriousChestGoldPrice(0, false)));
+		ChestPanel chest = castle.equipmentShopPanel.chestPanel;
+		Returning.Tap("PartyScreen.ShowEquipmentShopPanel");
+		Returning.Tap("EquipmentShopPanel.ShowShopPanel", sword);
+		Commands.Tap("EquipmentShopPanel.HideShopPanel");
+		Commands.Tap("EquipmentShopPanel.ShowShopPanel", sword);
+		Player.Run(1);
+		Assert.True(chest.gameObject.activeSelf);
+
+		Commands.Tap("EquipmentShopPanel.OpenMysteriousChest", "true");
+		Commands.Tap("EquipmentShopPanel.OpenChestAgain");
+		Player.Run(1);
+		Assert.True(chest.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ExchangeLevelStepsBackUpNoHigherThanTheHerosLevel()
+	{
+		PartyScreen castle = Returning.ToCastle(saved => saved.GetHeroData(Knight).SetLevel(35));
+		Returning.Tap("PartyScreen.ShowHeroListPanel");
+		Returning.Tap("HeroDetailPanel.OnClickSkillButton", Knight);
+		Returning.Tap("HeroDetailPanel.OnClickExchangeSkillPoint", Knight);
+		ExchangeSkillPointPanel exchange = castle.heroDetailPanel.exchangeSkillPanel;
+		Assert.False(exchange.increaseLevelButton.interactable);
+		Returning.Tap("ExchangeSkillPointPanel.IncreaseLevelForExchangeSkillPoint");
+		Returning.Tap("ExchangeSkillPointPanel.DecreaseLevelForExchangeSkillPoint");
+		Assert.True(exchange.increaseLevelButton.interactable);
+		Returning.Tap("ExchangeSkillPointPanel.IncreaseLevelForExchangeSkillPoint");
+		Returning.Tap("ExchangeSkillPointPanel.Proceed");
+
+		HeroData knight = Saved.GetHeroData(Knight);
+		Assert.Equal(GameContants.GetSkillPointForLevel(35), knight.GetSkillPoint());
+		Assert.Equal(GameContants.SubtractHeroLevelBeforeExchangeSkillPoint(35), knight.GetLevel());
+	}
 }
