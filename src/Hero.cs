@@ -478,7 +478,7 @@ public class Hero : Unit {
 
     /// <summary>
     /// Same search as GetPathToExitPoint but toward any chosen point, and the result is converted
-    /// to a list directly.
+    /// to a list; with no path it holds just the current cell, so the hero stays put.
     /// </summary>
     public PointList<Point> GetPaths(Point selectedPoint){
         Debug.Log("move to: " + selectedPoint);
@@ -489,7 +489,7 @@ public class Hero : Unit {
             c => c.walkable, 
             Unit.EuclideanDistance
             );   
-        return paths.ToPointList();           
+        return paths != null ? paths.ToPointList() : new PointList<Point> { cellPosition };
     }
 
     /// <summary>

@@ -172,14 +172,14 @@ public class Stats
     // misc
     public DamageValue GetBasicDamage()
     {
-        return new DamageValue(GetRandomAttack(), criticalChance.Max, criticalChance.Max);
+        return new DamageValue(GetRandomAttack(), criticalChance.Max, criticalDamage.Max);
     }
 
     public DamageValue GetBasicDamage(float bonusDamage)
     {
         // bonusDamage acts as a multiplier: 1.5 on a roll of 40 gives 60, and the long cast drops
         // any fraction.
-        return new DamageValue((long)(GetRandomAttack() * bonusDamage), criticalChance.Max, criticalChance.Max);
+        return new DamageValue((long)(GetRandomAttack() * bonusDamage), criticalChance.Max, criticalDamage.Max);
     }
 
     public int GetRandomAttack()
@@ -201,9 +201,9 @@ public class Stats
 
     public int GetFinalDamageAfterCrit(int damage)
     {
-        // The multiplier is criticalDamage/100 rounded up to a whole number: 150 gives 2 and
-        // doubles the damage, 100 or 50 give 1 and leave it unchanged, and 0 gives 0.
-        damage *= (int)Math.Ceiling(criticalDamage.Max / 100f);
+        // A crit adds criticalDamage percent of the damage: 50 turns 100 into 150, 150 turns it
+        // into 250, and 0 leaves it unchanged.
+        damage += (int)(damage * criticalDamage.Max / 100f);
         return damage;
     }
 

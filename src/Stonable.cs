@@ -38,6 +38,7 @@ public class Stonable : Stopable {
 	}
 
     public override void Reset() {
+        activate = false;
         target.SetCanPerform(true);
         if (stoneFX != null) {
             stoneFX.ActiveChange = false;

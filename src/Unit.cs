@@ -336,19 +336,19 @@ public class Unit : MonoBehaviour
     // message from attack unit. calcuated full damage.
     public virtual int ModifyHealth(float damage)
     {
-        float damageReduction = currentStats.damageReduction.Current;
-        // reduceDamage is damage divided by (1 + reduction), and the unit takes the remainder: 100
-        // damage at reduction 1 gives reduceDamage 50 and 50 taken, and at reduction 3 it gives 25
-        // and 75 taken.
-        int reduceDamage = (int)(damage / (1.0f + 1.0f * damageReduction));
+        float damageReduction = currentStats.damageReduction.Max;
+        // Damage comes negative (an attack passes -damage). reduceDamage is the reduction's percent
+        // of it, and the unit takes the rest: -100 damage at reduction 0 gives -100 taken, and at
+        // reduction 25 it gives reduceDamage -25 and -75 taken.
+        int reduceDamage = (int)(damage * (damageReduction / 100.0f));
         int takenDamage = (int)(damage - reduceDamage);
 
         Debug.Log(string.Format("damage:{0}, damge red:{1}, final: {2}", damage, reduceDamage, takenDamage));
 
-        // OnDie runs once Current is at or below zero; the return value is the amount computed
+        // OnDie runs once IsDead (never while immortal); the return value is the amount computed
         // above.
         currentStats.health.Modify(takenDamage);
-        if (currentStats.health.Current <= 0)
+        if (IsDead())
         {
             OnDie();
         }
@@ -372,7 +372,7 @@ public class Unit : MonoBehaviour
         int reduceDamage = (int)(damage * (damageReduction / 100.0f));
         int takenDamage = (int)(damage - reduceDamage);
         currentStats.health.Modify(-takenDamage);
-        if (currentStats.health.Current <= 0)
+        if (IsDead())
         {
             OnDie();
         }

@@ -329,6 +329,94 @@ public class DungeonTests
 		Assert.True(GameManager.Instance.GetCurrentScreen<GameplayScreen>().bossHpPanel.activeSelf);
 	}
 
+	#region A unit's damage, death, stone and moves
+	[Fact]
+	public void RedDemonsBlastHurtsAndDamageReductionLowersWhatAHitTakes()
+	{
+		EnterPastTutorial(600, 100, "KNIGHT");
+		Assert.Equal("Red Demon", Assert.IsType<Boss>(Assert.Single(Gameplay.monsters)).unitName);
+		Hero knight = Gameplay.heroes.Single();
+		Stats stats = knight.currentStats;
+		Assert.True(RunUntil(() => stats.health.Current < stats.health.Max, 30), "the blast hurts a knight without reduction");
+
+		Commands.Tap("GameplayScreen.Pause");
+		stats.ResetHp();
+		stats.damageReduction.Set(0, 0);
+		Assert.Equal(-100, knight.ModifyHealth(-100));
+		// Raised as a shield or a mark raises it.
+		stats.damageReduction.ModifyMax(25);
+		Assert.Equal(-75, knight.ModifyHealth(-100));
+		Assert.Equal(stats.health.Max - 175, stats.health.Current);
+	}
+
+	[Fact]
+	public void AnImmortalUnitOutlivesALethalHit()
+	{
+		EnterPastTutorial(1, 1, "KNIGHT");
+		Commands.Tap("GameplayScreen.Pause");
+		Monster monster = Gameplay.monsters[0];
+		monster.SetImmortal(true);
+		monster.ApplyDamage(monster.currentStats.health.Max * 2);
+		monster.ModifyHealth(-monster.currentStats.health.Max * 2);
+		Assert.False(monster.IsDead());
+		Assert.True(monster.IsImmortal());
+		Assert.Same(monster, Gameplay.dungeon.grid[monster.cellPosition].unit);
+	}
+
+	[Fact]
+	public void AStoneResetMidStopLetsTheNextStoneHold()
+	{
+		EnterPastTutorial(1, 1, "KNIGHT");
+		Commands.Tap("GameplayScreen.Pause");
+		Hero knight = Gameplay.heroes.Single();
+		Stonable stone = knight.gameObject.AddComponent<Stonable>();
+		stone.Init(knight);
+		stone.ActivateStop(2);
+		stone.Reset();
+		Assert.True(knight.CanPerform());
+		stone.ActivateStop(2);
+		Assert.False(knight.CanPerform());
+	}
+
+	[Fact]
+	public void AMoveToAPointNoPathReachesStaysPut()
+	{
+		EnterPastTutorial(1, 1, "KNIGHT");
+		Commands.Tap("GameplayScreen.Pause");
+		Hero knight = Gameplay.heroes.Single();
+		Gamelogic.Grids.RectPoint cell = knight.cellPosition;
+		var errors = new System.IO.StringWriter();
+		System.IO.TextWriter console = Console.Error;
+		Console.SetError(errors);
+		try
+		{
+			// The corner of the wall ring: its two neighbours are walls too.
+			knight.MoveToPoint(new Gamelogic.Grids.RectPoint(0, 0));
+			Player.Run(1);
+		}
+		finally
+		{
+			Console.SetError(console);
+		}
+		Assert.Equal("", errors.ToString());
+		Assert.Equal(cell, knight.cellPosition);
+	}
+
+	[Fact]
+	public void ACritAddsItsCriticalDamagePercent()
+	{
+		Stats stats = Stats.CreateBasedStats();
+		stats.minAttack.Set(100, 100);
+		stats.maxAttack.Set(100, 100);
+		stats.criticalChance.Set(100, 100);
+		stats.criticalDamage.Set(50, 50);
+		Assert.Equal(150, stats.GetBasicDamage().GetDamage());
+		Assert.Equal(150, stats.GetFinalDamageAfterCrit(100));
+		stats.criticalDamage.Set(0, 0);
+		Assert.Equal(100, stats.GetFinalDamageAfterCrit(100));
+	}
+	#endregion
+
 	static string StatLine(Hero hero)
 	{
 		Stats stats = hero.currentStats;
