@@ -167,9 +167,9 @@ public class Archer : Hero
         // Critical damage is divided by critDamageBonusRatio; a zero ratio divides by zero.
         float criticalDamageBonus = silverArrowDamageBonusFromCrit[skillLevel]  * (currentStats.criticalDamage.Max / critDamageBonusRatio);
 
-        // Rounded up after dividing by 100, so any positive ratio becomes at least 1. Example: 0.3
-        // becomes 1.
-        return UnityEngine.Mathf.Ceil(criticalDamageBonus / 100f);
+        // A fraction after dividing by 100. Example: 30 becomes 0.3.
+        // The damage it gives is rounded up by the callers.
+        return criticalDamageBonus / 100f;
     }
 
     public float GetFinalSilverArrowBonusDamage()
@@ -189,7 +189,7 @@ public class Archer : Hero
             return 0f;
 
         float bonusDamage = GetSilverArrowBonusRatioFromCriticalDamage(skillLevel);
-        // The ratio is a whole multiplier, so with a ratio of 1 this adds a full copy of min
+        // The ratio is a fraction of min attack, so with a ratio of 0.3 this adds 30% of min
         // attack.
         float increseDamage = currentStats.minAttack.Max * (bonusDamage);
 

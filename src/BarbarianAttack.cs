@@ -80,7 +80,7 @@ public class BarbarianAttack : Attack {
     }
 
     public void IncreaseChargeFromGotAttacked() {
-        if (enableFury) {
+        if (IsFuryEnabled()) {
             return;
         }
 

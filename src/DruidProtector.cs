@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Summoned protector that disappears after a fixed number of attacks and tells its druid when it
+/// Summoned protector that disappears after its druid's number of attacks and tells its druid when it
 /// dies.
 /// </summary>
 public class DruidProtector : Hero
@@ -30,7 +30,7 @@ public class DruidProtector : Hero
 
         chargeGameObject.SetActive(false);
 
-        // Fixed at 4 attacks; the druid's attack-count getters are not used here.
+        // 4 attacks until SetDruidProtectorListener takes the druid's count.
         maxAttackCount = 4;
         chargeCountText.text = maxAttackCount.ToString();
 
@@ -43,6 +43,9 @@ public class DruidProtector : Hero
     {
         this.listener = listener;
         druidProtectorAttack.SetDruidProtectorListener(listener);
+        Druid druid = (Druid)listener;
+        maxAttackCount = druid.GetProtectorAttackCount(druid.GetHeroData().GetSkillLevel(0));
+        chargeCountText.text = maxAttackCount.ToString();
     }
 
     public override void OnMovedToNewDungeon()

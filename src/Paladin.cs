@@ -57,10 +57,10 @@ public class Paladin : Hero
     /// if the reduction and skill level are unchanged in between.
     /// </summary>
     public void SetEnableDamageReductionBonus(bool enable) {
-        // Example: 20 reduction with a 0.5 fraction adds 10 to give 30; disabling then removes 15,
-        // leaving 15.
+        // Example: 20 reduction with a 0.5 fraction adds 10 to give 30; disabling then removes 10,
+        // a third of 30, leaving 20.
         float damageReductionBonus = GetIncreaseDamageReductionBonus()*currentStats.damageReduction.Max;
-        damageReductionBonus *= enable ? 1 : -1;
+        damageReductionBonus *= enable ? 1 : -1 / (1 + GetIncreaseDamageReductionBonus());
         currentStats.damageReduction.ModifyMax(damageReductionBonus);
         Debug.Log(string.Format("enable damage reduction bonus:{0}, bonus: {1}", enable, currentStats.damageReduction.Max));
     }

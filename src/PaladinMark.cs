@@ -43,6 +43,7 @@ public class PaladinMark : PassiveAfterGotAttacked
                 // Death of the carrier ends the mark and notifies the listener, the same as
                 // running out of hits.
                 enable = false;
+                attackCount = 0;
                 gameObject.SetActive(false);
                 if (paladinMarkListener != null)
                 {

@@ -77,5 +77,9 @@ public class PassiveThiefBonusEvasion : Passive {
 
     public override void RestoreStats() {
         base.RestoreStats();
+        // A stat restore drops both bonuses, so the permanent one and the last neighbour bonus go
+        // back on.
+        float bonus = this.permanentEvasionBonus + this.previousBonusCount * this.bonusPerSurroundedMonster;
+        thief.currentStats.evasionChance.Modify(bonus, bonus);
     }
 }

@@ -21,8 +21,8 @@ public class Templar : Hero
     [SerializeField] private TextMesh chargeCountText;
 
     /// <summary>
-    /// This field is never assigned here, so it stays 0; the reflect and additional-reduction
-    /// getters below index their lists at entry 0.
+    /// The SacredGuardian level, set in Init; the reflect and additional-reduction getters below
+    /// index their lists with it.
     /// </summary>
     private int skillLevel;
     private int requiredChargeCreateShield;
@@ -34,6 +34,7 @@ public class Templar : Hero
     public override void Init(int level, Stats additionalStats)
     {
         heroClass = GameContants.HeroClass.Templar.Value;
+        skillLevel = GetHeroData().GetSkillLevel(Skills.Templar.SacredGuardian);
         // Five hits without a usable shield on any hero are needed to create shields.
         requiredChargeCreateShield = 5;
         bonusFromShieldMaxCount = 5;

@@ -134,9 +134,9 @@ public class TemplarShield : PassiveAfterGotAttacked
 
     private void GiveBonusHealth()
     {
-        // The check is strict greater-than, so bonuses are granted while the count is 0 through
-        // bonusFromShieldMaxCount, i.e. max + 1 times.
-        if (bonusFromShieldCount > bonusFromShieldMaxCount)
+        // Bonuses are granted while the count is 0 through bonusFromShieldMaxCount - 1, i.e. max
+        // times.
+        if (bonusFromShieldCount >= bonusFromShieldMaxCount)
         {
             return;
         }

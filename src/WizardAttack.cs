@@ -47,8 +47,8 @@ public class WizardAttack : ProjectileAttack
     {
         float delay = 0;
         Wizard wizard = (Wizard)caster;
-        // Scale and damage are computed once before the loop, so charges are read and reset once
-        // for every projectile.
+        // Scale and damage are computed once before the loop, so charges are read once for every
+        // projectile; they are reset once the projectiles have landed and rolled their ignite.
         Vector3 scale = GetProjectileScale(wizard.GetChargeCount());
         DamageValue damage = GetDamage();
         int targetCount = 0;
@@ -96,6 +96,7 @@ public class WizardAttack : ProjectileAttack
 
         onCompleteSeq.AppendCallback(delegate
         {
+            wizard.ResetChargeCount();
             GameplayManager.Instance.NextTurn(0.15f);
         });
         // delay is already advanced past the last launch, so the turn waits one flight plus 0.15s
@@ -126,10 +127,9 @@ public class WizardAttack : ProjectileAttack
             float minDamge = wizard.GetMinDamageBonusPerCharge(wizard.GetSkillLevel());
             float maxDamage = wizard.GetMaxDamageBonusPerCharge(wizard.GetSkillLevel());
             // Bonus is one random per-charge roll times the charge count, e.g. roll 5 with 4
-            // charges adds 20; charges then reset to zero.
+            // charges adds 20; performAttack resets the charges after the projectiles land.
             float bonus = UnityEngine.Random.Range(minDamge, maxDamage) * wizard.GetChargeCount();
             originalDamage += (int) bonus;  
-            wizard.ResetChargeCount();
         }
         return new DamageValue(originalDamage, wizard.currentStats.criticalChance.Max, wizard.currentStats.criticalDamage.Max);
     }

@@ -17,7 +17,7 @@ public class DungeonTests
 	}
 
 	/// <summary>The same, with the first-fight conversation already seen.</summary>
-	static GameplayScreen EnterPastTutorial(int floor, int level, params string[] classes)
+	internal static GameplayScreen EnterPastTutorial(int floor, int level, params string[] classes)
 	{
 		Launch.ToCastle();
 		Save.FinishTutorial(GameContants.Tutorial.FirstFight.Value);
