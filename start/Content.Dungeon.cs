@@ -130,6 +130,11 @@ public static partial class Scenes
 		hero.unitType = Unit.UnitType.Hero;
 		hero.stats = new Stats { attackRange = HeroRanges.TryGetValue(hero.heroClass, out int range) ? range : 1 };
 		FillSkillValues(hero);
+		if (hero is Archer)
+		{
+			// Critical damage over this ratio scales the silver arrow's share: a 100% crit damage gives the share itself.
+			SetSerialized(hero, "critDamageBonusRatio", 100f);
+		}
 
 		if (hero is Druid)
 		{

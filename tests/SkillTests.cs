@@ -32,9 +32,8 @@ public class SkillTests
 	public void SilverArrowAddsItsShareOfAttackFromASmallCriticalDamage()
 	{
 		Archer archer = Enter<Archer>("ARCHER", 3);
-		typeof(Archer).GetField("critDamageBonusRatio", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(archer, 10f);
-		archer.currentStats.criticalDamage.Set(20, 20);
-		// 5 (level 0) times 20/10 is 10: a tenth of the attack, not a whole copy.
+		archer.currentStats.criticalDamage.Set(200, 200);
+		// 5 (level 0) times 200/100 is 10: a tenth of the attack, not a whole copy.
 		Assert.Equal(Mathf.Ceil(archer.currentStats.maxAttack.Max * 0.1f), archer.GetMaxSilverArrowBonusDamageFromCriticalDamage(0));
 	}
 
