@@ -337,6 +337,13 @@ public class PanelTests
 		Returning.Tap("PartyScreen.ShowHeroListPanel");
 		Returning.Tap("HeroDetailPanel.OnClickSkillButton", Knight);
 		Returning.Tap("HeroDetailPanel.OnClickExchangeSkillPoint", Knight);
+		// Stepping down and back up again returns to the hero's own level, never past it.
+		ExchangeSkillPointPanel exchange = castle.heroDetailPanel.exchangeSkillPanel;
+		Assert.False(exchange.increaseLevelButton.interactable);
+		Returning.Tap("ExchangeSkillPointPanel.IncreaseLevelForExchangeSkillPoint");
+		Returning.Tap("ExchangeSkillPointPanel.DecreaseLevelForExchangeSkillPoint");
+		Assert.True(exchange.increaseLevelButton.interactable);
+		Returning.Tap("ExchangeSkillPointPanel.IncreaseLevelForExchangeSkillPoint");
 		Returning.Tap("ExchangeSkillPointPanel.Proceed");
 
 		Returning.Reload();
@@ -415,25 +422,5 @@ public class PanelTests
 		Commands.Tap("EquipmentShopPanel.OpenChestAgain");
 		Player.Run(1);
 		Assert.True(chest.gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void ExchangeLevelStepsBackUpNoHigherThanTheHerosLevel()
-	{
-		PartyScreen castle = Returning.ToCastle(saved => saved.GetHeroData(Knight).SetLevel(35));
-		Returning.Tap("PartyScreen.ShowHeroListPanel");
-		Returning.Tap("HeroDetailPanel.OnClickSkillButton", Knight);
-		Returning.Tap("HeroDetailPanel.OnClickExchangeSkillPoint", Knight);
-		ExchangeSkillPointPanel exchange = castle.heroDetailPanel.exchangeSkillPanel;
-		Assert.False(exchange.increaseLevelButton.interactable);
-		Returning.Tap("ExchangeSkillPointPanel.IncreaseLevelForExchangeSkillPoint");
-		Returning.Tap("ExchangeSkillPointPanel.DecreaseLevelForExchangeSkillPoint");
-		Assert.True(exchange.increaseLevelButton.interactable);
-		Returning.Tap("ExchangeSkillPointPanel.IncreaseLevelForExchangeSkillPoint");
-		Returning.Tap("ExchangeSkillPointPanel.Proceed");
-
-		HeroData knight = Saved.GetHeroData(Knight);
-		Assert.Equal(GameContants.GetSkillPointForLevel(35), knight.GetSkillPoint());
-		Assert.Equal(GameContants.SubtractHeroLevelBeforeExchangeSkillPoint(35), knight.GetLevel());
 	}
 }

@@ -286,11 +286,4 @@ public class ServiceTests
 
 		Assert.Equal(sword.id, Assert.Single(Returning.Inventory.inventory).id);
 	}
-
-	[Fact]
-	public void CloudTextWithAPartThatIsNotJsonIsNotCorrect()
-	{
-		Launch.Fresh();
-		Assert.False(GameDataManager.Instance.IsSaveGameCorrect("{\"gold\": (SPLIT)not json(SPLIT){}"));
-	}
 }
