@@ -162,11 +162,11 @@ public static partial class Scenes
 				object value = field.GetValue(hero);
 				if (field.FieldType == typeof(List<float>) && (value == null || ((List<float>)value).Count == 0))
 				{
-					field.SetValue(hero, Enumerable.Range(1, 10).Select(i => i * 5f).ToList());
+					field.SetValue(hero, Enumerable.Range(1, GameContants.Values.MAX_SKILL_LEVEL).Select(i => i * 5f).ToList());
 				}
 				else if (field.FieldType == typeof(List<int>) && (value == null || ((List<int>)value).Count == 0))
 				{
-					field.SetValue(hero, Enumerable.Range(1, 10).ToList());
+					field.SetValue(hero, Enumerable.Range(1, GameContants.Values.MAX_SKILL_LEVEL).ToList());
 				}
 			}
 		}

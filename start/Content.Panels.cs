@@ -1,4 +1,4 @@
-// Content of the equipment, upgrade and menu panels that their code indexes into (jobs.md 1.5): inventory and shop
+// Content of the equipment, upgrade and menu panels that their code indexes into: inventory and shop
 // slots, chest rows, boss panels, party upgrade rows, rune shop items, loading tips and the main menu's lists.
 using System;
 using System.Collections.Generic;
@@ -113,7 +113,7 @@ public static partial class Scenes
 	/// <summary>Row i of upgradeItemPanel carries the PartyUpgradeItem view and the upgrade it shows.</summary>
 	static void BuildPartyUpgradeRows(PartyUpgradePanel panel)
 	{
-		Transform rows = ((RectTransform)GetSerialized(panel, "upgradeItemPanel")).transform;
+		Transform rows = (RectTransform)GetSerialized(panel, "upgradeItemPanel");
 		var items = new List<UpgradeItem>();
 		for (int i = 0; i < PartyUpgradeItems.Length; i++)
 		{

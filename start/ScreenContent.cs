@@ -1,4 +1,4 @@
-// Content of the screens that the code indexes into (jobs.md 1.5): slots, rows and lists a scene would hold.
+// Content of the screens that the code indexes into: slots, rows and lists a scene would hold.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

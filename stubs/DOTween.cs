@@ -325,31 +325,31 @@ namespace DG.Tweening
 
 	public static class ShortcutExtensions
 	{
-		internal static float L(float a, float b, float k) => k >= 1f ? b : a + (b - a) * k;
-		internal static Vector3 L(Vector3 a, Vector3 b, float k) => new Vector3(L(a.x, b.x, k), L(a.y, b.y, k), L(a.z, b.z, k));
+		internal static float Lerp(float a, float b, float k) => k >= 1f ? b : a + (b - a) * k;
+		internal static Vector3 Lerp(Vector3 a, Vector3 b, float k) => new Vector3(Lerp(a.x, b.x, k), Lerp(a.y, b.y, k), Lerp(a.z, b.z, k));
 		internal static float Snap(float v, bool snapping) => snapping ? (float)Math.Round(v) : v;
 		static Vector3 Snap(Vector3 v, bool snapping) => snapping ? new Vector3(Snap(v.x, true), Snap(v.y, true), Snap(v.z, true)) : v;
 
 		public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
-			new Tweener(t, duration, () => { Vector3 s = t.position; return k => t.position = Snap(L(s, endValue, k), snapping); });
+			new Tweener(t, duration, () => { Vector3 s = t.position; return k => t.position = Snap(Lerp(s, endValue, k), snapping); });
 
 		public static Tweener DOMoveX(this Transform t, float endValue, float duration, bool snapping = false) =>
-			new Tweener(t, duration, () => { float s = t.position.x; return k => { Vector3 p = t.position; p.x = Snap(L(s, endValue, k), snapping); t.position = p; }; });
+			new Tweener(t, duration, () => { float s = t.position.x; return k => { Vector3 p = t.position; p.x = Snap(Lerp(s, endValue, k), snapping); t.position = p; }; });
 
 		public static Tweener DOMoveY(this Transform t, float endValue, float duration, bool snapping = false) =>
-			new Tweener(t, duration, () => { float s = t.position.y; return k => { Vector3 p = t.position; p.y = Snap(L(s, endValue, k), snapping); t.position = p; }; });
+			new Tweener(t, duration, () => { float s = t.position.y; return k => { Vector3 p = t.position; p.y = Snap(Lerp(s, endValue, k), snapping); t.position = p; }; });
 
 		public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false) =>
-			new Tweener(t, duration, () => { float s = t.localPosition.y; return k => { Vector3 p = t.localPosition; p.y = Snap(L(s, endValue, k), snapping); t.localPosition = p; }; });
+			new Tweener(t, duration, () => { float s = t.localPosition.y; return k => { Vector3 p = t.localPosition; p.y = Snap(Lerp(s, endValue, k), snapping); t.localPosition = p; }; });
 
 		public static Tweener DOScale(this Transform t, float endValue, float duration) =>
-			new Tweener(t, duration, () => { Vector3 s = t.localScale; return k => t.localScale = L(s, new Vector3(endValue, endValue, endValue), k); });
+			new Tweener(t, duration, () => { Vector3 s = t.localScale; return k => t.localScale = Lerp(s, new Vector3(endValue, endValue, endValue), k); });
 
 		public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
-			new Tweener(t, duration, () => { Vector3 s = t.eulerAngles, e = EndAngles(s, endValue, mode); return k => t.eulerAngles = L(s, e, k); });
+			new Tweener(t, duration, () => { Vector3 s = t.eulerAngles, e = EndAngles(s, endValue, mode); return k => t.eulerAngles = Lerp(s, e, k); });
 
 		public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
-			new Tweener(t, duration, () => { Vector3 s = t.localEulerAngles, e = EndAngles(s, endValue, mode); return k => t.localEulerAngles = L(s, e, k); });
+			new Tweener(t, duration, () => { Vector3 s = t.localEulerAngles, e = EndAngles(s, endValue, mode); return k => t.localEulerAngles = Lerp(s, e, k); });
 
 		static Vector3 EndAngles(Vector3 s, Vector3 e, RotateMode mode) =>
 			mode == RotateMode.FastBeyond360 ? e : new Vector3(s.x + Turn(s.x, e.x), s.y + Turn(s.y, e.y), s.z + Turn(s.z, e.z));
@@ -369,7 +369,7 @@ namespace DG.Tweening
 				Vector3 s = t.position;
 				return k =>
 				{
-					Vector3 p = L(s, endValue, k);
+					Vector3 p = Lerp(s, endValue, k);
 					if (k < 1f)
 						p.y += jumpPower * Math.Abs((float)Math.Sin(k * Math.Max(numJumps, 1) * Math.PI));
 					t.position = Snap(p, snapping);
@@ -381,22 +381,22 @@ namespace DG.Tweening
 		}
 
 		public static Tweener DOFade(this SpriteRenderer r, float endValue, float duration) =>
-			new Tweener(r, duration, () => { float s = r.color.a; return k => { Color c = r.color; c.a = L(s, endValue, k); r.color = c; }; });
+			new Tweener(r, duration, () => { float s = r.color.a; return k => { Color c = r.color; c.a = Lerp(s, endValue, k); r.color = c; }; });
 
 		public static Tweener DOFade(this Material m, float endValue, float duration) =>
-			new Tweener(m, duration, () => { float s = m.color.a; return k => { Color c = m.color; c.a = L(s, endValue, k); m.color = c; }; });
+			new Tweener(m, duration, () => { float s = m.color.a; return k => { Color c = m.color; c.a = Lerp(s, endValue, k); m.color = c; }; });
 	}
 
 	public static class DOTweenModuleUI
 	{
 		public static Tweener DOFade(this Graphic g, float endValue, float duration) =>
-			new Tweener(g, duration, () => { float s = g.color.a; return k => { Color c = g.color; c.a = ShortcutExtensions.L(s, endValue, k); g.color = c; }; });
+			new Tweener(g, duration, () => { float s = g.color.a; return k => { Color c = g.color; c.a = ShortcutExtensions.Lerp(s, endValue, k); g.color = c; }; });
 
 		public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration, bool snapping = false) =>
 			new Tweener(t, duration, () =>
 			{
 				float s = t.anchoredPosition.y;
-				return k => { Vector2 p = t.anchoredPosition; p.y = ShortcutExtensions.Snap(ShortcutExtensions.L(s, endValue, k), snapping); t.anchoredPosition = p; };
+				return k => { Vector2 p = t.anchoredPosition; p.y = ShortcutExtensions.Snap(ShortcutExtensions.Lerp(s, endValue, k), snapping); t.anchoredPosition = p; };
 			});
 	}
 }

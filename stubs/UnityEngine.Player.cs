@@ -14,7 +14,7 @@ namespace UnityEngine
 	{
 		/// Called once per frame with (scaledDelta, unscaledDelta) after the Updates; DOTween subscribes to it.
 		public static event Action<float, float> frameTick;
-		/// Scene builders by scene name, used by SceneManager.LoadScene / LoadSceneAsync.
+		/// Scene builders by scene name, used by SceneManager.LoadSceneAsync.
 		public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 
 		/// One frame of dt seconds of unscaled time: pending Awake/Start, Update, frameTick, end-of-frame destroys.
@@ -313,7 +313,7 @@ namespace UnityEngine
 
 		// ---- blank scene fill
 
-		/// Gives each unset serialized field what a scene with blank art would hold (see design.md).
+		/// Gives each unset serialized field what a scene with blank art would hold.
 		internal static void Fill(Component c)
 		{
 			fillDepth++;

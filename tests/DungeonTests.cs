@@ -283,7 +283,7 @@ public class DungeonTests
 		Monster first = Gameplay.monsters[0];
 		first.KillMySelf();
 		double scale = Math.Pow(25, 0.3f);
-		Assert.InRange(Save.GetGold(), (long)Math.Floor(20 * scale), (long)Math.Floor(39 * scale));
+		Assert.InRange(Save.GetGold(), (long)Math.Floor(GameContants.Values.MIN_GOLD_DROP * scale), (long)Math.Floor((GameContants.Values.MAX_GOLD_DROP - 1) * scale));
 		Assert.Equal(2, Save.GetShard());
 		Assert.Equal(GameContants.GetExpDrop(first.level), (long)Math.Round(Save.GetHeroData("KNIGHT").GetExpRatio() * GameContants.GetExpForLevelUp(1)));
 		Assert.Equal(Save.GetHeroData("KNIGHT").GetExpRatio(), Save.GetHeroData("ARCHER").GetExpRatio());
@@ -318,7 +318,7 @@ public class DungeonTests
 		Player.Run(5);
 		Assert.Equal(held, Snapshot());
 		Gameplay.SetHaveToWaitBeforeMove(false);
-		Gameplay.NextTurn(0.15f);
+		Gameplay.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
 		Assert.True(RunUntil(() => Snapshot() != held, 5));
 
 		// Once floor 199 is cleared the heroes walk out, to the boss of floor 200; its hp bar shows.

@@ -354,7 +354,7 @@ public class EquipmentTests
 		Assert.Equal(2, plus2.GetEquipmentUpgradeLevel());
 	}
 
-	// Issue 17: a party member's list opens on its own first page and count; a shop item has no upgrade.
+	// A party member's list opens on its own first page and count; a shop item has no upgrade.
 	[Fact]
 	public void InventoryListOpensOnTheFirstPageOfItsOwnCount()
 	{

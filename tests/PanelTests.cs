@@ -354,16 +354,16 @@ public class PanelTests
 		Assert.True(castle.heroDetailPanel.heroSkillPanel.gameObject.activeSelf);
 	}
 
-	// Issue 17: the hero sheet of a locked member hides every number; a skill's upgrade view leaves out a preview's gear.
+	// The hero sheet of a locked member hides every number; a skill's upgrade view leaves out a preview's gear.
 	[Fact]
 	public void ALockedMembersSheetShowsNoNumbers()
 	{
 		PartyScreen castle = Returning.ToCastle();
-		int knight = Returning.Hire(Knight);
-		int thief = Returning.Hire(GameContants.HeroClass.Thief.Value);
+		int knightSlot = Returning.Hire(Knight);
+		int thiefSlot = Returning.Hire(GameContants.HeroClass.Thief.Value);
 		Returning.Tap("PartyScreen.OpenPromptPlayPanel");
-		Returning.Tap("PartyScreen.ShowPromptHeroPanel", knight.ToString());
-		Returning.Tap("PartyScreen.ShowPromptHeroPanel", thief.ToString());
+		Returning.Tap("PartyScreen.ShowPromptHeroPanel", knightSlot.ToString());
+		Returning.Tap("PartyScreen.ShowPromptHeroPanel", thiefSlot.ToString());
 
 		PromptHeroPanel sheet = castle.promptPlayPanel.promptHeroPanel;
 		Assert.Equal("????", sheet.lifeStealText.text);
