@@ -105,9 +105,9 @@ public class EquipmentShopPanel : MonoBehaviour {
 		// Rings are keyed by the Ring subtype value and use the current universe as their rank.
 		// Other types use the chest panel's current rank.
 		bool isRing = currentSelectedEquipmentKey.Equals(GameContants.EquipmentSubType.Ring.Value);
-		int newChestRank = isRing == true ? GameDataManager.Instance.GetNewSavedGame().currentUniverse : chestPanel.GetCurrentMysteriousChestRank();
+		int newChestRank = isRing ? GameDataManager.Instance.GetNewSavedGame().currentUniverse : chestPanel.GetCurrentMysteriousChestRank();
 
-		SavedInventory.SavedEquipment insertedEquipment = isRing == true ? GameDataManager.Instance.GetSavedInventory().InsertRingToInventoryFromMysteriousChest(allNormalEquipment, newChestRank)
+		SavedInventory.SavedEquipment insertedEquipment = isRing ? GameDataManager.Instance.GetSavedInventory().InsertRingToInventoryFromMysteriousChest(allNormalEquipment, newChestRank)
 			: GameDataManager.Instance.GetSavedInventory().InsertToInventoryFromMysteriousChest(allNormalEquipment, newChestRank);
 
 		chestPanel.Hide();

@@ -18,12 +18,10 @@ public class EquipmentStatGenerator
     public static Stats GetStatForEquipment(Equipment equipment, bool isLegendary)
     {
         string equipmentSubtype = equipment.equipmentSubType;
-        string equipmentKey = equipment.equipmentKey;
         int equipmentRank = equipment.equipmentRank;
         // The bonus is applied before any builder sees the rank. Builders therefore get the raised
         // value, and the flat ring formulas also grow by 10 for legendary items.
         equipmentRank += ((isLegendary) ? 10 : 1);
-        int currentUniverse = GameDataManager.Instance.GetNewSavedGame().currentUniverse;
         Stats stat = Stats.CreateBasedStats();
 
         if (equipmentSubtype.Equals(GameContants.EquipmentSubType.Sword.Value))
@@ -96,7 +94,7 @@ public class EquipmentStatGenerator
         // Example: rank 2 in universe 1 matches no band and keeps 1.45.
         // Then 2^1.45 is about 2.73 and 1^0.95 is 1, so the ratio is about 2.73, or about 3.28
         // when legendary.
-        float multiplyRatio = (float)(Math.Pow(rank, (double)convertRatio) * Math.Pow(currentUniverse, 0.95f));
+        float multiplyRatio = (float)(Math.Pow(rank, convertRatio) * Math.Pow(currentUniverse, 0.95f));
 
         if(isLegendary)
         {
@@ -274,7 +272,7 @@ public class EquipmentStatGenerator
     {
         Stats stats = Stats.CreateBasedStats();
         // Only health is scaled by the ratio, and regeneration simply equals the rank. At rank 4
-        // in universe 1 this gives about 919 health and 4 regeneration.
+        // in universe 1 this gives about 746 health and 4 regeneration.
         float health = 100 * GetMultiplyRatio(rank, isLegendary);
         float hpRegen = rank;
         stats.health.Set(health, health);

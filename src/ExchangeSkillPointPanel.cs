@@ -87,7 +87,7 @@ public class ExchangeSkillPointPanel : MonoBehaviour {
 	/// step gives 90, not 95.
 	/// </summary>
 	public void IncreaseLevelForExchangeSkillPoint(){
-		heroLevel += 10;
+		heroLevel += GameContants.Values.REBIRTH_LEVEL;
 		if (heroLevel >= maxHeroLevel) {
 			heroLevel = maxHeroLevel;
 		}
@@ -104,7 +104,7 @@ public class ExchangeSkillPointPanel : MonoBehaviour {
 	/// Subtracts 10 but never goes below REBIRTH_LEVEL.
 	/// </summary>
 	public void DecreaseLevelForExchangeSkillPoint(){
-		heroLevel -= 10;
+		heroLevel -= GameContants.Values.REBIRTH_LEVEL;
 
 		if (heroLevel <= GameContants.Values.REBIRTH_LEVEL) {
 			heroLevel = GameContants.Values.REBIRTH_LEVEL;

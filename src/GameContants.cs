@@ -1063,7 +1063,8 @@ public static class GameContants {
 
 	/// <summary>
 	/// These names must stay declared above RUNE_NAME and RUNE_ENUM: static initializers run in
-	/// text order, so moving the maps above them would fill the maps with nulls.
+	/// text order, so moving the maps above them would leave RUNE_NAME with null values and make
+	/// RUNE_ENUM throw on its null keys.
 	/// </summary>
 	private static string NAME_RUNE_DMG = "RUNE_DMG";
 	private static string NAME_RUNE_HP = "RUNE_HP";
@@ -1190,8 +1191,7 @@ public static class GameContants {
 	public static float GetValueConstant(float constant) {
 		// Shortens a timing by the current game speed bonus, e.g. 0.15 seconds with a bonus of 2.0
 		// becomes 0.15 / 3 = 0.05. It reads whatever UpdateGameSpeedBonus last stored.
-		float result = constant / (1f + (GameContants.Values.GAME_SPEED_BONUS * 1f));
-		return result;
+		return constant / (1f + GameContants.Values.GAME_SPEED_BONUS);
 	}
 
 	/// <summary>
@@ -1304,7 +1304,7 @@ public static class GameContants {
 
 	public static int GetMasteryPointForUpgradeSkill(int skillLevel) {
 		// Cubic growth: level 1 needs 7 points, level 2 needs 56, level 5 needs 875.
-		return (int)System.Math.Ceiling((double)7 * System.Math.Pow(skillLevel, 3));
+		return (int)System.Math.Ceiling(7 * System.Math.Pow(skillLevel, 3));
 	}
 
 	public static int GetLearningSkillTime(int skillLevel) {
@@ -1375,7 +1375,6 @@ public static class GameContants {
 	/// </summary>
 	public static int GetGoldDrop(int floor) {
 		NewSavedGame savedGame = GameDataManager.Instance.GetNewSavedGame();
-		int partyUpgradeLevel = (int)savedGame.GetUpgradeLevel(GameContants.PartyUpgrade.GoldBonus.Value);
 		int rand = UnityEngine.Random.Range(GameContants.Values.MIN_GOLD_DROP, GameContants.Values.MAX_GOLD_DROP);
 		// Grows with floor^0.3: a roll of 30 on floor 32 gives 30 * 2.83 = 84.8, floored to 84.
 		int gold = (int)System.Math.Floor(rand * System.Math.Pow(floor, 0.3f));
@@ -1388,13 +1387,13 @@ public static class GameContants {
 
 	public static long GetExpDrop(int monsterLevel) {
 		NewSavedGame savedGame = GameDataManager.Instance.GetNewSavedGame();
-		int currentTime = savedGame.currentUniverse;
+		int currentUniverse = savedGame.currentUniverse;
 		// Floored after scaling by monsterLevel^0.15: level 6 gives 54 * 1.31 = 70.6, so 70.
 		long baseExp = (long)System.Math.Floor(GameContants.Values.BASE_EXP_DROP * System.Math.Pow(monsterLevel, 0.15f));
 		// Universe 1 gets no increase. For universe 2 the 70 above gains (long)(70 * 0.35) = 24,
 		// giving 94.
-		if(currentTime > 1) {
-			baseExp += (long)(baseExp * GameContants.Values.BASE_EXP_INCREASE * (currentTime - 1));
+		if(currentUniverse > 1) {
+			baseExp += (long)(baseExp * GameContants.Values.BASE_EXP_INCREASE * (currentUniverse - 1));
 		}
 		return baseExp;
 	}
@@ -1429,8 +1428,8 @@ public static class GameContants {
 	public static float GetExpMultiplierBonusForRebirth(int level) {
 		// Counts finished blocks of REBIRTH_LEVEL past the first. Level 10 gives 0 and a bonus of
 		// 5; below level 10 it gives -1 and a bonus of -5.
-		int mod = (level / GameContants.Values.REBIRTH_LEVEL) - 1;
-		return GameContants.Values.BASE_EXP_MULTIPLIER_PER_REBIRTH_BONUS + (mod * GameContants.Values.EXP_MULTIPLIER_PER_REBIRTH_BONUS);
+		int extraBlocks = (level / GameContants.Values.REBIRTH_LEVEL) - 1;
+		return GameContants.Values.BASE_EXP_MULTIPLIER_PER_REBIRTH_BONUS + (extraBlocks * GameContants.Values.EXP_MULTIPLIER_PER_REBIRTH_BONUS);
 	}
 
 	public static long GetExpMultiplierBonusForRebirthCount(int level) {
@@ -1639,14 +1638,14 @@ public static class GameContants {
 	public static long GetGoldFromFactory() {
 		NewSavedGame savedGame = GameDataManager.Instance.GetNewSavedGame();
 		long goldFactoryLevel = savedGame.GetUpgradeLevel(GameContants.PartyUpgrade.OfflineGoldBonus.Value);
-		long partyUpgradeLevel = GetOfflineGoldBonusValue((int)goldFactoryLevel);
+		long goldPerMinute = GetOfflineGoldBonusValue((int)goldFactoryLevel);
 		DateTime goldFactoryTime = savedGame.GetGoldFactoryTime();
 		// Uses local DateTime.Now against the saved time, so the result depends on the device
 		// clock.
-		TimeSpan div = System.DateTime.Now.Subtract(goldFactoryTime);
-		Debug.Log("TotalMinutes: " + div.TotalMinutes);
+		TimeSpan elapsed = System.DateTime.Now.Subtract(goldFactoryTime);
+		Debug.Log("TotalMinutes: " + elapsed.TotalMinutes);
 		// Truncates to whole minutes before multiplying: 12.9 minutes count as 12.
-		long gold = ((int)div.TotalMinutes) * partyUpgradeLevel;
+		long gold = ((int)elapsed.TotalMinutes) * goldPerMinute;
 		long limit = GetGoldFactoryLimit();
 		// At level 2 the rate is 500 per minute and the cap 20000, so the cap is reached after 40
 		// minutes.
@@ -1691,10 +1690,10 @@ public static class GameContants {
 	/// becomes 5, level 40 becomes 1.
 	/// </summary>
 	public static int SubtractHeroLevelBeforeExchangeSkillPoint(int currentLevel) {
-		int mod = currentLevel / GameContants.Values.REBIRTH_LEVEL;
-		Debug.Log("mod: " + mod);
-		int value = GameContants.Values.REBIRTH_LEVEL * mod;
-		int newLevel = currentLevel - value;
+		int fullBlocks = currentLevel / GameContants.Values.REBIRTH_LEVEL;
+		Debug.Log("mod: " + fullBlocks);
+		int levelsInFullBlocks = GameContants.Values.REBIRTH_LEVEL * fullBlocks;
+		int newLevel = currentLevel - levelsInFullBlocks;
 		if(newLevel <= 0) {
 			newLevel = 1;
 		}
@@ -1759,26 +1758,26 @@ public static class GameContants {
 		rank++;
 
 		// Base price per chest: 3000 for rings, 450 for weapons.
-		long lastTenEquipmentPrice = isRing ? 3000 : 450;
+		long basePrice = isRing ? 3000 : 450;
 		// Rings always use exponent 3.2; the branch below reassigns it for weapons only.
-		int priceReductionMutiplier = (int)(System.Math.Pow(rank, 3.2));
+		int rankMultiplier = (int)(System.Math.Pow(rank, 3.2));
 		if(!isRing) {
 			// Weapon exponent steps up by band of five ranks: 3.2 up to rank 5, then 3.3, 3.4, and
 			// 3.5 past 15.
 			if(rank <= 5) {
-				priceReductionMutiplier = (int)System.Math.Pow(rank, 3.2);
+				rankMultiplier = (int)System.Math.Pow(rank, 3.2);
 			}else if(rank > 5 && rank <= 10) {
-				priceReductionMutiplier = (int)System.Math.Pow(rank, 3.3);
+				rankMultiplier = (int)System.Math.Pow(rank, 3.3);
 			}else if(rank > 10 && rank <= 15) {
-				priceReductionMutiplier = (int)System.Math.Pow(rank, 3.4);
+				rankMultiplier = (int)System.Math.Pow(rank, 3.4);
 			}else {
-				priceReductionMutiplier = (int)System.Math.Pow(rank, 3.5);
+				rankMultiplier = (int)System.Math.Pow(rank, 3.5);
 			}
 		}
 		
 		// Rank 1 becomes 2, and 2^3.2 = 9.19 truncates to 9: a weapon chest costs 4050 and a ring
 		// chest 27000 before the cost reduction.
-		long finalPrice = lastTenEquipmentPrice * priceReductionMutiplier;
+		long finalPrice = basePrice * rankMultiplier;
 
 		return GetReductionPrice(finalPrice);
 	}
@@ -1818,9 +1817,9 @@ public static class GameContants {
 		// Base and bonus ranges side by side, with the bonus part wrapped in Unity rich text color
 		// tags to show in green.
 		return string.Format("{0}: {1}<color=#00FF00>(+{2})</color> ~ {3}<color=#00FF00>(+{4})</color>",
-			new object[] { attackDamageString.ToString(),
+			attackDamageString.ToString(),
 				GameContants.NumberToString(basedStats.minAttack.Max), GameContants.NumberToString(bonusStats.minAttack.Max),
-				GameContants.NumberToString(basedStats.maxAttack.Max), GameContants.NumberToString(bonusStats.maxAttack.Max) });
+				GameContants.NumberToString(basedStats.maxAttack.Max), GameContants.NumberToString(bonusStats.maxAttack.Max));
 	}
 
 	/// <summary>
@@ -1972,12 +1971,12 @@ public static class GameContants {
 		return equipmentType;
 	}
 
-	public static string GetDamageTypeOfThisHero(string hero) {
+	public static string GetDamageTypeOfThisHero(string heroClass) {
 		// Physical unless the class is one of the four staff users; a null key throws
 		// NullReferenceException.
 		string damageType = GameContants.DamageType.Physical.Value;
 
-		if(hero.Equals(GameContants.HeroClass.Priest.Value) || hero.Equals(GameContants.HeroClass.Wizard.Value) || hero.Equals(GameContants.HeroClass.Druid.Value) || hero.Equals(GameContants.HeroClass.Necromancer.Value)) {
+		if(heroClass.Equals(GameContants.HeroClass.Priest.Value) || heroClass.Equals(GameContants.HeroClass.Wizard.Value) || heroClass.Equals(GameContants.HeroClass.Druid.Value) || heroClass.Equals(GameContants.HeroClass.Necromancer.Value)) {
 
 			damageType = GameContants.DamageType.Magical.Value;
 		}

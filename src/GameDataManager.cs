@@ -243,10 +243,10 @@ public class GameDataManager : MonoBehaviour
     /// </summary>
     public string GetSaveString()
     {
-        string st1 = JsonConvert.SerializeObject(newSavedGame, Formatting.Indented);
-        string st2 = JsonConvert.SerializeObject(savedInventory, Formatting.Indented);
-        string st3 = JsonConvert.SerializeObject(savedEquipmentPreset, Formatting.Indented);
-        return st1 + "(SPLIT)" + st2 + "(SPLIT)" + st3;
+        string savedGameJson = JsonConvert.SerializeObject(newSavedGame, Formatting.Indented);
+        string inventoryJson = JsonConvert.SerializeObject(savedInventory, Formatting.Indented);
+        string equipmentPresetJson = JsonConvert.SerializeObject(savedEquipmentPreset, Formatting.Indented);
+        return savedGameJson + "(SPLIT)" + inventoryJson + "(SPLIT)" + equipmentPresetJson;
     }
 
     public void LoadEquipment()

@@ -276,7 +276,7 @@ public class GameplayManager : MonoBehaviour
 	public void ContinueFromBossLevel()
 	{
 		SetHaveToWaitBeforeMove(false);
-		NextTurn(0.15f);
+		NextTurn(GameContants.Values.NEXT_TURN_DELAY);
 	}
 
 	/// <summary>

@@ -251,10 +251,10 @@ public class GameplayScreen : GameScreen
 	/// "12" in whichever language is active.
 	/// </summary>
 	public void UpdateDungeonFloorText() {
-		int level = GameDataManager.Instance.GetNewSavedGame().GetCurrentFloor();
+		int floor = GameDataManager.Instance.GetNewSavedGame().GetCurrentFloor();
 
 		LocalizedString  locString = "gameplay_menu_floor";
-		floorText.text = locString.ToString().Replace("{FLOOR}", level.ToString());
+		floorText.text = locString.ToString().Replace("{FLOOR}", floor.ToString());
 	}
 
 	public void UpdateHeroLevelText() {
@@ -277,8 +277,8 @@ public class GameplayScreen : GameScreen
 	}
 
 	/// <summary>
-	/// The interstitial ad is shown only when the AutoRestart party upgrade is locked. When it is
-	/// unlocked, the countdown starts instead, so exactly one of the two follows a game over.
+	/// The interstitial ad is shown only when the AutoRestart party upgrade is locked. The countdown
+	/// starts when it is unlocked or while a free auto-restart buff remains.
 	/// </summary>
 	public void ShowGameOverScreen() {
 		MonetizationManager.Instance.IncreasePlayCount ();
@@ -403,9 +403,9 @@ public class GameplayScreen : GameScreen
 	}
 
 	/// <summary>
-	/// Unlike ContinueFromBossPanel, this lets the turn loop carry on. It clears the
-	/// wait-before-move flag, resets the countdown and calls NextTurn(0.15f) without touching the pause
-	/// and floor UI.
+	/// Like ContinueFromBossPanel, this lets the turn loop carry on, but it does not turn the pause
+	/// and floor UI back on. It clears the wait-before-move flag, resets the countdown and calls
+	/// NextTurn with the usual turn delay.
 	/// </summary>
 	public void CloseBossPanel() {
 		if (restartSeq != null) {
@@ -417,7 +417,7 @@ public class GameplayScreen : GameScreen
 		HideBackBackground ();
 		bossPanel.Hide ();
 		GameplayManager.Instance.SetHaveToWaitBeforeMove (false);
-		GameplayManager.Instance.NextTurn (0.15f);
+		GameplayManager.Instance.NextTurn (GameContants.Values.NEXT_TURN_DELAY);
 	}
 
 	public void ContinueFromBossPanel() {
