@@ -1078,7 +1078,7 @@ public class NewSavedGame {
         return partySlots[slotIndex].Value;
     }
 
-    public bool IsThereOnlyOneHeroInParty () {
+    public bool HasMoreThanOneHeroInParty () {
         int currentCountHero = 0;
         foreach (KeyValuePair<int, KeyValuePair<string, string>> entry in partySlots) {
             KeyValuePair<string, string> slot_to_hero = entry.Value;

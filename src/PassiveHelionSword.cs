@@ -79,8 +79,6 @@ public class PassiveHelionSword : PassiveAfterGotAttacked {
     }
 
     public bool AllSwordsActivated() {
-        bool result = true;
-
         // Reads each sword's active flag rather than swordCount, so a sword shown through
         // ActivateSword directly also counts.
         for (int i = 0; i != swords.Count; i++) {
@@ -89,7 +87,7 @@ public class PassiveHelionSword : PassiveAfterGotAttacked {
             }
         }
 
-        return result;
+        return true;
     }
 
     public List<GameObject> GetSwords() {

@@ -43,9 +43,7 @@ public class PassiveThiefBonusEvasion : Passive {
             float originalBonus = this.previousBonusCount * this.bonusPerSurroundedMonster;
             this.thief.currentStats.evasionChance.Modify(-originalBonus, -originalBonus);
 
-            if (this.previousBonusCount != 0) {
-                Debug.Log(string.Format("previousBonusCount: {0}, previousBonus: {1}, current evasion: {2}", previousBonusCount, originalBonus, thief.currentStats.evasionChance.Max));
-            }
+            Debug.Log(string.Format("previousBonusCount: {0}, previousBonus: {1}, current evasion: {2}", previousBonusCount, originalBonus, thief.currentStats.evasionChance.Max));
             this.previousBonusCount = 0;
         }
 

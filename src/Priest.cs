@@ -63,13 +63,13 @@ public class Priest : Hero
         Stats statsFromSkill = Stats.CreateBasedStats();
 
         //+x% hp
-        int skillIndex = heroData.GetSkillLevel(1);
-        float healthBonus = GetHealthBonus(skillIndex);
+        int skillLevel = heroData.GetSkillLevel(1);
+        float healthBonus = GetHealthBonus(skillLevel);
         statsFromSkill.health.Set(healthBonus, healthBonus);
 
         //+hp regen
-        skillIndex = heroData.GetSkillLevel(2);
-        float healthRegenPercentageBonus = GetHealthRegenPercentageBonus(skillIndex);
+        skillLevel = heroData.GetSkillLevel(2);
+        float healthRegenPercentageBonus = GetHealthRegenPercentageBonus(skillLevel);
         statsFromSkill.healthRegenPercentage.Set(healthRegenPercentageBonus, healthRegenPercentageBonus);
 
         currentStats.Add(statsFromSkill);

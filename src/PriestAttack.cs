@@ -14,7 +14,6 @@ public class PriestAttack : RangeAttack
         base.AttackTarget(targets);
         attacking = true;
         moveTime = GameContants.GetValueConstant(GameContants.Values.UNIT_MOVE_TIME);
-        Vector3 originPosition = caster.transform.position;
 
 
         RotateCasterToTarget(caster, previousTarget);

@@ -24,15 +24,15 @@ public class PriestFirstSkillUpgrade : HeroSkillUpgrade
         int skillLevel = GetCurrentSkillLevel ();
         float cost = priest.GetHealCost (skillLevel);
         float healFromHp = priest.GetHealFromHp (skillLevel);
-        float minDamage = priest.GetMinHealFromDamage (skillLevel);
-        float maxDamage = priest.GetMaxHealFromDamage (skillLevel);
+        float minHealFromDamage = priest.GetMinHealFromDamage (skillLevel);
+        float maxHealFromDamage = priest.GetMaxHealFromDamage (skillLevel);
 
         // The MIN_DAMAGE and MAX_DAMAGE keys are filled with the heal amounts taken from damage,
         // not with damage dealt.
         return localizedBonusString.ToString()
             .Replace("{HEAL_HEALTH_COST}", GameContants.NumberToString(cost))
-            .Replace ("{MIN_DAMAGE}", GameContants.NumberToString(minDamage))
-            .Replace ("{MAX_DAMAGE}", GameContants.NumberToString(maxDamage))
+            .Replace ("{MIN_DAMAGE}", GameContants.NumberToString(minHealFromDamage))
+            .Replace ("{MAX_DAMAGE}", GameContants.NumberToString(maxHealFromDamage))
             .Replace ("{HEAL_VALUE_FROM_HEALTH}", GameContants.NumberToString(healFromHp));
     }
 
@@ -42,13 +42,13 @@ public class PriestFirstSkillUpgrade : HeroSkillUpgrade
         int skillLevel = GetNextSkillLevel ();
         float cost = priest.GetHealCost (skillLevel);
         float healFromHp = priest.GetHealFromHp (skillLevel);
-        float minDamage = priest.GetMinHealFromDamage (skillLevel);
-        float maxDamage = priest.GetMaxHealFromDamage (skillLevel);
+        float minHealFromDamage = priest.GetMinHealFromDamage (skillLevel);
+        float maxHealFromDamage = priest.GetMaxHealFromDamage (skillLevel);
 
         return localizedBonusString.ToString()
             .Replace("{HEAL_HEALTH_COST}", GameContants.NumberToString(cost))
-            .Replace ("{MIN_DAMAGE}", GameContants.NumberToString(minDamage))
-            .Replace ("{MAX_DAMAGE}", GameContants.NumberToString(maxDamage))
+            .Replace ("{MIN_DAMAGE}", GameContants.NumberToString(minHealFromDamage))
+            .Replace ("{MAX_DAMAGE}", GameContants.NumberToString(maxHealFromDamage))
             .Replace ("{HEAL_VALUE_FROM_HEALTH}", GameContants.NumberToString(healFromHp));
     }
 }

@@ -34,7 +34,7 @@ public class PriestHeal : Passive {
         var heroes = GameplayManager.Instance.heroes;
         // Sorts by health ratio, lowest first, and returns the first hero still alive; it returns
         // null if the list is empty or every hero is dead.
-        var result = new List<Hero>(from o in heroes orderby o.currentStats.health.Ratio ascending select o).ToList();
+        var result = (from o in heroes orderby o.currentStats.health.Ratio ascending select o).ToList();
 
         foreach (var o in result) {
             if (!o.IsDead()) {

@@ -142,7 +142,7 @@ public class PromptHeroPanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reads the current slot's saved inventory index for one equipment type. An index of -1 means
+    /// Reads the current slot's saved equipment id for one equipment type. An id of -1 means
     /// empty, which hides the icon and leaves equipment null. The dictionary indexer throws if the
     /// slot has no entry for that type. equipment is nulled first so the out parameter is assigned
     /// on every path.
@@ -153,11 +153,11 @@ public class PromptHeroPanel : MonoBehaviour {
         SavedInventory.PartyMemberEquipment partyMemberEquipment = GameDataManager.Instance.GetSavedInventory().GetPartyMemberEquipment(partySlotIndex);
         SavedInventory savedInventory = GameDataManager.Instance.GetSavedInventory();
 
-        int index = partyMemberEquipment.equipments[equipmentType];
+        int equipmentId = partyMemberEquipment.equipments[equipmentType];
         
-        icon.gameObject.SetActive(index > -1);
-        if (index > -1) {
-            SavedInventory.SavedEquipment savedEquipment = savedInventory.GetEquipment(index);
+        icon.gameObject.SetActive(equipmentId > -1);
+        if (equipmentId > -1) {
+            SavedInventory.SavedEquipment savedEquipment = savedInventory.GetEquipment(equipmentId);
             EquipmentDatabase equipmentDatabase = GameDataManager.Instance.equipmentDatabase;
             // The saved entry is resolved through the equipment database to get the item's sprite
             // and stats.
@@ -198,8 +198,6 @@ public class PromptHeroPanel : MonoBehaviour {
         Hero hero = GameDataManager.Instance.GetHeroPrefab(heroClass);
         hero.Init(heroLevel, equipmentStats);
         calculatedStats = hero.currentStats;
-
-        long price = GameContants.GetHirePrice(heroClass, heroLevel);
 
         string name = newSav.GetHeroNameFromPartyIndex(partySlotIndex);
 
@@ -301,7 +299,6 @@ public class PromptHeroPanel : MonoBehaviour {
     /// </summary>
     public void SaveEqiupment() {
         SavedInventory.PartyMemberEquipment partyMemberEquipment = GameDataManager.Instance.GetSavedInventory().GetPartyMemberEquipment(partySlotIndex);
-        SavedInventory savedInventory = GameDataManager.Instance.GetSavedInventory();
 
         int weapon = partyMemberEquipment.equipments[GameContants.EquipmentType.Weapon.Value];
         int ringFirst = partyMemberEquipment.equipments[GameContants.EquipmentType.RingFirst.Value];

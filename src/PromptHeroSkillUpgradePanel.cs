@@ -79,7 +79,6 @@ public class PromptHeroSkillUpgradePanel : MonoBehaviour {
         }
 
         skillIcon.sprite = heroSkillUpgrade.skillIcons;
-        long currentSkillLevel = heroSkillUpgrade.GetCurrentSkillLevel();
         // The stored level is shown plus one, so a value of 2 reads as (3/max).
         skillNameText.text = heroSkillUpgrade.GetSkillName() + string.Format("\n({0}/{1})", heroSkillUpgrade.GetCurrentSkillLevel() + 1, GameContants.GetMaxHeroSkillLevel());
         skillDescriptionText.text = heroSkillUpgrade.GetSkillDescription();
@@ -92,13 +91,13 @@ public class PromptHeroSkillUpgradePanel : MonoBehaviour {
     /// and 300 give 750.
     /// </summary>
     private float GetTotalHeight() {
-        float ret = 0;
+        float totalHeight = 0;
 
         foreach(RectTransform child in childs) {
-            ret += child.sizeDelta.y;
+            totalHeight += child.sizeDelta.y;
         }
 
-        return ret + 100; // extra room to padding
+        return totalHeight + 100; // extra room to padding
     }
 
     /// <summary>

@@ -100,20 +100,20 @@ public class PromptPlayPanel : MonoBehaviour, PromptHeroPanel.PromptHeroPanelLis
 
     /// <summary>
     /// Does nothing for an empty slot. The fire button's interactable state follows
-    /// IsThereOnlyOneHeroInParty.
+    /// HasMoreThanOneHeroInParty.
     /// </summary>
     public void ShowPromptHeroPanel(int index) {
         selectedPartySlotIndex = index;
         string heroClass = GameDataManager.Instance.GetNewSavedGame().GetHeroClassFromPartyIndex(index);
         
         if (!heroClass.Equals(GameContants.HeroClass.None.Value)) {
-            bool onlyHero = GameDataManager.Instance.GetNewSavedGame().IsThereOnlyOneHeroInParty();
-            promptHeroPanel.SetEnableFireButton(onlyHero);
+            bool hasMoreThanOneHero = GameDataManager.Instance.GetNewSavedGame().HasMoreThanOneHeroInParty();
+            promptHeroPanel.SetEnableFireButton(hasMoreThanOneHero);
             promptHeroPanel.Show(index, heroClass);
         }
     }
 
-    private bool DoesPartyHasOnlyOneMember(List<string> party) {
+    private bool DoesPartyHaveMoreThanOneMember(List<string> party) {
         int numberOfMember = 0;
 
         foreach (string id in party) {

@@ -16,7 +16,7 @@ public class ReloadButtonUpgrade : UpgradeItem
 
     public override string GetBeforeValue()
     {
-        return (string)this.localizedDescription;
+        return this.localizedDescription;
     }
 
     public override string GetDescription()

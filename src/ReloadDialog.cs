@@ -44,7 +44,7 @@ public class ReloadDialog : MonoBehaviour {
         int price = GameContants.GetReloadPrice(savedGame.GetReloadCount(), savedGame.GetCurrentFloor());
         // Strictly less than: with a price of 500 and exactly 500 gold, the button stays disabled.
         yesButton.interactable = price < savedGame.GetGold();
-        costText.text = string.Format("{0}", GameContants.NumberToString(price));
+        costText.text = GameContants.NumberToString(price);
     }
 
     public void Hide() {

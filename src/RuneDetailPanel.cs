@@ -39,7 +39,7 @@ public class RuneDetailPanel : MonoBehaviour
         // The prefab is initialized before its icon, name and value are read.
         prefab.Init();
 
-        runeImage.sprite = prefab.icon; ;
+        runeImage.sprite = prefab.icon;
         runeNameText.text = prefab.fullName;
 
         statText.text = prefab.description + "\n" + prefab.GetValue();

@@ -23,7 +23,7 @@ public class SavedInventory
     }
 
     /// <summary>
-    /// Starts an empty inventory and four party slots with all three equipment types set to -1.
+    /// Starts an empty inventory and four party slots with all four equipment types set to -1.
     /// </summary>
     public void FirstInit()
     {
@@ -220,7 +220,7 @@ public class SavedInventory
             {3, 0.05f}
         };
 
-        int wantedRarityIndex = GetRandomLegendaryEquipment(probabilities);
+        int wantedRarityIndex = GetRandomRarityIndex(probabilities);
 
         Equipment wantedEquipment = null;
 
@@ -274,9 +274,9 @@ public class SavedInventory
     /// Weighted pick: scales a random value in [0,1] by the total and subtracts each weight in turn
     /// until the value falls below one.
     /// </summary>
-    private int GetRandomLegendaryEquipment(Dictionary<int, float> probs)
+    private int GetRandomRarityIndex(Dictionary<int, float> probs)
     {
-        //weights must not total 100%.
+        //weights need not total 100%.
         float total = 0;
 
         foreach (KeyValuePair<int, float> item in probs)

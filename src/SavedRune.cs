@@ -43,16 +43,16 @@ public class SavedRune : SavedItem
 	public static SavedRune CreateRandomSavedRune()
 	{
 		string type = GameContants.GetRuneTypeString (GameContants.GetRandomRuneType());
-		SavedRune sr;
+		SavedRune savedRune;
 		if(type.Equals (GameContants.GetRuneTypeString(GameContants.RUNE_TYPE.DMG)))
 		{
-			sr = new SavedRune(type, "1-1");
+			savedRune = new SavedRune(type, "1-1");
 		}
 		else
 		{
-			sr = new SavedRune(type, "1"); 
+			savedRune = new SavedRune(type, "1"); 
 		}
-		return sr;
+		return savedRune;
 	}
 	
 	public string GetValue()
@@ -115,46 +115,46 @@ public class SavedRune : SavedItem
 	/// </summary>
 	private string GenerateValue()
 	{
-		string val = string.Empty;
+		string generatedValue = string.Empty;
 		
 		if(runeType.Equals (GameContants.GetRuneTypeString (GameContants.RUNE_TYPE.DMG)))
 		{
-			val = GenerateValueFromDamageRune ();
+			generatedValue = GenerateValueFromDamageRune ();
 		}
 		else if(runeType.Equals (GameContants.GetRuneTypeString (GameContants.RUNE_TYPE.CRIT)))
 		{
-			val = GenerateValueFromCritRune ();
+			generatedValue = GenerateValueFromCritRune ();
 		}
 		else if(runeType.Equals (GameContants.GetRuneTypeString (GameContants.RUNE_TYPE.CRIT_DMG)))
 		{
-			val = GenerateValueFromCritDamageRune ();
+			generatedValue = GenerateValueFromCritDamageRune ();
 		}
 		else if(runeType.Equals (GameContants.GetRuneTypeString (GameContants.RUNE_TYPE.HP)))
 		{
-			val = GenerateValueFromHealthRune ();
+			generatedValue = GenerateValueFromHealthRune ();
 		}
 		else if(runeType.Equals (GameContants.GetRuneTypeString (GameContants.RUNE_TYPE.HP_REG)))
 		{
-			val = GenerateValueFromHealthRegenRune ();
+			generatedValue = GenerateValueFromHealthRegenRune ();
 		}
 		else if(runeType.Equals (GameContants.GetRuneTypeString (GameContants.RUNE_TYPE.DMG_RED)))
 		{
-			val = GenerateValueFromDamageReductionRune ();
+			generatedValue = GenerateValueFromDamageReductionRune ();
 		}
 		else if(runeType.Equals (GameContants.GetRuneTypeString (GameContants.RUNE_TYPE.EVA)))
 		{
-			val = GenerateValueFromEvasionRune ();
+			generatedValue = GenerateValueFromEvasionRune ();
 		}
 		else if(runeType.Equals (GameContants.GetRuneTypeString (GameContants.RUNE_TYPE.GOLD)))
 		{
-			val = GenerateValueFromGoldRune ();
+			generatedValue = GenerateValueFromGoldRune ();
 		}
 		else if(runeType.Equals (GameContants.GetRuneTypeString (GameContants.RUNE_TYPE.EXP)))
 		{
-			val = GenerateValueFromExpRune ();
+			generatedValue = GenerateValueFromExpRune ();
 		}
 		
-		return val;
+		return generatedValue;
 	}
 	
 	/// <summary>
@@ -162,10 +162,10 @@ public class SavedRune : SavedItem
 	/// </summary>
 	private string GenerateValueFromDamageRune ()
 	{
-		float value = 1f * rank;
+		float minValue = 1f * rank;
 		float maxValue = 2f * rank;
 				
-		return string.Format ("{0}~{1}", value, maxValue);
+		return string.Format ("{0}~{1}", minValue, maxValue);
 	}
 	
 	/// <summary>

@@ -230,8 +230,6 @@ public class SelectHeroPanel : MonoBehaviour {
         var savedGame = GameDataManager.Instance.GetNewSavedGame();
         var hasHero = savedGame.IsHeroUnlocked(heroClass);
 
-        var level = savedGame.GetHeroLevel(heroClass);
-
         exchangeSkillPointButton.gameObject.SetActive(hasHero);
         exchangeSkillPointButton.interactable = true;
 

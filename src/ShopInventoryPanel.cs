@@ -29,13 +29,12 @@ public class ShopInventoryPanel : MonoBehaviour {
         currentPage = 0;
         inventorySlots = new List<InventorySlot> ();
         for (int i = 0; i != slotPanel.childCount; ++i) {
-            var tr = slotPanel.GetChild (i);
-            var inventorySlot = tr.GetComponent<InventorySlot> ();
+            var slotTransform = slotPanel.GetChild (i);
+            var inventorySlot = slotTransform.GetComponent<InventorySlot> ();
             inventorySlots.Add(inventorySlot);
             // A copy of the loop index is captured; capturing i itself would give every slot the
             // final value.
             int index = i;
-            var button = tr.GetComponent<Button> ();
             inventorySlot.slotButton.onClick.RemoveAllListeners ();
             inventorySlot.slotButton.onClick.AddListener (() => {
                 this.ShowEquipmentPanel(index);

@@ -30,6 +30,6 @@ public class TutorialTemplate : MonoBehaviour
 	public string GetLocalizedTutorialString()
 	{
 		// The cast resolves the term to the current language through I2 Localization.
-		return (string)localizedTutorialString;
+		return localizedTutorialString;
 	}
 }
