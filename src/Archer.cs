@@ -188,10 +188,10 @@ public class Archer : Hero
         if (skillLevel < 0)
             return 0f;
 
-        float bonusDamage = GetSilverArrowBonusRatioFromCriticalDamage(skillLevel);
+        float bonusRatio = GetSilverArrowBonusRatioFromCriticalDamage(skillLevel);
         // The ratio is a fraction of min attack, so with a ratio of 0.3 this adds 30% of min
         // attack.
-        float increseDamage = currentStats.minAttack.Max * (bonusDamage);
+        float increseDamage = currentStats.minAttack.Max * bonusRatio;
 
         return UnityEngine.Mathf.Ceil(increseDamage);
     }
@@ -200,8 +200,8 @@ public class Archer : Hero
         if (skillLevel < 0)
             return 0f;
 
-        float bonusDamage = GetSilverArrowBonusRatioFromCriticalDamage(skillLevel);
-        float increseDamage = currentStats.maxAttack.Max * (bonusDamage);
+        float bonusRatio = GetSilverArrowBonusRatioFromCriticalDamage(skillLevel);
+        float increseDamage = currentStats.maxAttack.Max * bonusRatio;
 
         return UnityEngine.Mathf.Ceil(increseDamage);
     }

@@ -22,13 +22,9 @@ public class ArcherAttack : ProjectileAttack {
     public override void AttackTarget(List<Unit> targets) {
         base.AttackTarget (targets);
 
-        Vector3 initialPos = caster.transform.position;
-
         RotateCasterToTarget(caster, previousTarget);
 
         GameObject projectile = Instantiate<GameObject> (projectilePrefab, caster.transform.position, Quaternion.identity);
-
-        Attack.TargetDirection targetDir = GetTargetDirection (caster, previousTarget);
 
         // Calc angle
         Vector3 targetDirection = previousTarget.transform.position - projectile.transform.position;

@@ -46,7 +46,7 @@ public class BarbarianAttack : Attack {
 
             .Append(caster.transform.DOMove (initialPos, moveTime))
             .AppendCallback (() => {
-                GameplayManager.Instance.NextTurn(0.15f);
+                GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
 
                 if (previousTarget.IsDead()) {
                     previousTarget = null;

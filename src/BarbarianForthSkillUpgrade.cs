@@ -13,8 +13,8 @@ public class BarbarianForthSkillUpgrade : HeroSkillUpgrade
     public override string GetSkillDescription()
     {
         Barbarian barbarian = GetHero() as Barbarian;
-        // The max count does not depend on level, so it sits in the description and not in the
-        // before and after values.
+        // The max count is read at the hero's current skill-3 level only, so it sits in the
+        // description and not in the before and after values.
         return (((LocalizedString)"skill_info_barbarian_3_description").ToString())
            .Replace("{FURIOUS_BONUS_MAX_COUNT}", barbarian.GetPermanentBonusMaxCount().ToString());
     }

@@ -90,7 +90,7 @@ public class ChestEquipmentShopDetailPanel : MonoBehaviour
         }
         else if (this.savedEquipment.legendaryStatBonuses.Count > 0)
         {
-            equipmentNameText.color = new Color32(255, 000, 255, 255);
+            equipmentNameText.color = new Color32(255, 0, 255, 255);
         }
         this.tierText.text = ((LocalizedString)"equipment_shop_menu_tier").ToString().Replace("{TIER_LEVEL}", equipment.GetEquipmentRank().ToString());
         this.normalStatText.text = GameContants.GetStatString(equipment.GetNormalStats());

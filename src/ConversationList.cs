@@ -12,9 +12,9 @@ public class ConversationList : MonoBehaviour
         int counter = 0;
         foreach(Transform child in transform)
         {
-            var c = child.GetComponent<ConversationData>();
-            c.SetLocalizedTerm(localizationTerm + "_" + counter);
-            conversationData.Add(c);
+            var conversation = child.GetComponent<ConversationData>();
+            conversation.SetLocalizedTerm(localizationTerm + "_" + counter);
+            conversationData.Add(conversation);
             counter++;
         }
     }

@@ -14,7 +14,6 @@ public class CostReductionUpgrade : UpgradeItem
     public override string GetAfterValue()
     {
         double costReduction = GameContants.GetCostRecudtionValue((int)GetNextLevel()) * 100;
-        int flatCostReduction = GameContants.GetFlatCostRecudtionValue((int)GetNextLevel());
 
         return localizedDescription.ToString()
             .Replace("{COST_REDUCTION}", costReduction.ToString());
@@ -23,7 +22,6 @@ public class CostReductionUpgrade : UpgradeItem
     public override string GetBeforeValue()
     {
         double costReduction = GameContants.GetCostRecudtionValue((int)GetCurrentLevel()) * 100;
-        int flatCostReduction = GameContants.GetFlatCostRecudtionValue((int)GetCurrentLevel());
 
         return localizedDescription.ToString()
             .Replace("{COST_REDUCTION}", costReduction.ToString());

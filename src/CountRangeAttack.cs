@@ -25,7 +25,6 @@ public class CountRangeAttack : RangeAttack {
 
         attacking = true;
         moveTime = GameContants.GetValueConstant (GameContants.Values.UNIT_MOVE_TIME);
-        Vector3 initialPos = caster.transform.position;
 
         RotateCasterToTarget (caster, previousTarget);
 
@@ -63,7 +62,7 @@ public class CountRangeAttack : RangeAttack {
 
             })
             .AppendCallback (() => {
-                GameplayManager.Instance.NextTurn(0.15f);
+                GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
             })
             .SetDelay(GameContants.GetValueConstant(GameContants.Values.UNIT_MOVE_TIME));
         sequence.Play ();

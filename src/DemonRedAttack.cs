@@ -5,7 +5,7 @@ using UnityEngine;
 using System.Linq;
 
 /// <summary>
-/// Demon explodes on every attack, damaging all living heroes around it.
+/// Demon explodes on every attack, damaging every living hero on the floor.
 /// </summary>
 public class DemonRedAttack : Attack {
 
@@ -30,33 +30,28 @@ public class DemonRedAttack : Attack {
 
 		moveTime = GameContants.GetValueConstant (GameContants.Values.UNIT_MOVE_TIME);
 
-		Vector3 initialPos = caster.transform.position;
-
 		RotateCasterToTarget (caster, previousTarget);
 
 		Sequence sequence = DOTween.Sequence();
 
-		RectPoint casterCellPos = new RectPoint (caster.cellPosition.X, caster.cellPosition.Y);
-		// The caster's own grid cell is looked up as the stay-in-place target.
-		Vector3 dungeonTargetPos = GameplayManager.Instance.dungeon.grid [caster.cellPosition].transform.position;
 		sequence
 			.Append(caster.transform.DOMove(caster.transform.position, moveTime)
 				.OnComplete(() => {
 					GameplayManager.Instance.dungeon.Shake(0.5f, 1);
 
 					CreateFXImpact (caster, explosionFX);
-					foreach (Unit u in GameplayManager.Instance.heroes) {
-						if (u.IsDead()) {
+					foreach (Unit hero in GameplayManager.Instance.heroes) {
+						if (hero.IsDead()) {
 							continue;
 						}
 						// Damage is rolled again for each hero, so crits differ per hero.
 						DamageValue damage = caster.GetCurrentStats().GetBasicDamage();
 
-						ApplyImpactForceToTarget (caster, u);
+						ApplyImpactForceToTarget (caster, hero);
 
-						GameplayManager.Instance.CreateTextNumber (u.transform, damage.GetDamage().ToString(), damage.IsCrit(), u.transform.position, new Color(255, 0, 0));
-						u.ModifyHealth(-damage.GetDamage());
-						u.OnGetAttacked(caster, damage.GetDamage());
+						GameplayManager.Instance.CreateTextNumber (hero.transform, damage.GetDamage().ToString(), damage.IsCrit(), hero.transform.position, new Color(255, 0, 0));
+						hero.ModifyHealth(-damage.GetDamage());
+						hero.OnGetAttacked(caster, damage.GetDamage());
 					}
 				}))
 			.AppendCallback (() => {

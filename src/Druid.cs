@@ -143,7 +143,7 @@ public class Druid : Hero, DruidProtector.DruidProtectorListener
             float maxDamageRatio = protectorDamageRatios[skillLevel];
 
             float hp = currentStats.health.Max * hpRatio / 100f;
-            float minDamage = currentStats.minAttack.Max * minDamageRatio / 100f; ;
+            float minDamage = currentStats.minAttack.Max * minDamageRatio / 100f;
             float maxDamage = currentStats.maxAttack.Max * maxDamageRatio / 100f;
 
             if (count == 1)
@@ -197,7 +197,7 @@ public class Druid : Hero, DruidProtector.DruidProtectorListener
         float maxDamageRatio = protectorDamageRatios[skillLevel];
 
         float hp = currentStats.health.Max * hpRatio / 100f;
-        float minDamage = currentStats.minAttack.Max * minDamageRatio / 100f; ;
+        float minDamage = currentStats.minAttack.Max * minDamageRatio / 100f;
         float maxDamage = currentStats.maxAttack.Max * maxDamageRatio / 100f;
 
         Debug.Log("hp: " + hp);
@@ -268,9 +268,9 @@ public class Druid : Hero, DruidProtector.DruidProtectorListener
         if (skillLevel < 0)
             return 0f;
 
-        float distanceBonusDamage = currentStats.minAttack.Max * percentageDamageBonus[skillLevel] / 100f;
+        float damageBonus = currentStats.minAttack.Max * percentageDamageBonus[skillLevel] / 100f;
 
-        return Mathf.Ceil(distanceBonusDamage);
+        return Mathf.Ceil(damageBonus);
     }
 
     public float GetMaxDamageBonus(int skillLevel)
@@ -278,9 +278,9 @@ public class Druid : Hero, DruidProtector.DruidProtectorListener
         if (skillLevel < 0)
             return 0f;
 
-        float distanceBonusDamage = currentStats.maxAttack.Max * percentageDamageBonus[skillLevel] / 100f;
+        float damageBonus = currentStats.maxAttack.Max * percentageDamageBonus[skillLevel] / 100f;
 
-        return Mathf.Ceil(distanceBonusDamage);
+        return Mathf.Ceil(damageBonus);
     }
 
     public int GetProtectorAttackCount(int skillLevel)

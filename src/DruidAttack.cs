@@ -13,7 +13,6 @@ public class DruidAttack : RangeAttack {
 
         attacking = true;
         moveTime = GameContants.GetValueConstant (GameContants.Values.UNIT_MOVE_TIME);
-        Vector3 initialPos = caster.transform.position;
 
         RotateCasterToTarget (caster, previousTarget);
 

@@ -30,12 +30,11 @@ public class DruidFirstSkillUpgrade : HeroSkillUpgrade
 
     public override string GetSkillAfterValue()
     {
-        // The variable is named current but holds the next level; this is the after value.
-        int currentSkillLevel = GetNextSkillLevel();
+        int nextSkillLevel = GetNextSkillLevel();
         Druid druid = GetHero() as Druid;
-        int protectorAttackCount = druid.GetProtectorAttackCount(currentSkillLevel);
-        int sacrificedDamage = druid.GetSacrifiedDamage(currentSkillLevel);
-        Stats protectorStats = druid.GetProtectorStats(currentSkillLevel);
+        int protectorAttackCount = druid.GetProtectorAttackCount(nextSkillLevel);
+        int sacrificedDamage = druid.GetSacrifiedDamage(nextSkillLevel);
+        Stats protectorStats = druid.GetProtectorStats(nextSkillLevel);
 
         return (localizedBonusString.ToString())
             .Replace("{REDUCED_DAMAGE}", GameContants.NumberToString(sacrificedDamage))

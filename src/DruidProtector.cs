@@ -18,7 +18,7 @@ public class DruidProtector : Hero
     [SerializeField]
     private TextMesh chargeCountText;
 
-    private int maxAttackCount;
+    private int remainingAttackCount;
     private DruidProtectorListener listener;
     private DruidProtectorAttack druidProtectorAttack;
     // Use this for initialization
@@ -31,8 +31,8 @@ public class DruidProtector : Hero
         chargeGameObject.SetActive(false);
 
         // 4 attacks until SetDruidProtectorListener takes the druid's count.
-        maxAttackCount = 4;
-        chargeCountText.text = maxAttackCount.ToString();
+        remainingAttackCount = 4;
+        chargeCountText.text = remainingAttackCount.ToString();
 
         druidProtectorAttack = GetComponent<DruidProtectorAttack>();
 
@@ -44,8 +44,8 @@ public class DruidProtector : Hero
         this.listener = listener;
         druidProtectorAttack.SetDruidProtectorListener(listener);
         Druid druid = (Druid)listener;
-        maxAttackCount = druid.GetProtectorAttackCount(druid.GetHeroData().GetSkillLevel(0));
-        chargeCountText.text = maxAttackCount.ToString();
+        remainingAttackCount = druid.GetProtectorAttackCount(druid.GetHeroData().GetSkillLevel(0));
+        chargeCountText.text = remainingAttackCount.ToString();
     }
 
     public override void OnMovedToNewDungeon()
@@ -60,12 +60,12 @@ public class DruidProtector : Hero
 
     public void DecreseAttackCount()
     {
-        maxAttackCount--;
-        chargeCountText.text = maxAttackCount.ToString();
+        remainingAttackCount--;
+        chargeCountText.text = remainingAttackCount.ToString();
 
         // Only exactly 0 ends the protector; further calls push the count below 0 without
         // triggering again.
-        if(maxAttackCount == 0)
+        if(remainingAttackCount == 0)
         {
             KillMySelf();
         }

@@ -21,23 +21,15 @@ public class DruidProtectorAttack : ProjectileAttack {
     public override void AttackTarget(List<Unit> targets) {
         base.AttackTarget (targets);
 
-        Vector3 initialPos = caster.transform.position;
-
         RotateCasterToTarget(caster, previousTarget);
 
         GameObject projectile = Instantiate<GameObject> (projectilePrefab, caster.transform.position, Quaternion.identity);
-
-        Attack.TargetDirection targetDir = GetTargetDirection (caster, previousTarget);
 
         // Calc angle
         Vector3 targetDirection = previousTarget.transform.position - projectile.transform.position;
 
         projectile.transform.rotation = Quaternion.LookRotation(new Vector3(0, 0, 1), targetDirection);
 
-        RectPoint casterPos = caster.cellPosition;
-        RectPoint targetPos = previousTarget.cellPosition;
-
-        int distance = casterPos.DistanceFrom(targetPos);
         // Bonus damage is worked out at launch, before the projectile flies.
         DamageValue damage = listener.OnGetDamageBonusAttackingSameTarget(caster.currentStats.GetBasicDamage());
         Debug.Log("titan attacks");

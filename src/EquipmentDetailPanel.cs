@@ -127,7 +127,7 @@ public class EquipmentDetailPanel : MonoBehaviour
         }
         else if (savedEquipment.legendaryStatBonuses.Count > 0)
         {
-            equipmentNameText.color = new Color32(255, 000, 255, 255);
+            equipmentNameText.color = new Color32(255, 0, 255, 255);
         }
         this.tierText.text = ((LocalizedString)"equipment_shop_menu_tier").ToString().Replace("{TIER_LEVEL}", equipment.GetEquipmentRank().ToString());
 
