@@ -1,7 +1,7 @@
 /// <summary>
 /// Upgrade entry for the GoldBonus party upgrade. GetBeforeValue and GetAfterValue read the
 /// gold-bonus table at the current and the next level, multiply it by 100, and write it into
-/// {BONUS_GOLD_DROP`}, so 0.25 becomes 25. Only that placeholder is replaced, and any other
+/// {BONUS_GOLD_DROP}, so 0.25 becomes 25. Only that placeholder is replaced, and any other
 /// placeholder in the template stays as written. The description shows the title and the
 /// current/max level.
 /// </summary>
@@ -16,7 +16,6 @@ public class GoldBonusUpgrade : UpgradeItem
     {
         int incrementLevelTimes = (int)GetNextLevel();
         double goldBonus = GameContants.GetGoldBonusValue(incrementLevelTimes) * 100;
-        double goldBonusFromVideoReward =  GameContants.GetGoldBonusFromVideoRewardValue(incrementLevelTimes) ;
 
         return localizedDescription.ToString()
             .Replace("{BONUS_GOLD_DROP}", goldBonus.ToString());
@@ -26,7 +25,6 @@ public class GoldBonusUpgrade : UpgradeItem
     {
         int incrementLevelTimes = (int)GetCurrentLevel();
         double goldBonus = GameContants.GetGoldBonusValue(incrementLevelTimes) * 100;
-        double goldBonusFromVideoReward =  GameContants.GetGoldBonusFromVideoRewardValue(incrementLevelTimes) ;
 
         return localizedDescription.ToString()
             .Replace("{BONUS_GOLD_DROP}", goldBonus.ToString());

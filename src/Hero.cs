@@ -144,9 +144,9 @@ public class Hero : Unit {
     }
 
     /// <summary>
-    /// Order matters here. Base init runs first, then class stats for this level and equipment
-    /// stats are added on top, and health is refilled only after those additions so the maximum
-    /// includes them. Skill stats are applied last, before the snapshot.
+    /// Order matters here. Base init runs first and adds the passed-in equipment stats, then class
+    /// stats for this level and artifact stats are added on top, and health is refilled only after
+    /// those additions so the maximum includes them. Skill stats are applied last, before the snapshot.
     /// </summary>
     public override void Init (int level, Stats additionalStats)
     {
@@ -154,8 +154,8 @@ public class Hero : Unit {
         Stats heroStats = UnitStatsGenerator.GetStatsForUnit(heroClass, level);
         currentStats.Add(heroStats);
 
-        Stats equipmentStats = ArtifactStatsGenerator.GenerateStats();
-        currentStats.Add(equipmentStats);
+        Stats artifactStats = ArtifactStatsGenerator.GenerateStats();
+        currentStats.Add(artifactStats);
         priestHealCooldown = 0;
 
         //replace health with stats from this level
@@ -275,7 +275,6 @@ public class Hero : Unit {
     /// </summary>
     Point UpdateSwipe(){
         SwipeDetector.SwipeDirection swipe = swipeDetector.GetSwipeDirection();
-        DungeonBuilder dungeon = GameplayManager.Instance.dungeon;
         switch(swipe){
             case SwipeDetector.SwipeDirection.Up:
                 return new Point(cellPosition.X, cellPosition.Y + 1);
@@ -313,14 +312,14 @@ public class Hero : Unit {
         DungeonBuilder dungeon = GameplayManager.Instance.dungeon;
         Point exitPoint = dungeon.exitPoint;
 
-        List<Point> stdArray = new List<Point>();
-        stdArray.Add(new Point(exitPoint.X, exitPoint.Y));
+        List<Point> exitPoints = new List<Point>();
+        exitPoints.Add(new Point(exitPoint.X, exitPoint.Y));
     }
 
     void UpdateTouchInCastle(){
         if(Input.touchCount > 0){
-            Touch th = Input.touches[0];
-            if(th.phase == TouchPhase.Ended){ 
+            Touch touch = Input.touches[0];
+            if(touch.phase == TouchPhase.Ended){ 
                 Debug.Log("touch: " + gameObject.name);
             }
         }
@@ -413,11 +412,6 @@ public class Hero : Unit {
             else {
                 this.state = UnitState.Attack;
             }            
-        }
-        if(this.state == UnitState.Move){
-        }
-
-        else if(this.state == UnitState.Attack){
         }
     }
 
@@ -530,7 +524,6 @@ public class Hero : Unit {
         DungeonBuilder dungeon = GameplayManager.Instance.dungeon;
         DungeonCell cell = dungeon.grid[nextPoint];
         if(cell != null){
-            bool isWalkable = cell.walkable;
             if(cell.walkable){
                 state = UnitState.Idle;
                 RotateToMoveDirection(nextPoint);
@@ -548,9 +541,6 @@ public class Hero : Unit {
                         GameplayManager.Instance.NextTurn(0f);
                     }
                 });                
-            }
-            else if(cell.HasUnit()){
-
             }
 
         }
@@ -641,8 +631,7 @@ public class Hero : Unit {
 
         DungeonBuilder dungeon = GameplayManager.Instance.dungeon;
 
-        Point e = dungeon.exitPoint;
-        Point exitPoint = new Point(e.X, e.Y);
+        Point exitPoint = dungeon.exitPoint;
 
             IEnumerable<Point> path = dungeon.grid.AStar(cellPosition, exitPoint, Unit.EuclideanDistance, n => !(n.obstacle) && !(n.HasUnit()), Unit.EuclideanDistance);
             if(path != null){
@@ -650,9 +639,9 @@ public class Hero : Unit {
 
                 // Only one path is ever added, so the shortest-path loop keeps that path.
                 PointList<Point> smallestPoints = paths[0]; 
-                foreach(PointList<Point> point in paths){
-                    if(smallestPoints.Count > point.Count) {
-                        smallestPoints = point;
+                foreach(PointList<Point> candidatePath in paths){
+                    if(smallestPoints.Count > candidatePath.Count) {
+                        smallestPoints = candidatePath;
                     }
                 }  
 
@@ -725,24 +714,24 @@ public class Hero : Unit {
 		if(paths.Count == 0){
 			return null;
 		}
-		PointList<Point> minPoint = paths[0]; 
-		foreach(PointList<Point> point in paths){
-			if(minPoint.Count > point.Count){
-				minPoint = point;
+		PointList<Point> shortestPath = paths[0]; 
+		foreach(PointList<Point> candidatePath in paths){
+			if(shortestPath.Count > candidatePath.Count){
+				shortestPath = candidatePath;
 			}
 		}	
 
-        if(minPoint != null){
-            minPoint.RemoveAt(0);
-            if(minPoint.Count > 1){
-                minPoint.RemoveAt(minPoint.Count - 1);
+        if(shortestPath != null){
+            shortestPath.RemoveAt(0);
+            if(shortestPath.Count > 1){
+                shortestPath.RemoveAt(shortestPath.Count - 1);
             }            
         }
         else {
             return null;
         }
 
-		return minPoint;
+		return shortestPath;
 	}
 
     /// <summary>
@@ -803,10 +792,9 @@ public class Hero : Unit {
             float delayTurnTime = CastBeforeAttackPassive();
             Sequence s = DOTween.Sequence();
             s.AppendCallback(()=>{
-                DungeonBuilder dungeon = GameplayManager.Instance.dungeon;
-                List<Unit> heroInRanges = attack.HasTargetInsideRange();
-                if(heroInRanges.Count > 0){
-                    attack.AttackTarget(heroInRanges);
+                List<Unit> targetsInRange = attack.HasTargetInsideRange();
+                if(targetsInRange.Count > 0){
+                    attack.AttackTarget(targetsInRange);
                 }
                 else {
                     // unit move
@@ -925,7 +913,7 @@ public class Hero : Unit {
             
             foreach(Point aroundPoint in aroundPoints){
                 DungeonCell cell = castle.grid[aroundPoint];
-                if(cell.walkable == true && cell.HasUnit() == false){
+                if(cell.walkable && !cell.HasUnit()){
                     walkableCells.Add(cell);
                 }
             }

@@ -99,12 +99,12 @@ public class HeroData
 
     public double GetExpPercentage()
     {
-        return ((double)currentExp / (double)GameContants.GetExpForLevelUp(level)) * 100.0;
+        return ((double)currentExp / GameContants.GetExpForLevelUp(level)) * 100.0;
     }
 
     public float GetExpRatio()
     {
-        return (float)currentExp / (float)GameContants.GetExpForLevelUp(level);
+        return (float)currentExp / GameContants.GetExpForLevelUp(level);
     }
 
     public float GetExpMultiplierBonus()

@@ -25,14 +25,14 @@ public class HeroSelectionScreen : GameScreen {
 		mainMenuTopPanel.raidButton.gameObject.SetActive (false);
 
 		foreach (HeroSelectionPanel panel in heroSelectionPanelsPrefabs) {
-            HeroSelectionPanel gameObject = Instantiate<HeroSelectionPanel>(panel);
-			RectTransform rect = gameObject.GetComponent<RectTransform> ();
+            HeroSelectionPanel heroSelectionPanel = Instantiate<HeroSelectionPanel>(panel);
+			RectTransform rect = heroSelectionPanel.GetComponent<RectTransform> ();
 			rect.SetParent (scrollviewParent);
 			// SetParent keeps world scale by default, so the local scale is reset to 1 to undo the
 			// parent's scaling.
 			rect.localScale = new Vector3 (1, 1, 1);
 
-			heroSelectionPanels.Add (gameObject);
+			heroSelectionPanels.Add (heroSelectionPanel);
 		}
 	}
 	

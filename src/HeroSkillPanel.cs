@@ -103,7 +103,7 @@ public class HeroSkillPanel : MonoBehaviour {
     private void UpdateHeroSkillData(string _heroClass) {
         long skillPoint = GameDataManager.Instance.GetNewSavedGame().GetHeroData(_heroClass).GetSkillPoint();
         // The plural key is used only above 1, so both 0 and 1 take the singular text.
-        LocalizedString availableText = (LocalizedString)((skillPoint > 1) ? "upgrade_skill_menu_skill_points_available" : "upgrade_skill_menu_skill_point_available");
+        LocalizedString availableText = (skillPoint > 1) ? "upgrade_skill_menu_skill_points_available" : "upgrade_skill_menu_skill_point_available";
         skillPointText.text = availableText.ToString().Replace("{SKILL_POINT}", skillPoint.ToString());
 
         heroSkillUpgradeList = GameDataManager.Instance.GetHeroSkillUpgrade(_heroClass);

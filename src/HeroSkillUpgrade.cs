@@ -133,8 +133,8 @@ public class HeroSkillUpgrade : MonoBehaviour
 
     public int GetSkillPointForLevelUp ()
     {
-        // Passes a one-based level for the level after the next one. Skill index 3 is priced as
-        // the armor-class skill.
+        // Passes the next skill level as a one-based level (stored level + 2, as in
+        // HeroData.UpgradeSkill). Skill index 3 is priced as the armor-class skill.
         int level = GetNextSkillLevel() + 1;
         bool isArmorClassSkill = (skillIndex == 3);
 
@@ -143,11 +143,11 @@ public class HeroSkillUpgrade : MonoBehaviour
 
     public int GetRequireSkillLevelForLevelUp ()
     {
-        // The requirement follows skill 0's next level plus one and is capped at 10.
+        // The requirement follows skill 0's next level plus one and is capped at the skill level cap.
         int requireLevel = GameDataManager.Instance.GetHeroSkillUpgrade (GetHeroClass ())
             .GetSkillUpgrade (0).GetNextSkillLevel () + 1;
 
-        return Mathf.Clamp (requireLevel, 0, 10);
+        return Mathf.Clamp (requireLevel, 0, GameContants.Values.MAX_SKILL_LEVEL);
     }
 
     public string GetRequireSkillName ()
@@ -164,15 +164,14 @@ public class HeroSkillUpgrade : MonoBehaviour
 
         int firstSkillCurrentLevel = GameDataManager.Instance.GetHeroSkillUpgrade (GetHeroClass ())
             .GetSkillUpgrade (0).GetCurrentSkillLevel ();
-        int pivot = GetNextSkillLevel ();
+        int nextSkillLevel = GetNextSkillLevel ();
             
         // Another skill may reach level N only when skill 0 is already at level N or higher.
-        return firstSkillCurrentLevel >= pivot;
+        return firstSkillCurrentLevel >= nextSkillLevel;
     }
 
     public bool AreSkillPointsEnoughToLevelUp ()
     {
-        // The stored skill points are cast to int, which drops any fraction before the comparison.
         int skillPoint = (int)GameDataManager.Instance.GetNewSavedGame ().GetHeroData (GetHeroClass ()).GetSkillPoint ();
 
         return skillPoint >= GetSkillPointForLevelUp ();

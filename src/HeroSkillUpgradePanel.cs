@@ -95,7 +95,6 @@ public class HeroSkillUpgradePanel : MonoBehaviour {
         }
 
         skillIcon.sprite = heroSkillUpgrade.skillIcons;
-        long skillLevel = heroSkillUpgrade.GetCurrentSkillLevel();
         // This is always false when showUpgrade is off, so the preview shows requireText unless
         // the skill is at max level.
         bool canLevelUp = heroSkillUpgrade.CanLevelUp() && showUpgrade;

@@ -52,7 +52,7 @@ public class HirePanel : MonoBehaviour {
         int heroLevel = GameDataManager.Instance.GetNewSavedGame().GetHeroLevel(selectedHero.heroClass);
         int hirePrice = (int)GameContants.GetHirePrice(selectedHero.heroClass, heroLevel);
 
-        LocalizedString questFormat = (LocalizedString)"hire_menu_do_you_want_to_hire";
+        LocalizedString questFormat = "hire_menu_do_you_want_to_hire";
         hireHeroText.text = questFormat.ToString().Replace("{HERO_CLASS}", selectedHero.heroClass);
         heroNameText.text = selectedHero.GetHeroName();
         hirePriceText.text = GameContants.NumberToString(hirePrice);

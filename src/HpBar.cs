@@ -49,8 +49,8 @@ public class HpBar : MonoBehaviour {
 			if (updatePosition) {
 				Vector3 pos = attachedUnit.transform.position;
 
-				Vector3 spawnPosition = Camera.main.WorldToScreenPoint (new Vector3 (pos.x, pos.y - 0.55f, pos.z));
-				this.transform.position = spawnPosition;
+				Vector3 screenPosition = Camera.main.WorldToScreenPoint (new Vector3 (pos.x, pos.y - 0.55f, pos.z));
+				this.transform.position = screenPosition;
 			}
 
 			hpBar.fillAmount = (float) attachedUnit.currentStats.health.Ratio;

@@ -24,7 +24,7 @@ public class InventoryPanel : MonoBehaviour
     public Sprite legendarySlotBackground;
 
     private List<InventorySlot> inventorySlots;
-    private EquipmentDatabase weaponDatabase;
+    private EquipmentDatabase equipmentDatabase;
     private List<SavedInventory.SavedEquipment> savedEquipments;
     private int currentPage;
     private int maxPage;
@@ -43,7 +43,7 @@ public class InventoryPanel : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        weaponDatabase = GameDataManager.Instance.equipmentDatabase;
+        equipmentDatabase = GameDataManager.Instance.equipmentDatabase;
         currentPage = 0;
         inventorySlots = new List<InventorySlot>();
         for (int a = 0; a != slotPanel.childCount; a++)
@@ -56,7 +56,6 @@ public class InventoryPanel : MonoBehaviour
             // Copies the loop variable so each click handler keeps its own slot index.
             int index = a;
 
-            Button slotButton = slot.GetComponent<Button>();
             inventorySlot.slotButton.onClick.RemoveAllListeners();
 
             // Slot 0 is the equipped item, so it opens the remove view; every other slot opens the
@@ -194,10 +193,10 @@ public class InventoryPanel : MonoBehaviour
         {
             SavedInventory.SavedEquipment equiped = savedInventory.GetEquipment(savedEquipmentId);
 
-            Equipment e = weaponDatabase.GetEquipment(equiped);
-            inventorySlots[0].icon.sprite = e.equipmentSprite;
+            Equipment equipment = equipmentDatabase.GetEquipment(equiped);
+            inventorySlots[0].icon.sprite = equipment.equipmentSprite;
             LocalizedString tier = "equipment_shop_menu_tier";
-            inventorySlots[0].tierText.text = tier.ToString().Replace("{TIER_LEVEL}", e.GetEquipmentRank().ToString());
+            inventorySlots[0].tierText.text = tier.ToString().Replace("{TIER_LEVEL}", equipment.GetEquipmentRank().ToString());
         }
 
         int startIndex = GetStartIndex();
@@ -214,15 +213,15 @@ public class InventoryPanel : MonoBehaviour
             {
                 SavedInventory.SavedEquipment savedEquipment = savedEquipments[saveEquipmentIndex];
 
-                Equipment e = weaponDatabase.GetEquipment(savedEquipment);
+                Equipment equipment = equipmentDatabase.GetEquipment(savedEquipment);
 
                 Debug.Log("slotIndex: " + slotIndex);
 
-                if (e.IsLegendary())
+                if (equipment.IsLegendary())
                 {
                     slot.buttonBackground.sprite = legendarySlotBackground;
                 }
-                else if (e.IsEnchanted())
+                else if (equipment.IsEnchanted())
                 {
                     slot.buttonBackground.sprite = enchatedSlotBackground;
                 }
@@ -234,9 +233,9 @@ public class InventoryPanel : MonoBehaviour
                 Debug.Log("rank: " + savedEquipment.equipmentRank);
 
                 LocalizedString tier = "equipment_shop_menu_tier";
-                slot.tierText.text = tier.ToString().Replace("{TIER_LEVEL}", e.GetEquipmentRank().ToString());
+                slot.tierText.text = tier.ToString().Replace("{TIER_LEVEL}", equipment.GetEquipmentRank().ToString());
 
-                slot.icon.sprite = e.equipmentSprite;
+                slot.icon.sprite = equipment.equipmentSprite;
                 slot.gameObject.SetActive(true);
             }
             else
@@ -274,7 +273,7 @@ public class InventoryPanel : MonoBehaviour
     /// </summary>
     public void Hide(bool active)
     {
-        weaponDatabase.ClearInventory();
+        equipmentDatabase.ClearInventory();
         mainPanel.DOAnchorPosY(-1700, GameContants.Values.PANEL_MOVE_DOWN_TIME, true)
         .OnComplete(() =>
         {

@@ -63,15 +63,15 @@ public class Knight : Hero
 
         Stats statsFromSkill = Stats.CreateBasedStats();
         //+x% hp
-        int skillIndex = heroData.GetSkillLevel(1);
+        int skillLevel = heroData.GetSkillLevel(1);
         // Percentages are read against health.Max before statsFromSkill is added, so the bonus
         // never compounds on itself.
-        float healthBonus = GetHealthBonus(skillIndex);
+        float healthBonus = GetHealthBonus(skillLevel);
         statsFromSkill.health.Set(healthBonus, healthBonus);
 
         //+hp regen
-        skillIndex = heroData.GetSkillLevel(2);
-        float healthRegenPercentageBonus = GetHealthRegenPercentageBonus(skillIndex);
+        skillLevel = heroData.GetSkillLevel(2);
+        float healthRegenPercentageBonus = GetHealthRegenPercentageBonus(skillLevel);
         statsFromSkill.healthRegenPercentage.Set(healthRegenPercentageBonus, healthRegenPercentageBonus);
 
         currentStats.Add(statsFromSkill);

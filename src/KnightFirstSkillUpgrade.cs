@@ -1,8 +1,8 @@
 using I2.Loc;
 
 /// <summary>
-/// Knight skill 0. The reflect chance comes from the hero's final stats and does not depend on
-/// skill level.
+/// Knight skill 0. The reflect chance is the knight's final chance (base plus the skill-3 bonus)
+/// and does not depend on this skill's level.
 /// </summary>
 public class KnightFirstSkillUpgrade : HeroSkillUpgrade 
 {
@@ -25,7 +25,6 @@ public class KnightFirstSkillUpgrade : HeroSkillUpgrade
     {
         Knight knight = GetHero () as Knight;
         int skillLevel = GetCurrentSkillLevel ();
-        int chance = knight.GetFinalReflectChance();
         float minDamage = knight.GetMinReflectDamageFromAttackDamage (skillLevel);
         float maxDamage = knight.GetMaxReflectDamageFromAttackDamage (skillLevel);
         float damageFromHealth = knight.GetReflectDamageFromHealth (skillLevel);
@@ -40,7 +39,6 @@ public class KnightFirstSkillUpgrade : HeroSkillUpgrade
     {
         Knight knight = GetHero () as Knight;
         int skillLevel = GetNextSkillLevel ();
-        int chance = knight.GetFinalReflectChance();
         float minDamage = knight.GetMinReflectDamageFromAttackDamage (skillLevel);
         float maxDamage = knight.GetMaxReflectDamageFromAttackDamage (skillLevel);
         float damageFromHealth = knight.GetReflectDamageFromHealth (skillLevel);

@@ -65,8 +65,8 @@ public class LoadingScreen : GameScreen, PurchaseManager.QueryPurchaseListener {
 		finishLoading [key] = true;
 		bool isFinishInitialization = true;
 
-		foreach(KeyValuePair<string, bool> temp in finishLoading) {
-			isFinishInitialization &= temp.Value;
+		foreach(KeyValuePair<string, bool> entry in finishLoading) {
+			isFinishInitialization &= entry.Value;
 		}
 
 		if (isFinishInitialization) {
