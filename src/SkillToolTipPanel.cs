@@ -20,8 +20,8 @@ public class SkillToolTipPanel : MonoBehaviour
 		SoundManager.Instance.PlayOpenWindowSound();
 
 		// The text is rebuilt on every Show, so it follows the current language.
-		LocalizedString cooldownChartString = "skill_info_tooltip";
-		infoText.text = cooldownChartString.ToString().Replace("{EXP_BASE_BONUS}", GameContants.Values.BASE_EXP_MULTIPLIER_PER_REBIRTH_BONUS.ToString())
+		LocalizedString tooltipString = "skill_info_tooltip";
+		infoText.text = tooltipString.ToString().Replace("{EXP_BASE_BONUS}", GameContants.Values.BASE_EXP_MULTIPLIER_PER_REBIRTH_BONUS.ToString())
 								.Replace("{ADDITIONAL_EXP_BONUS}", GameContants.Values.EXP_MULTIPLIER_PER_REBIRTH_BONUS.ToString());
 
 		gameObject.SetActive(true);

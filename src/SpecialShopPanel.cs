@@ -1,8 +1,9 @@
 /*
  * Drives the real-money shop: gem packs plus three one-time products, which are remove ads, unlock
  * all heroes and unlock all party upgrades. Show refreshes every section from PurchaseManager
- * before sliding in, so prices and purchased states match the store at that moment. Each one-time
- * product switches between a purchase layout and an already-purchased layout, and its price reads
+ * before sliding in, so prices and purchased states match the store at that moment. Remove ads
+ * switches between a purchase layout and an already-purchased layout; the other two show or hide
+ * both layouts together on the purchase flag. A one-time product's price reads
  * Not available when the store is not initialized. The Purchase methods only pass a product id to
  * BuyProductID; nothing here refreshes the panel afterwards, so the Update methods must run again
  * to show a finished purchase.
@@ -138,7 +139,7 @@ public class SpecialShopPanel : MonoBehaviour
 			removeAdButton.gameObject.SetActive(!foundPurchaseThisProduct);
 			
 			// The bonus and price text are filled only while the product is still for sale.
-			if (foundPurchaseThisProduct==false)
+			if (!foundPurchaseThisProduct)
 			{
 				freeGoldRemoveAdText.text = "+" + GameContants.NumberToString(GameContants.Values.FREE_GOLD_REMOVE_AD);
 				freeShardRemoveAdText.text = "+" + GameContants.NumberToString(GameContants.Values.FREE_SHARD_REMOVE_AD);
@@ -178,7 +179,7 @@ public class SpecialShopPanel : MonoBehaviour
 			unlockAllHeroesButton.gameObject.SetActive(foundPurchaseThisProcuct == MarkedProductSwitch);
 			
 			// The bonus amounts and price are written only when no purchase was found.
-			if (foundPurchaseThisProcuct==false)
+			if (!foundPurchaseThisProcuct)
 			{
 				freeGoldUnlockHeroesText.text = "+" + GameContants.NumberToString(GameContants.Values.FREE_GOLD_UNLOCK_ALL_HEROES);
 				freeShardUnlockHeroesText.text = "+" + GameContants.NumberToString(GameContants.Values.FREE_SHARD_UNLOCK_ALL_HEROES);
@@ -216,7 +217,7 @@ public class SpecialShopPanel : MonoBehaviour
 			unlockAllUpgradesButton.interactable = foundPurchaseThisProcuct == MarkedProductSwitch;
 			unlockAllUpgradesButton.gameObject.SetActive(foundPurchaseThisProcuct == MarkedProductSwitch);
 			
-			if (foundPurchaseThisProcuct==false)
+			if (!foundPurchaseThisProcuct)
 			{
 				freeGoldUnlockUpgradesText.text = "+" + GameContants.NumberToString(GameContants.Values.FREE_GOLD_UNLOCK_ALL_UPGRADES);
 				freeShardUnlockUpgradesText.text = "+" + GameContants.NumberToString(GameContants.Values.FREE_SHARD_UNLOCK_ALL_UPGRADES);

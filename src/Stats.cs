@@ -2,9 +2,9 @@
  * Holds one unit's numbers as Attribute values and rolls combat results from them: a random attack
  * between the min and max attack, crit checks, crit multipliers, missing health and regeneration.
  * Stats objects are merged with Add, copied with Set, and written to or read from a
- * space-separated text line, where Serialize and Deserialize must agree on order. The plain base
- * and growth floats feed GetCalculatedStats only; every other method reads the Attribute fields. A
- * unit keeps one Stats as its live state and adds others into it.
+ * space-separated text line, where Serialize and Deserialize must agree on order. The plain growth
+ * floats feed GetCalculatedStats only and the base floats are not read; every other method reads
+ * the Attribute fields. A unit keeps one Stats as its live state and adds others into it.
  */
 using System;
 using UnityEngine;

@@ -20,7 +20,7 @@ public class Stonable : Stopable {
         base.ActivateStop (maxStopCount);
 
         // The component is added to the target unit, not to this object.
-        stoneFX = target.gameObject.AddComponent<_2dxFX_StoneFX>() as _2dxFX_StoneFX;
+        stoneFX = target.gameObject.AddComponent<_2dxFX_StoneFX>();
         stoneFX.IntoStone = 0.85f;
         stoneFX.Deep = 1f;
 		stoneFX.ActiveChange = true;

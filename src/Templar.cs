@@ -62,8 +62,7 @@ public class Templar : Hero
 
         Stats statsFromSkill = Stats.CreateBasedStats();
         
-        // The health bonus is a percentage of the current max health, so it depends on what
-        // base.ApplyStatFromSkill has already added.
+        // The health bonus is a percentage of the current max health.
         int skillLevel = heroData.GetSkillLevel(Skills.Templar.IronWill);
         float healthBonus = GetHealthBonus(skillLevel);
         statsFromSkill.health.Set(healthBonus, healthBonus);

@@ -15,10 +15,10 @@ public class TemplarSecondSkillUpgrade : HeroSkillUpgrade
 	{
 		int currentSkillLevel = GetCurrentSkillLevel();
 		
-		Templar heroData = GetHero() as Templar;
+		Templar templar = GetHero() as Templar;
 		// The cast yields null if GetHero is not a Templar, so this line would then throw; the
 		// class must be paired with a templar hero.
-		float healthBonus = heroData.GetHealthBonus(currentSkillLevel);
+		float healthBonus = templar.GetHealthBonus(currentSkillLevel);
 		
 		// Placeholder must match the template text exactly, or the token shows to the player
 		// unchanged.
@@ -29,8 +29,8 @@ public class TemplarSecondSkillUpgrade : HeroSkillUpgrade
 	{
 		int nextSkillLevel = GetNextSkillLevel();
 
-		Templar heroData = GetHero() as Templar;
-		float healthBonus = heroData.GetHealthBonus(nextSkillLevel);
+		Templar templar = GetHero() as Templar;
+		float healthBonus = templar.GetHealthBonus(nextSkillLevel);
 		
 		return localizedBonusString.ToString().Replace("{MAX_HEALTH_BONUS}", GameContants.NumberToString(healthBonus));
 	}

@@ -94,7 +94,7 @@ public class TemplarShield : PassiveAfterGotAttacked
         }
 
         // A random delay up to 0.15s staggers the reflect feedback relative to the incoming hit.
-        float cd = UnityEngine.Random.Range(0f, 0.15f);
+        float reflectDelay = UnityEngine.Random.Range(0f, 0.15f);
         Sequence seq = DOTween.Sequence();
         seq.AppendCallback(delegate
         {
@@ -103,7 +103,7 @@ public class TemplarShield : PassiveAfterGotAttacked
             float reflectedDamage = attacker.ApplyDamage(reflectDamage);
             GameplayManager.CreateNumber(attacker, (int)reflectedDamage, false, new Color(255, 0, 0));
         });
-        seq.SetDelay(cd);
+        seq.SetDelay(reflectDelay);
         seq.Play();
 
         // Disabling runs immediately, before the delayed reflect plays, so the shield cannot

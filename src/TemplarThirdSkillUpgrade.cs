@@ -14,9 +14,9 @@ public class TemplarThirdSkillUpgrade : HeroSkillUpgrade
 	{
 		int currentSkillLevel = GetCurrentSkillLevel();
 		
-		Templar heroData = GetHero() as Templar;
-		// Relies on GetHero returning a Templar; any other hero makes heroData null here.
-		float damageReductionBonus = heroData.GetDamageReductionBonus(currentSkillLevel);
+		Templar templar = GetHero() as Templar;
+		// Relies on GetHero returning a Templar; any other hero makes templar null here.
+		float damageReductionBonus = templar.GetDamageReductionBonus(currentSkillLevel);
 		
 		// Only the {DAMAGE_REDUCTION_BONUS} token is replaced; any other token in the template
 		// stays literal.
@@ -27,8 +27,8 @@ public class TemplarThirdSkillUpgrade : HeroSkillUpgrade
 	{
 		int nextSkillLevel = GetNextSkillLevel();
 
-		Templar heroData = GetHero() as Templar;
-		float damageReductionBonus = heroData.GetDamageReductionBonus(nextSkillLevel);
+		Templar templar = GetHero() as Templar;
+		float damageReductionBonus = templar.GetDamageReductionBonus(nextSkillLevel);
 		
 		return localizedBonusString.ToString().Replace("{DAMAGE_REDUCTION_BONUS}", GameContants.NumberToString(damageReductionBonus));
 	}

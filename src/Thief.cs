@@ -32,8 +32,7 @@ public class Thief : Hero
     }
 
     /// <summary>
-    /// Unlike Templar and Wizard, this does not call base.ApplyStatFromSkill, so only these skill
-    /// stats are added here.
+    /// Like Wizard, this does not call base.ApplyStatFromSkill, which is empty in Hero.
     /// </summary>
     protected override void ApplyStatFromSkill()
     {
@@ -61,7 +60,6 @@ public class Thief : Hero
         {
             return 0;
         }
-        int _skillLevel = Mathf.Clamp(skillLevel, 0, GameContants.Values.MAX_SKILL_LEVEL - 1);
         // The list is indexed with the raw skill level, so it needs an entry for every level that
         // can be reached.
         float minDoubleStrikeDamage = currentStats.minAttack.Max * percentageDoubleStrikeDamage[skillLevel] / 100;
@@ -149,7 +147,6 @@ public class Thief : Hero
         {
             return 0;
         }
-        int _skillLevel = Mathf.Clamp(skillLevel, 0, GameContants.Values.MAX_SKILL_LEVEL - 1);
         
         // Example: 90 max health at 10 percent is 9; 95 is 9.5, which rounds up to 10.
         float healBonus = (currentStats.health.Max * healBonuses[skillLevel]) / 100;

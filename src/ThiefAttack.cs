@@ -74,7 +74,7 @@ public class ThiefAttack : Attack
         seq.Append(caster.transform.DOMove(originPosition, moveTime));
         seq.AppendCallback(delegate ()
         {
-            GameplayManager.Instance.NextTurn(0.15f);
+            GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
             if (previousTarget.IsDead())
             {
                 previousTarget = null;
@@ -123,8 +123,8 @@ public class ThiefAttack : Attack
                     IncreaseSinisterSlashBonusCount();
                     ApplyDamageToTarget(previousTarget, GetDoubleAttackDamage(doBonusDamage));
                 });
-                // The second strike lands 0.25s after the first, while the caster is already
-                // moving back.
+                // The second strike lands 0.25s after the first, by which time the caster's return
+                // move (moveTime, at most 0.18s) has ended.
                 doubleAttackSeq.SetDelay(0.25f);
                 doubleAttackSeq.Play();
             }
@@ -166,7 +166,7 @@ public class ThiefAttack : Attack
 
     private bool CanDoDoubleAttack()
     {
-        int skillLevel = thief.GetHeroData().GetSkillLevel(0);
+        int skillLevel = thief.GetHeroData().GetSkillLevel((int)Skill.SkillSlot.FIRST_SKILL);
         // A negative skill level means the double strike is not learned, so no double attack
         // happens even when the bonus is ready.
         if (skillLevel < 0)

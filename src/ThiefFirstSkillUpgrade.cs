@@ -13,21 +13,21 @@ public class ThiefFirstSkillUpgrade : HeroSkillUpgrade
 
 	public override string GetSkillDescription()
 	{
-		Thief heroData = GetHero() as Thief;
+		Thief thief = GetHero() as Thief;
 		// Implicit conversion from the key string; the lookup uses the player's language at the
 		// moment ToString is called.
 		I2.Loc.LocalizedString skillDescriptionString = "skill_info_thief_0_description";
 		// The chance is written with plain ToString, not NumberToString, so its format can differ
 		// from the other numbers on this panel.
-		return skillDescriptionString.ToString().Replace("{SINISTER_SLASH_CHANCE}", heroData.GetFinalSinisterSlashChanceBonus().ToString());
+		return skillDescriptionString.ToString().Replace("{SINISTER_SLASH_CHANCE}", thief.GetFinalSinisterSlashChanceBonus().ToString());
 	}
 
 	public override string GetSkillBeforeValue()
 	{
-		Thief heroData = GetHero() as Thief;
+		Thief thief = GetHero() as Thief;
 		int currentSkillLevel = GetCurrentSkillLevel();
-		float minDamage = heroData.GetMinDoubleStrikeDamage(currentSkillLevel);
-		float maxDamage = heroData.GetMaxDoubleStrikeDamage(currentSkillLevel);	
+		float minDamage = thief.GetMinDoubleStrikeDamage(currentSkillLevel);
+		float maxDamage = thief.GetMaxDoubleStrikeDamage(currentSkillLevel);	
 		
 		// Min and max are replaced in separate passes; a template missing either token keeps that
 		// token as text.
@@ -36,10 +36,10 @@ public class ThiefFirstSkillUpgrade : HeroSkillUpgrade
 
 	public override string GetSkillAfterValue()
 	{
-		Thief heroData =GetHero() as Thief;
+		Thief thief =GetHero() as Thief;
 		int nextSkillLevel = GetNextSkillLevel();
-		float minDamage = heroData.GetMinDoubleStrikeDamage(nextSkillLevel);
-		float maxDamage = heroData.GetMaxDoubleStrikeDamage(nextSkillLevel);
+		float minDamage = thief.GetMinDoubleStrikeDamage(nextSkillLevel);
+		float maxDamage = thief.GetMaxDoubleStrikeDamage(nextSkillLevel);
 
 		return localizedBonusString.ToString().Replace("{MIN_DAMAGE}", GameContants.NumberToString(minDamage)).Replace("{MAX_DAMAGE}", GameContants.NumberToString(maxDamage));
 	}

@@ -12,14 +12,14 @@ public class ThiefForthSkillUpgrade : HeroSkillUpgrade
 
 	public override string GetSkillBeforeValue()
 	{
-		Thief heroData = GetHero() as Thief;
+		Thief thief = GetHero() as Thief;
 		int currentSkillLevel = GetCurrentSkillLevel();
-		float minDamage = heroData.GetMinDoubleStrikeDamageBonus(currentSkillLevel);
-		float maxDamage = heroData.GetMaxDoubleStrikeDamageBonus(currentSkillLevel);
-		float healBonus = heroData.GetHealBonus(currentSkillLevel);
+		float minDamage = thief.GetMinDoubleStrikeDamageBonus(currentSkillLevel);
+		float maxDamage = thief.GetMaxDoubleStrikeDamageBonus(currentSkillLevel);
+		float healBonus = thief.GetHealBonus(currentSkillLevel);
 		// An int, so it is written with ToString while the float bonuses go through
 		// NumberToString.
-		int sinisterSlashChanceBonus = heroData.GetSinisterSlashChanceBonus(currentSkillLevel);
+		int sinisterSlashChanceBonus = thief.GetSinisterSlashChanceBonus(currentSkillLevel);
 
 		// The token spelling with a plus sign must match the localized template character for
 		// character, or the chance stays unreplaced.
@@ -28,12 +28,12 @@ public class ThiefForthSkillUpgrade : HeroSkillUpgrade
 
 	public override string GetSkillAfterValue()
 	{
-		Thief heroData = GetHero() as Thief;
+		Thief thief = GetHero() as Thief;
 		int nextSkillLevel = GetNextSkillLevel();
-		float minDamage = heroData.GetMinDoubleStrikeDamageBonus(nextSkillLevel);
-		float maxDamage = heroData.GetMaxDoubleStrikeDamageBonus(nextSkillLevel);
-		float healBonus = heroData.GetHealBonus(nextSkillLevel);
-		int sinisterSlashChanceBonus = heroData.GetSinisterSlashChanceBonus(nextSkillLevel);
+		float minDamage = thief.GetMinDoubleStrikeDamageBonus(nextSkillLevel);
+		float maxDamage = thief.GetMaxDoubleStrikeDamageBonus(nextSkillLevel);
+		float healBonus = thief.GetHealBonus(nextSkillLevel);
+		int sinisterSlashChanceBonus = thief.GetSinisterSlashChanceBonus(nextSkillLevel);
 
 		return localizedBonusString.ToString().Replace("{SINISTER+SLASH_CHANCE_BONUS}", sinisterSlashChanceBonus.ToString()).Replace("{MIN_DAMAGE}", GameContants.NumberToString(minDamage)).Replace("{MAX_DAMAGE}", GameContants.NumberToString(maxDamage)).Replace("{HEAL_BONUS}", GameContants.NumberToString(healBonus));
 	}

@@ -12,21 +12,21 @@ public class ThiefSecondSkillUpgrade : HeroSkillUpgrade
 
 	public override string GetSkillBeforeValue()
 	{
-		Thief heroData = GetHero() as Thief;
+		Thief thief = GetHero() as Thief;
 
 		int currentSkillLevel = GetCurrentSkillLevel();
-		// Assumes GetHero returns a Thief; otherwise heroData is null and this throws.
-		float evasionBonus = heroData.GetEvasionBonus(currentSkillLevel);
+		// Assumes GetHero returns a Thief; otherwise thief is null and this throws.
+		float evasionBonus = thief.GetEvasionBonus(currentSkillLevel);
 
 		return localizedBonusString.ToString().Replace("{EVASION_BONUS}", GameContants.NumberToString(evasionBonus));
 	}
 
 	public override string GetSkillAfterValue()
 	{
-		Thief heroData = GetHero() as Thief;
+		Thief thief = GetHero() as Thief;
 
 		int nextSkillLevel = GetNextSkillLevel();
-		float evasionBonus = heroData.GetEvasionBonus(nextSkillLevel);
+		float evasionBonus = thief.GetEvasionBonus(nextSkillLevel);
 
 		return localizedBonusString.ToString().Replace("{EVASION_BONUS}", GameContants.NumberToString(evasionBonus));
 	}

@@ -12,11 +12,11 @@ public class ThiefThirdSkillUpgrade : HeroSkillUpgrade
 
 	public override string GetSkillBeforeValue()
 	{
-		Thief heroData = GetHero() as Thief;
+		Thief thief = GetHero() as Thief;
 		int currentSkillLevel = GetCurrentSkillLevel();
 
-		float criticalChanceBonus = heroData.GetCriticalBonus(currentSkillLevel);
-		float criticalDamageBonus = heroData.GetCriticalDamageBonus(currentSkillLevel);
+		float criticalChanceBonus = thief.GetCriticalBonus(currentSkillLevel);
+		float criticalDamageBonus = thief.GetCriticalDamageBonus(currentSkillLevel);
 
 		// Both tokens are replaced on the same template, so the before and after texts share their
 		// layout.
@@ -25,11 +25,11 @@ public class ThiefThirdSkillUpgrade : HeroSkillUpgrade
 
 	public override string GetSkillAfterValue()
 	{
-		Thief heroData = GetHero() as Thief;
+		Thief thief = GetHero() as Thief;
 		int nextSkillLevel = GetNextSkillLevel();
 
-		float criticalChanceBonus = heroData.GetCriticalBonus(nextSkillLevel);
-		float criticalDamageBonus = heroData.GetCriticalDamageBonus(nextSkillLevel);
+		float criticalChanceBonus = thief.GetCriticalBonus(nextSkillLevel);
+		float criticalDamageBonus = thief.GetCriticalDamageBonus(nextSkillLevel);
 
 		return localizedBonusString.ToString().Replace("{CRITICAL_CHANCE_BONUS}", GameContants.NumberToString(criticalChanceBonus)).Replace("{CRITICAL_DAMAGE_BONUS}", GameContants.NumberToString(criticalDamageBonus));
 	}

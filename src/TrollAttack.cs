@@ -48,7 +48,7 @@ public class TrollAttack : Attack
                 .OnComplete(() => ApplyDamageToTarget(target, caster.currentStats.GetBasicDamage())))
                 .Append(caster.transform.DOMove(castPosition, this.moveTime));
         sequence.AppendCallback(() => {
-            GameplayManager.Instance.NextTurn(0.15f);
+            GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
             
             if (previousTarget.IsDead())
             {
@@ -64,7 +64,6 @@ public class TrollAttack : Attack
         hitCount = 0;
         moveTime = GameContants.GetValueConstant(GameContants.Values.UNIT_MOVE_TIME);
 
-        Vector3 castPosition = caster.transform.position;
         // Faces the hero from the last normal attack, because the stomp has no target of its own.
         RotateCasterToTarget(caster, previousTarget);
 
@@ -72,11 +71,11 @@ public class TrollAttack : Attack
 
         // The landing point is the world position of the grid cell at caster.cellPosition. The
         // Troll lands on its own cell, so no return move follows.
-        var dungeonGridPosition = GameplayManager.Instance.dungeon.grid[caster.cellPosition];
-        var dungeonGridPositionPosition = dungeonGridPosition.transform.position;
+        var landingCell = GameplayManager.Instance.dungeon.grid[caster.cellPosition];
+        var landingPosition = landingCell.transform.position;
         
         sequence
-                .Append(caster.transform.DOJump(dungeonGridPositionPosition, 3, 1, this.moveTime)
+                .Append(caster.transform.DOJump(landingPosition, 3, 1, this.moveTime)
                 .OnComplete(() => {
                     GameplayManager.Instance.dungeon.Shake(0.5f, 1);
 

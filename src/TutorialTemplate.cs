@@ -29,7 +29,7 @@ public class TutorialTemplate : MonoBehaviour
 
 	public string GetLocalizedTutorialString()
 	{
-		// The cast resolves the term to the current language through I2 Localization.
+		// The conversion resolves the term to the current language through I2 Localization.
 		return localizedTutorialString;
 	}
 }

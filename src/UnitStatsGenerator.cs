@@ -96,7 +96,7 @@ public class UnitStatsGenerator {
 	}
 	
 	private static float GetMultiplyRatio(int level){ 
-		return (float)Mathf.Pow(level, 1.05f);
+		return Mathf.Pow(level, 1.05f);
 	}
 	
 	/// <summary>
@@ -135,7 +135,7 @@ public class UnitStatsGenerator {
 	private static Stats GetHeroBasedStats(int level, int rebirthCount, float initHp, float initMinDmg, float initMaxDmg){
 		// Rebirth is passed as 1, and 1 to any power is 1, so hero stats depend on level only.
 		// Knight at level 1 gets hp 50*1 + 50*5 = 300 and min attack 12.6 + 37.8 = 50.4. At level
-		// 10 the ratio is about 11.22, so hp is about 811.
+		// 10 the ratio is about 19.95, so hp is about 1248.
 		float hp = initHp * GetMultiplyRatio(level, 1) + initHp * 5;
 		float minimumAttack = initMinDmg * GetMultiplyRatio(level, 1) + initMinDmg * 3;
 		float maximumAttack = initMaxDmg * GetMultiplyRatio(level, 1) + initMaxDmg * 3;
@@ -250,21 +250,21 @@ public class UnitStatsGenerator {
 		
 		if(currentUniverse >1 ){
 			
-			int minHitChance = 10;
+			int minEvasionChance = 10;
 			
 			// This value sets the upper end of the evasion roll. It is capped at 30, which is
 			// reached at universe 5.
-			int hitChance = 5 + 5 * currentUniverse;
+			int maxEvasionChance = 5 + 5 * currentUniverse;
 			
-			if(hitChance >=30){
-				hitChance = 30;
+			if(maxEvasionChance >=30){
+				maxEvasionChance = 30;
 			}
 
-			// The int overload of Random.Range excludes its maximum, so the +1 makes hitChance
+			// The int overload of Random.Range excludes its maximum, so the +1 makes maxEvasionChance
 			// possible. Universe 2 rolls 10 to 15. The roll happens on every call, so the same
 			// monster type can get different evasion each time it is generated.
-			int chance = Random.Range(minHitChance, hitChance+1);	
-			stats.evasionChance.Set(chance, chance);			
+			int evasionChance = Random.Range(minEvasionChance, maxEvasionChance+1);	
+			stats.evasionChance.Set(evasionChance, evasionChance);			
 		}
 		
 		return stats;
@@ -279,12 +279,12 @@ public class UnitStatsGenerator {
 		
 		float hitPoint = 300 * GetMultiplyRatioForMiniBoss(level, rebirthCount);
 
-		float maximumDamage = 2.6f * GetMultiplyRatioForMiniBoss(level, rebirthCount);
-		float minimumDamage = 3f * GetMultiplyRatioForMiniBoss(level, rebirthCount);		
+		float minAttackDamage = 2.6f * GetMultiplyRatioForMiniBoss(level, rebirthCount);
+		float maxAttackDamage = 3f * GetMultiplyRatioForMiniBoss(level, rebirthCount);		
 
 		Stats stats = Stats.CreateBasedStats();		
-		stats.minAttack.Set(maximumDamage, maximumDamage);
-		stats.maxAttack.Set(minimumDamage, minimumDamage);
+		stats.minAttack.Set(minAttackDamage, minAttackDamage);
+		stats.maxAttack.Set(maxAttackDamage, maxAttackDamage);
 		stats.health.Set(hitPoint, hitPoint);
 		
 		return stats;
@@ -297,12 +297,12 @@ public class UnitStatsGenerator {
 		
 		float hitPoint = 300 * GetMultiplyRatioForMiniBoss(level, rebirthCount);
 
-		float maximumDamage = 2.6f * GetMultiplyRatioForMiniBoss(level, rebirthCount);
-		float minimumDamage = 3f * GetMultiplyRatioForMiniBoss(level, rebirthCount);		
+		float minAttackDamage = 2.6f * GetMultiplyRatioForMiniBoss(level, rebirthCount);
+		float maxAttackDamage = 3f * GetMultiplyRatioForMiniBoss(level, rebirthCount);		
 			
 		Stats stats = Stats.CreateBasedStats();		
-		stats.minAttack.Set(maximumDamage, maximumDamage);
-		stats.maxAttack.Set(minimumDamage, minimumDamage);
+		stats.minAttack.Set(minAttackDamage, minAttackDamage);
+		stats.maxAttack.Set(maxAttackDamage, maxAttackDamage);
 		stats.health.Set(hitPoint, hitPoint);
 		
 		return stats;
@@ -316,12 +316,12 @@ public class UnitStatsGenerator {
 		// 60900.
 		float hitPoint = 1000 * GetMultiplyRatioForBoss(level, rebirthCount);
 		
-		float maximumDamage = 2.6f * GetMultiplyRatioForBoss(level, rebirthCount);
-		float minimumDamage = 3.2f * GetMultiplyRatioForBoss(level, rebirthCount);	
+		float minAttackDamage = 2.6f * GetMultiplyRatioForBoss(level, rebirthCount);
+		float maxAttackDamage = 3.2f * GetMultiplyRatioForBoss(level, rebirthCount);	
 
 		Stats stats = Stats.CreateBasedStats();		
-		stats.minAttack.Set(maximumDamage, maximumDamage);
-		stats.maxAttack.Set(minimumDamage, minimumDamage);
+		stats.minAttack.Set(minAttackDamage, minAttackDamage);
+		stats.maxAttack.Set(maxAttackDamage, maxAttackDamage);
 		stats.health.Set(hitPoint, hitPoint);
 		
 		return stats;	
@@ -333,12 +333,12 @@ public class UnitStatsGenerator {
 		
 		float hitPoint = 1000 * GetMultiplyRatioForBoss(level, rebirthCount);
 		
-		float maximumDamage = 2.6f * GetMultiplyRatioForBoss(level, rebirthCount);
-		float minimumDamage = 3.2f * GetMultiplyRatioForBoss(level, rebirthCount);	
+		float minAttackDamage = 2.6f * GetMultiplyRatioForBoss(level, rebirthCount);
+		float maxAttackDamage = 3.2f * GetMultiplyRatioForBoss(level, rebirthCount);	
 		
 		Stats	stats = Stats.CreateBasedStats();
-		stats.minAttack.Set(maximumDamage, maximumDamage);
-		stats.maxAttack.Set(minimumDamage, minimumDamage);
+		stats.minAttack.Set(minAttackDamage, minAttackDamage);
+		stats.maxAttack.Set(maxAttackDamage, maxAttackDamage);
 		stats.health.Set(hitPoint, hitPoint);
 			
 		return stats;	

@@ -15,7 +15,6 @@ public class UnlockArtifactPanel : MonoBehaviour
 
 	public void Show(string bossKey, int artifactIndex)
 	{
-		Boss boss = GameDataManager.Instance.GetBossData(bossKey);
 		BossEquipment equipment = GameDataManager.Instance.GetBossEquipment(bossKey);
 
 

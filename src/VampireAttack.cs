@@ -58,7 +58,7 @@ public class VampireAttack : Attack
                 .OnComplete(() => ApplyDamageToTarget(target, caster.currentStats.GetBasicDamage())))
                 .Append(caster.transform.DOMove(castPosition, this.moveTime));
         sequence.AppendCallback(() => {
-            GameplayManager.Instance.NextTurn(0.15f);
+            GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
             if (previousTarget.IsDead())
             {
                 previousTarget = null;
@@ -188,7 +188,7 @@ public class VampireAttack : Attack
 
         Sequence nextTurnSequence = DOTween.Sequence();
         nextTurnSequence.AppendCallback(() => {
-            GameplayManager.Instance.NextTurn(0.15f);
+            GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
         });
         nextTurnSequence.SetDelay(delay);
         nextTurnSequence.Play();
@@ -208,7 +208,7 @@ public class VampireAttack : Attack
 
         // Health is set to int.MaxValue for both arguments, alongside the immortal flag set by
         // CreateBats.
-        stats.health.Set(2147483647, 2147483647);
+        stats.health.Set(int.MaxValue, int.MaxValue);
 
         stats.minAttack.Set(minAttack, minAttack);
         stats.maxAttack.Set(maxAttack, maxAttack);

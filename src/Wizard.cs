@@ -54,8 +54,8 @@ public class Wizard : Hero
         
         skillLevel = heroData.GetSkillLevel(Skills.Wizard.Focus);
         float health = GetHealthBonus(skillLevel);
-        // The Focus health bonus is a percentage of max health after the Flame attack bonus has
-        // been put into the same stats.
+        // The Focus health bonus is a percentage of currentStats' max health, taken before these
+        // skill stats are added.
         statsFromSkill.health.Set(health, health);
         
         currentStats.Add(statsFromSkill);

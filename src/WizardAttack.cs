@@ -32,7 +32,7 @@ public class WizardAttack : ProjectileAttack
                 list.Remove(previousTarget);
                 // Ordering by fresh Guids shuffles the living candidates, so Take(1) picks one at
                 // random.
-                list = list.FindAll(x => x != null && x.IsDead() == false).OrderBy(a => Guid.NewGuid()).Take(1).ToList();
+                list = list.FindAll(x => x != null && !x.IsDead()).OrderBy(a => Guid.NewGuid()).Take(1).ToList();
                 if (list.Count > 0)
                 {
                     listOfTarget.Add(list[0]);
@@ -56,7 +56,6 @@ public class WizardAttack : ProjectileAttack
         for (int i = 0; i != targets.Count; i++)
         {
             Unit target = targets[i];
-            Vector3 originPosition = caster.transform.position;
 
             RotateCasterToTarget(caster, target);
 
@@ -64,7 +63,6 @@ public class WizardAttack : ProjectileAttack
             // it.
             Vector3 spawnPosition = new Vector3(target.transform.position.x + 2f, target.transform.position.y + 2f, 0);
             GameObject projectile = Instantiate(projectilePrefab, spawnPosition, Quaternion.identity);
-            TargetDirection direction = GetTargetDirection(caster, target);
             Vector3 rotation = target.transform.position - projectile.transform.position;
             projectile.transform.rotation = Quaternion.LookRotation(Vector3.forward, rotation);
             projectile.transform.localScale = scale;
@@ -97,7 +95,7 @@ public class WizardAttack : ProjectileAttack
         onCompleteSeq.AppendCallback(delegate
         {
             wizard.ResetChargeCount();
-            GameplayManager.Instance.NextTurn(0.15f);
+            GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
         });
         // delay is already advanced past the last launch, so the turn waits one flight plus 0.15s
         // per target.

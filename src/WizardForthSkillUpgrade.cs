@@ -12,24 +12,24 @@ public class WizardForthSkillUpgrade : HeroSkillUpgrade
 
 	public override string GetSkillBeforeValue()
 	{
-		Wizard heroData = GetHero() as Wizard;
+		Wizard wizard = GetHero() as Wizard;
 		int currentSkillLevel = GetCurrentSkillLevel();
-		float minDamage = heroData.GetMinDamageBonusPerCharge(currentSkillLevel);
-		float maxDamage = heroData.GetMaxDamageBonusPerCharge(currentSkillLevel);
+		float minDamage = wizard.GetMinDamageBonusPerCharge(currentSkillLevel);
+		float maxDamage = wizard.GetMaxDamageBonusPerCharge(currentSkillLevel);
 		// Takes no level, so this number is the same in the before and after texts; only the
 		// damage range changes.
-		int igniteChanceBonusPerCharge = heroData.GetIgniteChanceBonusPerCharge();
+		int igniteChanceBonusPerCharge = wizard.GetIgniteChanceBonusPerCharge();
 		
 		return localizedBonusString.ToString().Replace("{MIN_DAMAGE}", GameContants.NumberToString(minDamage)).Replace("{MAX_DAMAGE}", GameContants.NumberToString(maxDamage)).Replace("{IGNITE_CHANCE_BONUS_PER_CHARGE}", igniteChanceBonusPerCharge.ToString());
 	}
 
 	public override string GetSkillAfterValue()
 	{
-		Wizard heroData = GetHero() as Wizard;
+		Wizard wizard = GetHero() as Wizard;
 		int nextSkillLevel = GetNextSkillLevel();
-		float minDamage = heroData.GetMinDamageBonusPerCharge(nextSkillLevel);
-		float maxDamage = heroData.GetMaxDamageBonusPerCharge(nextSkillLevel);
-		int igniteChanceBonusPerCharge = heroData.GetIgniteChanceBonusPerCharge();
+		float minDamage = wizard.GetMinDamageBonusPerCharge(nextSkillLevel);
+		float maxDamage = wizard.GetMaxDamageBonusPerCharge(nextSkillLevel);
+		int igniteChanceBonusPerCharge = wizard.GetIgniteChanceBonusPerCharge();
 		
 		return localizedBonusString.ToString().Replace("{MIN_DAMAGE}", GameContants.NumberToString(minDamage)).Replace("{MAX_DAMAGE}", GameContants.NumberToString(maxDamage)).Replace("{IGNITE_CHANCE_BONUS_PER_CHARGE}", igniteChanceBonusPerCharge.ToString());
 	}

@@ -12,10 +12,10 @@ public class WizardSecondSkillUpgrade : HeroSkillUpgrade
 
 	public override string GetSkillBeforeValue()
 	{
-		Wizard heroData = GetHero() as Wizard;
+		Wizard wizard = GetHero() as Wizard;
 		int currentSkillLevel = GetCurrentSkillLevel();
-		float minDamage = heroData.GetMinDamageBonus(currentSkillLevel);
-		float maxDamage = heroData.GetMaxDamageBonus(currentSkillLevel);
+		float minDamage = wizard.GetMinDamageBonus(currentSkillLevel);
+		float maxDamage = wizard.GetMaxDamageBonus(currentSkillLevel);
 		
 		// Both tokens must be present in the template or one stays literal in the text.
 		return localizedBonusString.ToString().Replace("{MIN_DAMAGE}", GameContants.NumberToString(minDamage)).Replace("{MAX_DAMAGE}", GameContants.NumberToString(maxDamage));
@@ -23,10 +23,10 @@ public class WizardSecondSkillUpgrade : HeroSkillUpgrade
 
 	public override string GetSkillAfterValue()
 	{
-		Wizard heroData = GetHero() as Wizard;
+		Wizard wizard = GetHero() as Wizard;
 		int nextSkillLevel = GetNextSkillLevel();
-		float minDamage = heroData.GetMinDamageBonus(nextSkillLevel);
-		float maxDamage = heroData.GetMaxDamageBonus(nextSkillLevel);
+		float minDamage = wizard.GetMinDamageBonus(nextSkillLevel);
+		float maxDamage = wizard.GetMaxDamageBonus(nextSkillLevel);
 		
 		return localizedBonusString.ToString().Replace("{MIN_DAMAGE}", GameContants.NumberToString(minDamage)).Replace("{MAX_DAMAGE}", GameContants.NumberToString(maxDamage));
 	}

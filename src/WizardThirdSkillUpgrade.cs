@@ -12,19 +12,19 @@ public class WizardThirdSkillUpgrade : HeroSkillUpgrade
 
 	public override string GetSkillBeforeValue()
 	{
-		Wizard heroData = GetHero() as Wizard;
+		Wizard wizard = GetHero() as Wizard;
 		int currentSkillLevel = GetCurrentSkillLevel();
-		// Assumes GetHero returns a Wizard; otherwise heroData is null and this throws.
-		float healthBonus = heroData.GetHealthBonus(currentSkillLevel);
+		// Assumes GetHero returns a Wizard; otherwise wizard is null and this throws.
+		float healthBonus = wizard.GetHealthBonus(currentSkillLevel);
 		
 		return localizedBonusString.ToString().Replace("{MAX_HEALTH_BONUS}", GameContants.NumberToString(healthBonus));
 	}
 
 	public override string GetSkillAfterValue()
 	{
-		Wizard heroData = GetHero() as Wizard;
+		Wizard wizard = GetHero() as Wizard;
 		int nextSkillLevel = GetNextSkillLevel();
-		float healthBonus = heroData.GetHealthBonus(nextSkillLevel);
+		float healthBonus = wizard.GetHealthBonus(nextSkillLevel);
 		
 		return localizedBonusString.ToString().Replace("{MAX_HEALTH_BONUS}", GameContants.NumberToString(healthBonus));
 	}
