@@ -52,7 +52,7 @@ public class MinotaurAttack : Attack
         // Runs only after the return move, so the next turn never starts while the Minotaur is
         // still moving.
         sequence.AppendCallback(() => {
-            GameplayManager.Instance.NextTurn(0.15f);
+            GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
             
             if (previousTarget.IsDead())
             {
@@ -108,7 +108,7 @@ public class MinotaurAttack : Attack
 
 		// The turn handover is delayed by moveTime plus 0.15 s after the roar callback.
 		sequence
-				.AppendCallback(() => GameplayManager.Instance.NextTurn(moveTime + 0.15f));
+				.AppendCallback(() => GameplayManager.Instance.NextTurn(moveTime + GameContants.Values.NEXT_TURN_DELAY));
 
 		sequence.Play();
     }

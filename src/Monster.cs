@@ -127,7 +127,6 @@ public class Monster : Unit
         {
             bestPath = new PointList<RectPoint>();
             RectPoint anyPath;
-            anyPath = new RectPoint();
             if (GetAnyPath(out anyPath))
             {
                 bestPath.Add(anyPath);
@@ -162,7 +161,6 @@ public class Monster : Unit
             else
             {
                 RectPoint anyPath;
-                anyPath = new RectPoint();
                 if (GetAnyPath(out anyPath))
                 {
                     bestPath.Add(anyPath);
@@ -232,7 +230,6 @@ public class Monster : Unit
                 return;
             }
             
-            DungeonBuilder dungeon = GameplayManager.Instance.dungeon;
             List<Unit> attackTargets = attack.HasTargetInsideRange();
             if (attackTargets.Count > 0)
             {

@@ -57,15 +57,15 @@ public class Necromancer : Hero
         Stats statsFromSkill = Stats.CreateBasedStats();
 
         //+ min/max dmg
-        int skillIndex = heroData.GetSkillLevel(1);
-        float minAttackBonus = GetMinDamageBonus(skillIndex);
-        float maxAttackBonus = GetMaxDamageBonus(skillIndex);
+        int skillLevel = heroData.GetSkillLevel(1);
+        float minAttackBonus = GetMinDamageBonus(skillLevel);
+        float maxAttackBonus = GetMaxDamageBonus(skillLevel);
         statsFromSkill.minAttack.Set(minAttackBonus, minAttackBonus);
         statsFromSkill.maxAttack.Set(maxAttackBonus, maxAttackBonus);
 
         //+ hp
-        skillIndex = heroData.GetSkillLevel(2);
-        float healthBonus = GetHealthBonus(skillIndex);
+        skillLevel = heroData.GetSkillLevel(2);
+        float healthBonus = GetHealthBonus(skillLevel);
         statsFromSkill.health.Set(healthBonus, healthBonus);
 
         currentStats.Add(statsFromSkill);
@@ -168,12 +168,12 @@ public class Necromancer : Hero
 
     private DamageValue GetExplosionDamage() {
         var skillLevel = GetHeroData().GetSkillLevel(0);
-        float minAttackBonus = GetMinExplosionDamageBonus(skillLevel);
-        float maxAttackBonus = GetMaxExplosionDamageBonus(skillLevel);
+        float minDamage = GetMinExplosionDamageBonus(skillLevel);
+        float maxDamage = GetMaxExplosionDamageBonus(skillLevel);
 
         // Float Random.Range includes both bounds; the cast to long then truncates, e.g. 17.8
         // becomes 17.
-        var dmg = UnityEngine.Random.Range(minAttackBonus, maxAttackBonus);
+        var dmg = UnityEngine.Random.Range(minDamage, maxDamage);
         return new DamageValue((long)dmg, 0, 0);
     }
 

@@ -28,7 +28,7 @@ public class NecromancerForthSkillUpgrade : HeroSkillUpgrade
         float minDamage = necromancer.GetMinSoulDamageBonus (skillLevel);
         float maxDamage = necromancer.GetMaxSoulDamageBonus (skillLevel);
 
-        // The damage resistance value always shows two decimals, unlike the other values, which
+        // The damage resistance value always shows two decimals, unlike the damage values, which
         // use NumberToString.
         return localizedBonusString.ToString ()
             .Replace ("{MAX_SOUL}", count.ToString())

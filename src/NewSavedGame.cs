@@ -474,7 +474,7 @@ public class NewSavedGame {
         //Party upgrade
         long hire_all = partyUpgradeLevels[GameContants.PartyUpgrade.HireAll.Value];
         long auto_restart = partyUpgradeLevels[GameContants.PartyUpgrade.AutoRestart.Value];
-        long equipment = partyUpgradeLevels[GameContants.PartyUpgrade.SaveEquipment.Value];
+        long save_equipment = partyUpgradeLevels[GameContants.PartyUpgrade.SaveEquipment.Value];
         long gold_to_gem = partyUpgradeLevels[GameContants.PartyUpgrade.ConvertGoldToGem.Value];
         long game_speed = partyUpgradeLevels[GameContants.PartyUpgrade.GameSpeed.Value];
         long shard_factory = partyUpgradeLevels[GameContants.PartyUpgrade.ShardFactory.Value];
@@ -490,7 +490,7 @@ public class NewSavedGame {
 
         partyUpgradeLevels.Add(GameContants.PartyUpgrade.HireAll.Value, hire_all);
         partyUpgradeLevels.Add(GameContants.PartyUpgrade.AutoRestart.Value, auto_restart);
-        partyUpgradeLevels.Add(GameContants.PartyUpgrade.SaveEquipment.Value, equipment);
+        partyUpgradeLevels.Add(GameContants.PartyUpgrade.SaveEquipment.Value, save_equipment);
         partyUpgradeLevels.Add(GameContants.PartyUpgrade.ConvertGoldToGem.Value, gold_to_gem);
         partyUpgradeLevels.Add(GameContants.PartyUpgrade.GameSpeed.Value, game_speed);
         partyUpgradeLevels.Add(GameContants.PartyUpgrade.ShardFactory.Value, shard_factory);
@@ -973,7 +973,7 @@ public class NewSavedGame {
     public List<string> GetAllUnlockHero () {
 		List<string> allHeroClasses = new List<string> ();
         foreach (KeyValuePair<string, bool> entry in heroUnlocks) {
-			if (entry.Value == true) {
+			if (entry.Value) {
 				if (!entry.Key.Equals (GameContants.HeroClass.Knight.Value)) {
 					allHeroClasses.Add (entry.Key);
 				}
@@ -1001,7 +1001,7 @@ public class NewSavedGame {
 					if (isLevelUp) {
 						Debug.Log(string.Format("{0} level up", slot_to_hero.Key));
                     }
-                };
+                }
             }
         }
         GameDataManager.Instance.Save();
@@ -1042,7 +1042,6 @@ public class NewSavedGame {
 
         for (int slotIndex = 0; slotIndex != heroes.Count; slotIndex++) {
             Hero hero = heroes[slotIndex];
-            KeyValuePair<string, string> slotData = partySlots[slotIndex];
             partySlots[slotIndex] = new KeyValuePair<string, string>(hero.heroClass, hero.GetHeroName());
 
             GameDataManager.Instance.GetSavedInventory().AutoEquip(slotIndex, hero.heroClass);

@@ -2,8 +2,7 @@
 /// Upgrade entry for the OfflineGoldBonus party upgrade. Before and after texts fill two
 /// placeholders at the current and the next level. {GOLD_GENERATE_RATE} gets the offline-gold rate
 /// exactly as the table returns it, with no scaling. {MAX_GENERATE_GOLD} gets the gold-factory
-/// limit cast to long, which drops any fraction, so 1500.7 shows as 1500. The description shows the
-/// title and the current/max level.
+/// limit. The description shows the title and the current/max level.
 /// </summary>
 public class OfflineGoldBonus : UpgradeItem 
 {
@@ -15,7 +14,7 @@ public class OfflineGoldBonus : UpgradeItem
     public override string GetAfterValue()
     {
         double goldGenerateRate = GameContants.GetOfflineGoldBonusValue((int)GetNextLevel());
-        long maxGenerateGold = (long)GameContants.GetGoldFactoryLimit((int)GetNextLevel());
+        long maxGenerateGold = GameContants.GetGoldFactoryLimit((int)GetNextLevel());
 
         return localizedDescription.ToString()
             .Replace("{GOLD_GENERATE_RATE}", goldGenerateRate.ToString())
@@ -25,7 +24,7 @@ public class OfflineGoldBonus : UpgradeItem
     public override string GetBeforeValue()
     {
         double goldGenerateRate = GameContants.GetOfflineGoldBonusValue((int)GetCurrentLevel());
-        long maxGenerateGold = (long)GameContants.GetGoldFactoryLimit((int)GetCurrentLevel());
+        long maxGenerateGold = GameContants.GetGoldFactoryLimit((int)GetCurrentLevel());
 
         return localizedDescription.ToString()
             .Replace("{GOLD_GENERATE_RATE}", goldGenerateRate.ToString())

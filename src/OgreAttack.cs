@@ -39,8 +39,8 @@ public class OgreAttack : Attack
 
     private void performNormalAttack()
     {
-        // The counter is raised before the animation, when the attack is chosen rather than when
-        // it lands.
+        // The counter is raised here, when the attack is chosen; ApplyDamageToTarget raises it
+        // again when the hit lands.
         hitCount++;
         attacking = true;
 
@@ -66,7 +66,7 @@ public class OgreAttack : Attack
                 .Append(caster.transform.DOMove(castPosition, this.moveTime));
         // Runs after the return move; a dead previousTarget is cleared here.
         sequence.AppendCallback(() => {
-            GameplayManager.Instance.NextTurn(0.15f);
+            GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
             if (previousTarget.IsDead())
             {
                 previousTarget = null;
@@ -117,7 +117,7 @@ public class OgreAttack : Attack
         sequence
                 .Append(caster.transform.DOMove(castPosition, this.moveTime));
         sequence
-                .AppendCallback(() => GameplayManager.Instance.NextTurn(moveTime + 0.15f));
+                .AppendCallback(() => GameplayManager.Instance.NextTurn(moveTime + GameContants.Values.NEXT_TURN_DELAY));
 
         sequence.Play();
     }

@@ -40,13 +40,13 @@ public class Paladin : Hero
 
         Stats statsFromSkill = Stats.CreateBasedStats();
         //+x% hp
-        int skillIndex = heroData.GetSkillLevel(1);
-        float healthBonus = GetHealthBonus(skillIndex);
+        int skillLevel = heroData.GetSkillLevel(1);
+        float healthBonus = GetHealthBonus(skillLevel);
         statsFromSkill.health.Set(healthBonus, healthBonus);
 
         //+x% damage reduction
-        skillIndex = heroData.GetSkillLevel(2);
-        float damageReductionBonus = GetDamageReductionBonus(skillIndex);
+        skillLevel = heroData.GetSkillLevel(2);
+        float damageReductionBonus = GetDamageReductionBonus(skillLevel);
         statsFromSkill.damageReduction.Set(damageReductionBonus, damageReductionBonus);
 
         currentStats.Add(statsFromSkill);

@@ -42,7 +42,7 @@ public class PaladinAttack : Attack, PaladinMark.PaladinMarkListener
         {
             // The turn advances only after the caster is back at its origin; previousTarget is
             // cleared when dead so the next turn picks a new target.
-            GameplayManager.Instance.NextTurn(0.15f);
+            GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
             if (previousTarget.IsDead())
             {
                 previousTarget = null;
@@ -134,7 +134,7 @@ public class PaladinAttack : Attack, PaladinMark.PaladinMarkListener
         // alive; it throws if every hero is dead.
         List<Hero> heroes = GameplayManager.Instance.heroes;
         Hero target =
-            heroes.OrderBy(hero => hero.currentStats.health.Ratio).First(hero => hero.IsDead() == false);
+            heroes.OrderBy(hero => hero.currentStats.health.Ratio).First(hero => !hero.IsDead());
         return target;
     }
     private void Heal(Hero target)

@@ -15,12 +15,12 @@ public class PaladinFirstSkillUpgrade : HeroSkillUpgrade
         Paladin paladin = GetHero () as Paladin;
         float minDamage = paladin.GetMinMarkDamageFromDamageRatio (skillLevel);
         float maxDamage = paladin.GetMaxMarkDamageFromDamageRatio (skillLevel);
-        float ratio = paladin.GetMarkDamageFromHpRatio (skillLevel);
+        float damageFromHealth = paladin.GetMarkDamageFromHpRatio (skillLevel);
 
         return localizedBonusString.ToString ()
             .Replace ("{MIN_DAMAGE}", GameContants.NumberToString(minDamage))
             .Replace ("{MAX_DAMAGE}", GameContants.NumberToString(maxDamage))
-            .Replace ("{MARK_DAMAGE_FROM_HEALTH}", GameContants.NumberToString(ratio));
+            .Replace ("{MARK_DAMAGE_FROM_HEALTH}", GameContants.NumberToString(damageFromHealth));
     }
 
     public override string GetSkillAfterValue ()
@@ -29,11 +29,11 @@ public class PaladinFirstSkillUpgrade : HeroSkillUpgrade
         Paladin paladin = GetHero () as Paladin;
         float minDamage = paladin.GetMinMarkDamageFromDamageRatio (skillLevel);
         float maxDamage = paladin.GetMaxMarkDamageFromDamageRatio (skillLevel);
-        float ratio = paladin.GetMarkDamageFromHpRatio (skillLevel);
+        float damageFromHealth = paladin.GetMarkDamageFromHpRatio (skillLevel);
 
         return localizedBonusString.ToString ()
             .Replace ("{MIN_DAMAGE}", GameContants.NumberToString(minDamage))
             .Replace ("{MAX_DAMAGE}", GameContants.NumberToString(maxDamage))
-            .Replace ("{MARK_DAMAGE_FROM_HEALTH}", GameContants.NumberToString(ratio));
+            .Replace ("{MARK_DAMAGE_FROM_HEALTH}", GameContants.NumberToString(damageFromHealth));
     }
 }

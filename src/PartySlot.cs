@@ -1,7 +1,7 @@
 /*
  * Fills one party slot card for a hero class. It loads the hero's saved level and initializes the
  * hero prefab with that level and an empty Stats, so no equipment bonus is counted. It then writes
- * the class, level, max health and attack range to the texts.
+ * the class, level, max health and min ~ max damage to the texts.
  */
 using UnityEngine;
 using UnityEngine.UI;

@@ -57,11 +57,10 @@ public class PartyUpgradeItem : MonoBehaviour
         // may be empty or a placeholder before then.
         upgradeIAPButton.interactable = PurchaseManager.Instance.IsInitialized();
 
-        // True while the level is still below the max, despite the name. At the max level, both
-        // buy buttons are hidden.
-        bool isMaxThisUpgradableItemLevel = savedGame.GetUpgradeLevel(upgradeItem.GetUpgradeType()) < GameContants.GetMaxUpgradeLevel(upgradeItem.GetUpgradeType());
-        upgradeGoldButton.gameObject.SetActive(isMaxThisUpgradableItemLevel);
-        upgradeIAPButton.gameObject.SetActive(isMaxThisUpgradableItemLevel);
+        // At the max level, both buy buttons are hidden.
+        bool isBelowMaxLevel = savedGame.GetUpgradeLevel(upgradeItem.GetUpgradeType()) < GameContants.GetMaxUpgradeLevel(upgradeItem.GetUpgradeType());
+        upgradeGoldButton.gameObject.SetActive(isBelowMaxLevel);
+        upgradeIAPButton.gameObject.SetActive(isBelowMaxLevel);
 
         // Affordable when gold is at least the price, with equality allowed.
         upgradeGoldButton.interactable = (gold >= price);
