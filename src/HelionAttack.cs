@@ -53,7 +53,7 @@ public class HelionAttack : Attack
 
             DOTween.Sequence()
                     .SetDelay(this.moveTime * 10)
-                    .AppendCallback(() => GameplayManager.Instance.NextTurn(0.15f))
+                    .AppendCallback(() => GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY))
                     .Play();
 
 
@@ -91,7 +91,7 @@ public class HelionAttack : Attack
 			.SetDelay(1.6f)
 			.AppendCallback(() => {
 				ResetSwords();
-				GameplayManager.Instance.NextTurn(0.15f);
+				GameplayManager.Instance.NextTurn(GameContants.Values.NEXT_TURN_DELAY);
 			})
 			.Play();
     }
