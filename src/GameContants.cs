@@ -1829,49 +1829,48 @@ public static class GameContants {
 	public static string GetStatString(Stats stats) {
 		string statString = string.Empty;
 
-		float zero = 0f;
 		// Attack shows only when both min and max are non-zero, and it is the only line written
 		// without a leading \n.
-		if(Math.Abs(stats.minAttack.Max - zero) > Double.Epsilon && Math.Abs(stats.maxAttack.Max - zero) > Double.Epsilon) {
+		if(Math.Abs(stats.minAttack.Max) > Double.Epsilon && Math.Abs(stats.maxAttack.Max) > Double.Epsilon) {
 			statString += string.Format("{0}: {1} ~ {2}", attackDamageString.ToString(),
 				GameContants.NumberToString(stats.minAttack.Max), GameContants.NumberToString(stats.maxAttack.Max));
 		}
 
-		if(Math.Abs(stats.criticalChance.Max - zero) > Double.Epsilon) {
+		if(Math.Abs(stats.criticalChance.Max) > Double.Epsilon) {
 			statString += string.Format("\n{0}: {1}%", criticalString.ToString(), GameContants.NumberToString(stats.criticalChance.Max));
 		}
-		if(Math.Abs(stats.criticalDamage.Max - zero) > Double.Epsilon) {
+		if(Math.Abs(stats.criticalDamage.Max) > Double.Epsilon) {
 			statString += string.Format("\n{0}: {1}%", criticalDamageString.ToString(), GameContants.NumberToString(stats.criticalDamage.Max));
 		}
 
-		if(Math.Abs(stats.lifeSteal.Max - zero) > Double.Epsilon) {
+		if(Math.Abs(stats.lifeSteal.Max) > Double.Epsilon) {
 			statString += string.Format("\n{0}: {1}%", lifeStealString.ToString(), GameContants.NumberToString(stats.lifeSteal.Max));
 		}
 
-		if(Math.Abs(stats.health.Max - zero) > Double.Epsilon) {
+		if(Math.Abs(stats.health.Max) > Double.Epsilon) {
 			statString += string.Format("\n{0}: {1}", healthString.ToString(), GameContants.NumberToString(stats.health.Max));
 		}
-		if(Math.Abs(stats.healthRegenPercentage.Max - zero) > Double.Epsilon) {
+		if(Math.Abs(stats.healthRegenPercentage.Max) > Double.Epsilon) {
 			// The regen line adds a per-turn label after the localized name.
 			statString += string.Format("\n{0} / turn: {1}%", healthRegenString.ToString(), GameContants.NumberToString(stats.healthRegenPercentage.Max));
 		}
 
 
-		if(Math.Abs(stats.evasionChance.Max - zero) > Double.Epsilon) {
+		if(Math.Abs(stats.evasionChance.Max) > Double.Epsilon) {
 			statString += string.Format("\n{0}: {1}%", evasionString.ToString(), GameContants.NumberToString(stats.evasionChance.Max));
 		}
-		if(Math.Abs(stats.damageReduction.Max - zero) > Double.Epsilon) {
+		if(Math.Abs(stats.damageReduction.Max) > Double.Epsilon) {
 			statString += string.Format("\n{0}: {1}%", damageReductionString.ToString(), GameContants.NumberToString(stats.damageReduction.Max));
 		}
 
-		if(Math.Abs(stats.goldBonus.Max - zero) > Double.Epsilon) {
+		if(Math.Abs(stats.goldBonus.Max) > Double.Epsilon) {
 			statString += string.Format("\n{0}: {1}%", goldString.ToString(), GameContants.NumberToString(stats.goldBonus.Max));
 		}
 
-		if(Math.Abs(stats.gameSpeedBonus.Max - zero) > Double.Epsilon) {
+		if(Math.Abs(stats.gameSpeedBonus.Max) > Double.Epsilon) {
 			statString += string.Format("\n{0}: {1}%", gameSpeedString.ToString(), GameContants.NumberToString(stats.gameSpeedBonus.Max));
 		}
-		if(Math.Abs(stats.expMultiplierBonus.Max - zero) > Double.Epsilon) {
+		if(Math.Abs(stats.expMultiplierBonus.Max) > Double.Epsilon) {
 			statString += string.Format("\n{0}: {1}%", expMultiplierString.ToString(), GameContants.NumberToString(stats.expMultiplierBonus.Max));
 		}
 
